@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Equipment slot.
+/// </summary>
+
+[AddComponentMenu("NGUI/Examples/UI Equipment Slot")]
+public class UIEquipmentSlot : UIItemSlot
+{
+	public InvEquipment equipment;
+	public InvBaseItem.Slot slot;
+
+	/// <summary>
+	/// With no equipment linked the slot shows nothing, and Replace hands the same item back, so it
+	/// is never stored.
+	/// </summary>
+	protected override InvGameItem observedItem { get { return (equipment != null) ? equipment.GetItem(slot) : null; } }
+
+	protected override InvGameItem Replace (InvGameItem item) { return (equipment != null) ? equipment.Replace(slot, item) : item; }
+}
