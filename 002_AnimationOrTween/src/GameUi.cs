@@ -255,6 +255,9 @@ public class GameUi : MonoBehaviour
 
         itemb_time = GameObject.Find("Clock");
         item_djc = transform.Find("道具槽").gameObject;
+        // The magic crystal that unlocks the third jelly; hidden once it is bought.
+        bu = transform.Find("bu").gameObject;
+        bu.SetActive(!GameManager.isUpGun[2]);
 
         itemnum = new UILabel[4];
         for (int i = 0; i < itemnum.Length; i++)
@@ -834,7 +837,7 @@ public class GameUi : MonoBehaviour
                 // unlock straight away.
                 if (GameManager.gold < 1200)
                 {
-                    Taskinshop.instance.toShow("魔法水晶可以看到第三颗发射球的颜色，当前金币不足，是否购买19元超值包获取2400金币？", "openthird", 1, true);
+                    Taskinshop.instance.toShow("魔法水晶可以看到第三颗发射球的颜色，当前金币不足，是否购买19元超值包获取2400金币？", "openthird", 1200, true);
                 }
                 else
                 {
@@ -1249,17 +1252,16 @@ public class GameUi : MonoBehaviour
                         showBuy(3);
                         return;
                     }
-                    // The guide ids chosen here pair with upgrade rates 2, 0 and 1 in that order,
-                    // which is not the same pairing showGuide uses to fill its level labels.
+                    // The guide ids pair with upgrade rates 0, 2 and 1, as showGuide fills its level labels.
                     if (RankData.rank >= 22 && GameManager.gold > 1500)
                     {
-                        if (GameManager.itemuprate[2] < 9)
+                        if (GameManager.itemuprate[0] < 9)
                         {
                             showGuide(0);
                             return;
                         }
 
-                        if (GameManager.itemuprate[0] < 9)
+                        if (GameManager.itemuprate[2] < 9)
                         {
                             showGuide(1);
                             return;

@@ -405,7 +405,7 @@ public class Itemup : MonoBehaviour
 		// This must match the check in toUpItemAll exactly, or a player could pass the check and
 		// still go negative.
 		GameManager.gold -= this.infos[i].gold * (9 - GameManager.itemuprate[i]) * 80 / 100;
-		PlayerPrefs.SetInt("gold" + i, GameManager.gold);
+		PlayerPrefs.SetInt("gold", GameManager.gold);
 		// Keep the old rate before it is overwritten, so the achievement is credited with the
 		// number of levels actually gained, e.g. 9 - 4 = 5.
 		int num = GameManager.itemuprate[i];
@@ -435,7 +435,7 @@ public class Itemup : MonoBehaviour
 	public void toUpItemSuc(int i)
 	{
 		GameManager.gold -= this.infos[i].gold;
-		PlayerPrefs.SetInt("gold" + i, GameManager.gold);
+		PlayerPrefs.SetInt("gold", GameManager.gold);
 		GameManager.itemuprate[i]++;
 		if (GameManager.itemuprate[i] == 9)
 		{

@@ -2306,8 +2306,6 @@ public class JellysData : MonoBehaviour
 		{
 			Achievement2.addcondition(7, 1, false);
 		}
-		// Groups of 20 or more also land in this branch, so the 20-or-more check below only runs
-		// if it is reordered.
 		if (allSameJelly.Count >= 15)
 		{
 			if (getShootJStayPos != Vector3.zero)
@@ -2318,7 +2316,7 @@ public class JellysData : MonoBehaviour
 			}
 			Achievement2.addcondition(3, 1, false);
 		}
-		else if (allSameJelly.Count >= 20)
+		if (allSameJelly.Count >= 20)
 		{
 			Achievement2.addcondition(4, 1, false);
 		}
@@ -3703,7 +3701,7 @@ public class JellysData : MonoBehaviour
 		{
 			if (isUpdateAllSlideJ)
 			{
-				Achievement2.addcondition(2, allSlideJelly.Count);
+				Achievement2.addcondition(2, allSlideJelly.Count, false);
 				if (allSlideJelly.Count >= 20)
 				{
 					if (getShootJStayPos != Vector3.zero)
@@ -3712,11 +3710,11 @@ public class JellysData : MonoBehaviour
 						MainCamera.instance.startMoveWonderful(0.05f);
 						set_techniqueShootMark("大量掉落", getShootJStayPos);
 					}
-					Achievement2.addcondition(5, 1);
+					Achievement2.addcondition(5, 1, false);
 				}
-				else if (allSlideJelly.Count >= 25)
+				if (allSlideJelly.Count >= 25)
 				{
-					Achievement2.addcondition(6, 1);
+					Achievement2.addcondition(6, 1, false);
 				}
 				for (int i = 0; i < allSlideJelly.Count; i++)
 				{
@@ -3902,7 +3900,7 @@ public class JellysData : MonoBehaviour
 		}
 	}
 
-	private Texture2D getNewDyeing(Jelly.TYPE_ID type, Jelly.TYPE_ID toType)
+	public Texture2D getNewDyeing(Jelly.TYPE_ID type, Jelly.TYPE_ID toType)
 	{
 		string key = string.Empty;
 		switch (toType)
@@ -4010,7 +4008,7 @@ public class JellysData : MonoBehaviour
 			}
 		}
 		if (colorNum >= 5)
-			Achievement2.addcondition(36, 1);//染色帝成就
+			Achievement2.addcondition(36, 1, false);//染色帝成就
 	}
 
 	private void changeCanDyeingJellyMat(ArrayList list, Jelly.TYPE_ID type)

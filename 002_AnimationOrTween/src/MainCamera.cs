@@ -238,9 +238,6 @@ public class MainCamera : MonoBehaviour
                     {
                         newTeaching.instance.showTeaching(70);
                     }
-                    else if (RankData.rank == 8)
-                    {
-                    }
                     else if (RankData.rank == 13)
                     {
                     }

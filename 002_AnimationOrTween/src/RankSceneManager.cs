@@ -199,7 +199,7 @@ public class RankSceneManager : MonoBehaviour
 
 	private Vector3 originalPoint = new Vector3(0f, 0f, -9.14f);
 
-	public void addNotice(string s, float delay)
+	public void addNotice(string s, float delay = 0f)
 	{
 		Transform expr_05 = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
 		expr_05.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;

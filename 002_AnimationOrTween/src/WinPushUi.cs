@@ -42,7 +42,7 @@ public class WinPushUi : MonoBehaviour
 
     public bool isShow()
     {
-        return gameObject.activeSelf;
+        return winPushUi.activeSelf;
     }
 
 
