@@ -59,8 +59,10 @@ public partial class GameManager : MonoBehaviour {
 
 	// The jelly's own default flight speed (Jelly.speed).
 	private const float shootSpeed=20f;
-	// The aim preview starts this far ahead of the shot so the two never touch.
-	private const float simulationAhead=1.2f;
+	// The aim preview flies this far ahead of the shot, so that when it hits and bounces back in
+	// its last frame it cannot reach the shot (1.33 units closing at 40/s in a 1/30 s frame, plus
+	// two radii of 0.3).
+	private const float simulationAhead=2f;
 	private const int powerMax=30;
 
 	void Awake(){
@@ -135,17 +137,10 @@ public partial class GameManager : MonoBehaviour {
 		}
 	}
 
-	//果冻停下（或消失）：交给JellysData，装填下一颗
+	//果冻停下（或消失）：装填下一颗，停下的交给JellysData
 	private void toShootOver(bool isLanded){
 		isFlying=false;
 		Jelly j=m_getShootJelly;
-		if(isLanded){
-			JellysData.instance.addListJelly(j);
-			JellysData.instance.upDateSameJelly(j,true);
-			JellysData.instance.checkRoundShootJ(j);
-			JellysData.instance.cleaningDeyingJellys();
-		}
-		JellysData.instance.changeJellyListTrigger(true);
 		DestroyShootFX();
 		if(m_SimulationJelly!=null){
 			Destroy(m_SimulationJelly.gameObject);
@@ -157,12 +152,19 @@ public partial class GameManager : MonoBehaviour {
 		nextJelly=thirdJelly;
 		nextJelly.gameObject.SetActive(isNextShow);
 		thirdJelly=newShootJelly(getRandomShootType());
-		if(RankData.instance.gamemode==RankData.GameMode.StepMode&&JellysData.instance.isNoSteps()){
-			noStepsDelay=1f;
-		}
 		if(pendingItem!=Jelly.TYPE_ID.NULL){
 			changeShootJelly(pendingItem);
 			pendingItem=Jelly.TYPE_ID.NULL;
+		}
+		if(isLanded){
+			JellysData.instance.addListJelly(j);
+			JellysData.instance.upDateSameJelly(j,true);
+			JellysData.instance.checkRoundShootJ(j);
+			JellysData.instance.cleaningDeyingJellys();
+		}
+		JellysData.instance.changeJellyListTrigger(true);
+		if(RankData.instance.gamemode==RankData.GameMode.StepMode&&JellysData.instance.isNoSteps()){
+			noStepsDelay=1f;
 		}
 		Gun.instance.setTrackballColor(getShootJtype());
 	}
@@ -213,7 +215,7 @@ public partial class GameManager : MonoBehaviour {
 			if(!isCanPlay()){return;}
 			Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 			//点到闹钟
-			if(Physics.Raycast(ray,100,layer_clock)){
+			if(Physics.Raycast(ray,100,layer_clock)&&!newTeaching.instance.isTeaching()){
 				toUseTimeClock(false);
 				return;
 			}
@@ -319,7 +321,8 @@ public partial class GameManager : MonoBehaviour {
 		j.collider.enabled=true;
 		isFlying=true;
 		if(j.m_type==Jelly.TYPE_ID.MagicGrapes_葡萄){
-			//葡萄弧线飞向目标
+			//葡萄弧线飞向目标，碰到的果冻要是触发器
+			JellysData.instance.changeJellyListTrigger(true);
 			j.toShoot(targetpos,shootSpeed);
 		}else{
 			JellysData.instance.changeJellyListTrigger(false);
@@ -392,9 +395,10 @@ public partial class GameManager : MonoBehaviour {
 
 	//把装填的果冻换成道具
 	private void changeShootJelly(Jelly.TYPE_ID type){
+		Jelly j=newShootJelly(type);
+		j.transform.position=Gun.instance.gunmuzzle_pos;
 		Destroy(m_getShootJelly.gameObject);
-		m_getShootJelly=newShootJelly(type);
-		m_getShootJelly.transform.position=Gun.instance.gunmuzzle_pos;
+		m_getShootJelly=j;
 		Gun.instance.setTrackballColor(type);
 	}
 
