@@ -1,11 +1,15 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 /// <summary>
 /// Static half: the save game and the meta-game rules, used from every scene. Everything here is
 /// static, survives scene loads, and is read back from PlayerPrefs by loadGameData.
+/// Instance half: the shooting controller of the level scenes (gamescene*). It starts the level,
+/// keeps the shot queue on the gun, turns the player's press into Gun's shot, launches the shot and
+/// hands it to JellysData once it has landed.
 /// </summary>
-public partial class GameManager : MonoBehaviour {
+public class GameManager : MonoBehaviour {
 
 	//平台开关：安卓版，支付走计费插件
 	public const bool PLATFORM_ANDROID=true;
@@ -356,5 +360,551 @@ public partial class GameManager : MonoBehaviour {
 	public static void addExhaustion_num(){
 		exhaustion_num++;
 		PlayerPrefs.SetInt("exhaustion_num",exhaustion_num);
+	}
+
+	// ---- Instance half: the shooting controller of the level scenes (gamescene*). ----
+
+
+	public static GameManager instance;
+
+	//最后一击的特效，挂在飞行中的果冻上
+	public Transform trans_lastShootFX;
+	//第三颗果冻的显示位置（魔法水晶解锁后）
+	public Transform trans_thirdJellyPos;
+	//闹钟的层
+	public LayerMask layer_clock;
+
+	[HideInInspector]
+	public Vector3 targetpos;
+	[HideInInspector]
+	public int score;
+	[HideInInspector]
+	public int combo;
+	[HideInInspector]
+	public int powerNum;
+	[HideInInspector]
+	public bool isGameWin;
+	[HideInInspector]
+	public bool isHaveBackTime;
+	[HideInInspector]
+	public bool isShooted;
+	[HideInInspector]
+	public int shootnum;
+	[HideInInspector]
+	public int tookingGold;
+	[HideInInspector]
+	public int tookingGold2;
+	[HideInInspector]
+	public Jelly m_getShootJelly;
+	[HideInInspector]
+	public Jelly m_SimulationJelly;
+
+	//队列：下一颗和第三颗
+	private Jelly nextJelly;
+	private Jelly thirdJelly;
+	private bool isNextShow=true;
+	private bool isInit=false;
+	private bool isFlying=false;
+	private bool isAimPress=false;
+	private Transform lastShootFX;
+	//道具在果冻飞行时使用，装填时再变
+	private Jelly.TYPE_ID pendingItem=Jelly.TYPE_ID.NULL;
+	//上一步的队列，时间倒流时还原
+	private Jelly.TYPE_ID[] lastQueue;
+	//步数用完后等消除结束再判断
+	private float noStepsDelay=-1;
+
+	// The jelly's own default flight speed (Jelly.speed).
+	private const float shootSpeed=20f;
+	// The aim preview flies this far ahead of the shot, so that when it hits and bounces back in
+	// its last frame it cannot reach the shot (1.33 units closing at 40/s in a 1/30 s frame, plus
+	// two radii of 0.3).
+	private const float simulationAhead=2f;
+	private const int powerMax=30;
+
+	void Awake(){
+		instance=this;
+		targetpos=Vector3.zero;
+	}
+
+	void Update(){
+		if(!isInit){
+			initLevel();
+		}
+		updateShootJelly();
+		JellysData.instance.updateJellysData();
+		updateItemTrigger();
+		updateInput();
+		updateNoSteps();
+	}
+
+	//开始关卡：金币果冻已拿过的变成气泡，然后生成果冻和发射队列
+	private void initLevel(){
+		isInit=true;
+		tookingGold=tookGoldNum[RankData.rank];
+		tookingGold2=0;
+		JellysData.instance.initJellysData();
+		m_getShootJelly=newShootJelly(getRandomShootType());
+		nextJelly=newShootJelly(getRandomShootType());
+		thirdJelly=newShootJelly(getRandomShootType());
+		setNextJellyShow(isNextShow);
+	}
+
+	private Jelly.TYPE_ID getRandomShootType(){
+		Jelly.TYPE_ID[] types=RankData.instance.m_关卡数[RankData.rank].m_射击球;
+		return types[UnityEngine.Random.Range(0,types.Length)];
+	}
+
+	//生成一颗待发射的果冻：静止、无碰撞，直到发射
+	private Jelly newShootJelly(Jelly.TYPE_ID type){
+		Transform t=(Transform)Instantiate(JellysData.instance.FindJelly(type),Gun.instance.gunmuzzle_nextpos,Quaternion.identity);
+		Jelly j=t.GetComponent<Jelly>();
+		j.m_state=Jelly.State.BESHOOT;
+		j.rigidbody.isKinematic=true;
+		j.rigidbody.useGravity=false;
+		j.collider.enabled=false;
+		return j;
+	}
+
+	//队列跟着枪走；检查飞行中的果冻是否结束
+	private void updateShootJelly(){
+		if(isFlying){
+			Jelly j=m_getShootJelly;
+			if(j==null){
+				toShootOver(false);
+			}else if(j.m_state==Jelly.State.STOP){
+				toShootOver(true);
+			}else if(j.m_state==Jelly.State.SHOOTMOVE&&j.m_type!=Jelly.TYPE_ID.MagicGrapes_葡萄){
+				// rows that came in during the flight must be solid too
+				JellysData.instance.changeJellyListTrigger(false);
+			}
+		}
+		if(m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT){
+			m_getShootJelly.transform.position=Gun.instance.gunmuzzle_pos;
+		}
+		if(nextJelly!=null){
+			nextJelly.transform.position=Gun.instance.gunmuzzle_nextpos;
+		}
+		if(thirdJelly!=null){
+			thirdJelly.transform.position=trans_thirdJellyPos.position;
+			bool isthird=isNextShow&&isUpGun[2];
+			if(thirdJelly.gameObject.activeSelf!=isthird){
+				thirdJelly.gameObject.SetActive(isthird);
+			}
+		}
+	}
+
+	//果冻停下（或消失）：装填下一颗，停下的交给JellysData
+	private void toShootOver(bool isLanded){
+		isFlying=false;
+		Jelly j=m_getShootJelly;
+		DestroyShootFX();
+		if(m_SimulationJelly!=null){
+			Destroy(m_SimulationJelly.gameObject);
+		}
+		m_SimulationJelly=null;
+		//下一颗
+		m_getShootJelly=nextJelly;
+		m_getShootJelly.gameObject.SetActive(true);
+		nextJelly=thirdJelly;
+		nextJelly.gameObject.SetActive(isNextShow);
+		thirdJelly=newShootJelly(getRandomShootType());
+		if(pendingItem!=Jelly.TYPE_ID.NULL){
+			changeShootJelly(pendingItem);
+			pendingItem=Jelly.TYPE_ID.NULL;
+		}
+		if(isLanded){
+			JellysData.instance.addListJelly(j);
+			JellysData.instance.upDateSameJelly(j,true);
+			JellysData.instance.checkRoundShootJ(j);
+			JellysData.instance.cleaningDeyingJellys();
+		}
+		JellysData.instance.changeJellyListTrigger(true);
+		if(RankData.instance.gamemode==RankData.GameMode.StepMode&&JellysData.instance.isNoSteps()){
+			noStepsDelay=1f;
+		}
+		Gun.instance.setTrackballColor(getShootJtype());
+	}
+
+	//步数用完：复活或失败（糖果没有了）
+	private void updateNoSteps(){
+		if(noStepsDelay<0){return;}
+		noStepsDelay-=Time.deltaTime;
+		if(noStepsDelay>=0){return;}
+		if(!JellysData.instance.isNoSteps()||isGameWin||JellysData.instance.isClearStepMode()
+		   ||WinInterface.instance.isShow()||loseInterface.instance.isShow()||fuhuoInterface.instance.isShow()){
+			return;
+		}
+		if(RankData.isMasterRank()){
+			loseInterface.instance.toShowLoseInterface(0);
+		}else if(fuHuoDrugNum==0&&isFirstfuhuo){
+			fuhuoInterface.instance.toShow(0);
+		}else if(fuHuoDrugNum==0&&itemnum_flame+itemnum_lb+itemnum_magic<=6&&TUISONG_FUHUO){
+			ScriptForEgame.fuhuoid=0;
+			PushUi.instance.toShow(3);
+		}else if(fuHuoDrugNum==0&&gold<1000&&TUISONG_FUHUO){
+			ScriptForEgame.fuhuoid=0;
+			PushUi.instance.toShow(2);
+		}else{
+			fuhuoInterface.instance.toShow(0);
+		}
+	}
+
+	//玩家操作：按下瞄准，抬起发射（教学中只能瞄准）
+	private bool isCanPlay(){
+		return MainCamera.instance.isBeginOver()&&
+			!GamePause.instance.isPause()&&
+			!Loading.instance.isShow()&&
+			!Taskinshop.instance.isShow()&&
+			!GameShop.instance.isShow()&&
+			!Itemup.instance.isShow()&&
+			!WinInterface.instance.isShow()&&
+			!loseInterface.instance.isShow()&&
+			!fuhuoInterface.instance.isShow()&&
+			!PushUi.instance.isShow()&&
+			BackTimeClock.instance.isOver()&&
+			!isGameWin;
+	}
+
+	private void updateInput(){
+		if(Input.GetMouseButtonDown(0)){
+			isAimPress=false;
+			if(!isCanPlay()){return;}
+			Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
+			//点到闹钟
+			if(Physics.Raycast(ray,100,layer_clock)&&!newTeaching.instance.isTeaching()){
+				toUseTimeClock(false);
+				return;
+			}
+			//点到道具栏的交给GameUi
+			int itemlayers=GameUi.instance.layer_flame|GameUi.instance.layer_lb|GameUi.instance.layer_magic|GameUi.instance.layer_thirdbu;
+			if(Physics.Raycast(ray,100,itemlayers)){
+				return;
+			}
+			isAimPress=true;
+		}
+		if(!isAimPress){return;}
+		if(!isCanPlay()){
+			isAimPress=false;
+			return;
+		}
+		if(Input.GetMouseButton(0)){
+			getGunShootDirection();
+		}else if(Input.GetMouseButtonUp(0)){
+			isAimPress=false;
+			if(newTeaching.instance.isTeaching()){return;}
+			if(RankData.instance.gamemode==RankData.GameMode.StepMode&&JellysData.instance.isNoSteps()){return;}
+			Gun.instance.toSetGunShoot();
+		}
+	}
+
+	//GameUi点中的道具
+	private void updateItemTrigger(){
+		if(GameUi.instance.isTriggerItem_fire){
+			GameUi.instance.isTriggerItem_fire=false;
+			toUseItemFlame(false);
+		}
+		if(GameUi.instance.isTriggerItem_light){
+			GameUi.instance.isTriggerItem_light=false;
+			toUseItemLb(false);
+		}
+		if(GameUi.instance.isTriggerItem_magic){
+			GameUi.instance.isTriggerItem_magic=false;
+			toUseItemMagic(false);
+		}
+	}
+
+	//==========================瞄准
+	public Vector3 getShootPos(){
+		return targetpos;
+	}
+
+	//瞄准手指所在的地面点
+	public Vector3 getGunShootDirection(){
+		Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
+		if(ray.direction.y!=0){
+			float t=-ray.origin.y/ray.direction.y;
+			if(t>0){
+				targetpos=ray.GetPoint(t);
+			}
+		}
+		return getShootDir();
+	}
+
+	public Vector3 getGunShootDirection(Vector3 target){
+		targetpos=target;
+		return getShootDir();
+	}
+
+	//从枪口到目标的平面方向
+	private Vector3 getShootDir(){
+		Vector3 dir=targetpos-Gun.instance.gunmuzzle_pos;
+		dir.y=0;
+		if(dir.sqrMagnitude==0){
+			return new Vector3(0,0,-1);
+		}
+		return dir.normalized;
+	}
+
+	public void roundJellytoGun(Gun gun,float deg){
+		if(m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT){
+			m_getShootJelly.transform.RotateAround(gun.transform.position,Vector3.up,deg);
+		}
+	}
+
+	//==========================发射
+	public Jelly getShootJelly(){
+		return m_getShootJelly;
+	}
+
+	public Jelly.TYPE_ID getShootJtype(){
+		return m_getShootJelly.m_type;
+	}
+
+	public void toShootJelly(){
+		if(m_getShootJelly==null||m_getShootJelly.m_state!=Jelly.State.BESHOOT){return;}
+		//存档，供时间倒流
+		JellysData.instance.saveLastJellyList();
+		lastQueue=new Jelly.TYPE_ID[]{m_getShootJelly.m_type,nextJelly.m_type,thirdJelly.m_type};
+		isHaveBackTime=true;
+		shootnum++;
+		isShooted=true;
+		if(RankData.instance.gamemode==RankData.GameMode.StepMode){
+			JellysData.instance.updateSteps(-1);
+		}
+		Jelly j=m_getShootJelly;
+		Vector3 dir=getShootDir();
+		j.transform.position=Gun.instance.gunmuzzle_pos;
+		j.collider.enabled=true;
+		isFlying=true;
+		if(j.m_type==Jelly.TYPE_ID.MagicGrapes_葡萄){
+			//葡萄弧线飞向目标，碰到的果冻要是触发器
+			JellysData.instance.changeJellyListTrigger(true);
+			j.toShoot(targetpos,shootSpeed);
+		}else{
+			JellysData.instance.changeJellyListTrigger(false);
+			j.collider.isTrigger=false;
+			j.rigidbody.isKinematic=false;
+			j.rigidbody.useGravity=false;
+			j.toAddForceAtPosition(dir*shootSpeed*j.rigidbody.mass,ForceMode.Impulse);
+			toShootSimulation(j,dir);
+		}
+		JellysData.instance.snailToMove();
+	}
+
+	//看不见的预判弹，和发射的果冻同向同速
+	private void toShootSimulation(Jelly j,Vector3 dir){
+		Transform simt=JellysData.instance.FindJelly(Jelly.TYPE_ID.Simulation);
+		if(simt==null){return;}
+		Transform t=(Transform)Instantiate(simt,j.transform.position+dir*simulationAhead,Quaternion.identity);
+		Jelly sim=t.GetComponent<Jelly>();
+		sim.m_state=Jelly.State.BESHOOT;
+		sim.rigidbody.isKinematic=false;
+		sim.rigidbody.useGravity=false;
+		sim.toAddForceAtPosition(dir*shootSpeed*sim.rigidbody.mass,ForceMode.Impulse);
+		m_SimulationJelly=sim;
+	}
+
+	//教学：自动瞄准最近的同色果冻发射
+	public void toAiShootJelly(){
+		if(m_getShootJelly==null||m_getShootJelly.m_state!=Jelly.State.BESHOOT){return;}
+		Jelly target=null;
+		Jelly anyj=null;
+		foreach(Jelly j in JellysData.instance.m_jellyList){
+			if(j==null||j.m_type==Jelly.TYPE_ID.Obstacle){continue;}
+			if(anyj==null||j.transform.position.z>anyj.transform.position.z){
+				anyj=j;
+			}
+			if(j.m_type==m_getShootJelly.m_type&&(target==null||j.transform.position.z>target.transform.position.z)){
+				target=j;
+			}
+		}
+		if(target==null){
+			target=anyj;
+		}
+		if(target!=null){
+			getGunShootDirection(target.transform.position);
+		}
+		Gun.instance.toSetGunShoot();
+	}
+
+	//==========================队列
+	public void setNextJellyShow(bool isShow){
+		isNextShow=isShow;
+		if(nextJelly!=null){
+			nextJelly.gameObject.SetActive(isShow);
+		}
+		if(thirdJelly!=null){
+			thirdJelly.gameObject.SetActive(isShow&&isUpGun[2]);
+		}
+	}
+
+	//交换当前和下一颗
+	public void changeJellyColor(){
+		if(m_getShootJelly==null||m_getShootJelly.m_state!=Jelly.State.BESHOOT){return;}
+		Jelly temp=m_getShootJelly;
+		m_getShootJelly=nextJelly;
+		nextJelly=temp;
+		m_getShootJelly.gameObject.SetActive(true);
+		nextJelly.gameObject.SetActive(isNextShow);
+		Gun.instance.setTrackballColor(getShootJtype());
+	}
+
+	//把装填的果冻换成道具
+	private void changeShootJelly(Jelly.TYPE_ID type){
+		Jelly j=newShootJelly(type);
+		j.transform.position=Gun.instance.gunmuzzle_pos;
+		Destroy(m_getShootJelly.gameObject);
+		m_getShootJelly=j;
+		Gun.instance.setTrackballColor(type);
+	}
+
+	// Level data types are built as they are.
+	public Jelly.TYPE_ID getNewType(Jelly.TYPE_ID t){
+		return t;
+	}
+
+	//颜色对应的星星果冻
+	public Jelly.TYPE_ID getNewS_JellyType(Jelly.TYPE_ID t){
+		switch(t){
+		case Jelly.TYPE_ID.RED:
+			return Jelly.TYPE_ID.S_Red;
+		case Jelly.TYPE_ID.BLUE:
+			return Jelly.TYPE_ID.S_Blue;
+		case Jelly.TYPE_ID.YELLOW:
+			return Jelly.TYPE_ID.S_Yellow;
+		case Jelly.TYPE_ID.GREEN:
+			return Jelly.TYPE_ID.S_Green;
+		case Jelly.TYPE_ID.WHITE:
+			return Jelly.TYPE_ID.S_White;
+		case Jelly.TYPE_ID.BROWN:
+			return Jelly.TYPE_ID.S_Brown;
+		case Jelly.TYPE_ID.PURPLE:
+			return Jelly.TYPE_ID.S_Purple;
+		}
+		return Jelly.TYPE_ID.NULL;
+	}
+
+	//==========================分数、能量
+	public void addScore(int n){
+		score+=n;
+	}
+
+	public void addPowerNum(){
+		if(powerNum<powerMax){
+			powerNum++;
+		}
+	}
+
+	public bool isPowerMax(){
+		return powerNum>=powerMax;
+	}
+
+	//==========================特效
+	public void addLastShootFX(){
+		if(lastShootFX!=null||m_getShootJelly==null||m_getShootJelly.m_state!=Jelly.State.SHOOTMOVE){return;}
+		lastShootFX=(Transform)Instantiate(trans_lastShootFX,m_getShootJelly.transform.position,Quaternion.identity);
+		lastShootFX.parent=m_getShootJelly.transform;
+	}
+
+	public void DestroyShootFX(){
+		if(lastShootFX!=null){
+			Destroy(lastShootFX.gameObject);
+		}
+		lastShootFX=null;
+	}
+
+	//==========================道具
+	//付款：先用库存，再用金币，不够就弹快速购买
+	private bool payItem(int id,string instruction){
+		switch(id){
+		case 0:
+			if(itemnum_lb>0){
+				itemnum_lb--;
+				PlayerPrefs.SetInt("itemnum_lb",itemnum_lb);
+				return true;
+			}
+			break;
+		case 1:
+			if(itemnum_flame>0){
+				itemnum_flame--;
+				PlayerPrefs.SetInt("itemnum_flame",itemnum_flame);
+				return true;
+			}
+			break;
+		case 2:
+			if(itemnum_magic>0){
+				itemnum_magic--;
+				PlayerPrefs.SetInt("itemnum_magic",itemnum_magic);
+				return true;
+			}
+			break;
+		case 3:
+			if(timeclocknum>0){
+				timeclocknum--;
+				PlayerPrefs.SetInt("timeclocknum",timeclocknum);
+				return true;
+			}
+			break;
+		}
+		if(gold>=itemusegold[id]){
+			gold-=itemusegold[id];
+			PlayerPrefs.SetInt("gold",gold);
+			return true;
+		}
+		Taskinshop.instance.toShow("当前金币不足，是否购买19元超值包获取2400金币？",instruction,id,itemusegold[id]);
+		return false;
+	}
+
+	private void toUseItem(Jelly.TYPE_ID type,int id,string instruction,bool isTeach){
+		if(m_getShootJelly==null){return;}
+		//已经装着这个道具了
+		if(pendingItem==type||(m_getShootJelly.m_state==Jelly.State.BESHOOT&&m_getShootJelly.m_type==type)){return;}
+		if(!isTeach&&!payItem(id,instruction)){return;}
+		if(m_getShootJelly.m_state==Jelly.State.BESHOOT){
+			changeShootJelly(type);
+		}else{
+			pendingItem=type;
+		}
+	}
+
+	public void toUseItemLb(bool isTeach){
+		toUseItem(Jelly.TYPE_ID.Lightning_闪电豆,0,"itemlb",isTeach);
+	}
+
+	public void toUseItemFlame(bool isTeach){
+		toUseItem(Jelly.TYPE_ID.Flame_火焰果,1,"itemflame",isTeach);
+	}
+
+	public void toUseItemMagic(bool isTeach){
+		toUseItem(Jelly.TYPE_ID.MagicGrapes_葡萄,2,"itemmagic",isTeach);
+	}
+
+	//==========================时间倒流
+	public bool isCanBackTime(){
+		return isHaveBackTime&&m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT&&!isGameWin;
+	}
+
+	public void toUseTimeClock(bool isTeach){
+		if(!isCanBackTime()||!BackTimeClock.instance.isOver()){return;}
+		if(!isTeach&&!payItem(3,"timeclock")){return;}
+		BackTimeClock.instance.startClock();
+	}
+
+	//闹钟动画结束：还原上一步的果冻和发射队列
+	public void backLastStep(){
+		JellysData.instance.backJellyList();
+		if(lastQueue!=null){
+			Destroy(m_getShootJelly.gameObject);
+			Destroy(nextJelly.gameObject);
+			Destroy(thirdJelly.gameObject);
+			m_getShootJelly=newShootJelly(lastQueue[0]);
+			nextJelly=newShootJelly(lastQueue[1]);
+			thirdJelly=newShootJelly(lastQueue[2]);
+			setNextJellyShow(isNextShow);
+			Gun.instance.setTrackballColor(getShootJtype());
+			lastQueue=null;
+		}
+		isHaveBackTime=false;
 	}
 }
