@@ -271,7 +271,7 @@ public class Callback : MonoBehaviour
 				GameManager.timeclocknum = GameManager.timeclocknum +5;
 				PlayerPrefs.SetInt("timeclocknum",GameManager.timeclocknum);
 				GameManager.fuHuoDrugNum += 6;
-				PlayerPrefs.SetInt("fuHuoDrugNum",GameManager.fuHuoDrugNum);
+				PlayerPrefs.SetInt("strengthMax",GameManager.strengthMax);
 
 				GameUi.instance.addNotice("破坏球x3",1.5f);
 				GameUi.instance.addNotice("火焰果x3",3);
