@@ -562,6 +562,7 @@ public class GameManager : MonoBehaviour {
 			!loseInterface.instance.isShow()&&
 			!fuhuoInterface.instance.isShow()&&
 			!PushUi.instance.isShow()&&
+			!GameUi.instance.isLocked()&&
 			BackTimeClock.instance.isOver()&&
 			!isGameWin;
 	}

@@ -777,12 +777,9 @@ public class GameUi : MonoBehaviour
         // The displayed score chases the real score at a speed proportional to the gap: rate is
         // the gap divided by 100, and the step is rate×1000 units per second, which works out to
         // ten times the gap per second. For example, a gap of 500 at 0.02 s per frame gives a step
-        // of 100. The rate is only 0 once the two are equal, so the fallback of 1 just keeps the
-        // call well-formed.
+        // of 100. The step is at least 1, so the cast to int can't hold the label short of the score.
         float rate = Mathf.Abs(GameManager.instance.score - tempscore) / 100f;
-        // The cast to int truncates, so the last fraction of a point can lag for a frame before
-        // the label lands on the exact score.
-        tempscore = (int)Mathf.MoveTowards(tempscore, GameManager.instance.score, (rate == 0 ? 1 : rate) * 1000 * Time.deltaTime);
+        tempscore = (int)Mathf.MoveTowards(tempscore, GameManager.instance.score, Mathf.Max(rate * 1000 * Time.deltaTime, 1));
         ui.text = "" + tempscore;
 
         upDateFX();

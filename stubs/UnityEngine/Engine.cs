@@ -305,7 +305,7 @@ namespace UnityEngine {
 					if(typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					object v = f.GetValue(src);
 					// collections other than arrays and List<> are not serialized by Unity: the copy keeps its own
-					if(v is IEnumerable && !(v is string) && !(v is Array) && !(v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))) continue;
+					if(v is IEnumerable && !(v is string) && !(v is Object) && !(v is Array) && !(v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))) continue;
 					f.SetValue(dst, remap(v, map));
 				}
 			}

@@ -1,0 +1,452 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+
+	// G1–G8 (scenes gamescene*) on the shipped levels, and the rules they rest on. GameManager drives
+	// the level; the test only builds the scene (LevelScene), presses the mouse and runs frames.
+	public class LevelTests {
+
+		const string A=LevelScene.anchor+"/";
+		static readonly Vector3 behind=new Vector3(0,0,5.5f);
+		static GameManager gm { get { return GameManager.instance; } }
+		static JellysData jd { get { return JellysData.instance; } }
+		static Jelly loaded { get { return gm.m_getShootJelly; } }
+
+		// A fresh save with every tutorial seen, then the level through its intro.
+		static void save(){
+			UnityEngine.Random.seed=7;
+			PlayerPrefs.DeleteAll();
+			GameManager.loadGameData();
+			Achievement2.initXmlAchievementData();
+			for(int i=0;i<GameManager.teachingMark.Length;i++){
+				GameManager.teachingMark[i]=true;
+			}
+		}
+		static void open(int rank){
+			Engine.reset();
+			LevelScene.build(rank);
+			for(int i=0;i<600&&(MainCamera.instance==null||!MainCamera.instance.isBeginOver());i++){
+				Engine.frame();
+			}
+		}
+		static void play(int rank){ save(); open(rank); }
+
+		// The player's press and release on the screen point of a world point.
+		static void press(Vector3 world){
+			Vector3 s=Camera.main.WorldToScreenPoint(world);
+			Input.setMouse(s,true);
+			Engine.frame();
+			Input.setMouse(s,false);
+			Engine.frame();
+		}
+		static void shoot(Vector3 at){
+			press(at);
+			Engine.frames(60);
+		}
+		static void tap(string path){ press(Scene.obj(path).transform.position); }
+		// Throws shots away behind the gun until the loaded one has the wanted colour.
+		static void load(Jelly.TYPE_ID t){
+			for(int i=0;i<30&&loaded.m_type!=t;i++){
+				shoot(behind);
+			}
+			Assert.Equal(t,loaded.m_type);
+		}
+
+		static Jelly[] board { get { return jd.m_jellyList.Cast<Jelly>().Where(j=>j!=null&&j.m_type!=Jelly.TYPE_ID.Obstacle).ToArray(); } }
+		static int count(Jelly.TYPE_ID t){ return board.Count(j=>j.m_type==t); }
+		static Jelly[] front(){
+			float z=board.Max(j=>j.transform.position.z);
+			return board.Where(j=>j.transform.position.z>z-0.1f).OrderBy(j=>j.transform.position.x).ToArray();
+		}
+		// Two neighbours of the front row, of colour t or (other) of any colour but t.
+		static Jelly[] pair(Jelly.TYPE_ID t,bool other=false){
+			Jelly[] f=front();
+			for(int i=0;i+1<f.Length;i++){
+				if(f[i].m_type==f[i+1].m_type&&(f[i].m_type==t)!=other&&f[i].m_type!=Jelly.TYPE_ID.Clearance_桃子){
+					return new[]{f[i],f[i+1]};
+				}
+			}
+			return null;
+		}
+		static Vector3 mid(Jelly[] p){ return (p[0].transform.position+p[1].transform.position)/2; }
+		static Jelly nearest(Jelly.TYPE_ID t,Vector3 p){ return board.Where(j=>j.m_type==t).OrderBy(j=>Vector3.Distance(j.transform.position,p)).First(); }
+		static string text(string path){ return Scene.obj(A+path).GetComponent<UILabel>().text; }
+
+		// A test level written to Resources as the game reads levels: rows left to right from the
+		// hidden anchor row, '.' empty, R/B a colour; red shots only.
+		static string writeLevel(int rank,params string[] rows){
+			string xml="<ROOT>\n";
+			foreach(string r in rows){
+				char[] c=r.PadRight(9,'.').Substring(0,r.Length).Reverse().ToArray();
+				xml+="<jellys";
+				for(int i=0;i<9;i++){
+					string n=i<c.Length ? (c[i]=='R' ? "RED" : c[i]=='B' ? "BLUE" : "NULL") : "NULL";
+					xml+=" jellyname"+(i+1)+"=\""+n+"\"";
+				}
+				xml+="/>\n";
+			}
+			xml+="<shootjellys shootjelly=\"RED\"/><randomjellys randomjellyname=\"RED\"/><showline line=\""+(rows.Length-1)+"\"/>"
+				+"<maxstarscore score=\"3000\"/><sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\"/>"
+				+"<stargold stargold=\"1\"/><stargold stargold=\"99\"/><steps step=\"30\"/></ROOT>";
+			string file=Path.Combine(Resources.folder,"RankData/GeneralData/rank"+(rank+1)+".xml");
+			File.WriteAllText(file,xml);
+			return file;
+		}
+		static bool achieved(int type){
+			int i=Array.FindIndex(Achievement2.achiInfos,a=>a.type==type);
+			return Achievement2.achiInfos[i].isached;
+		}
+
+		// G1 -------------------------------------------------------------------------------------
+
+		// The HUD stays hidden and presses do nothing while the camera flies in and 3-2-1-GO
+		// counts; then the HUD comes back, the camera is home and the level's tutorial opens.
+		[Fact]
+		public void introCountsDownThenOpensPlayAndTheLevelsTutorial(){
+			save();
+			GameManager.teachingMark[67]=false;
+			Engine.reset();
+			LevelScene.build(0);
+			Engine.frames(10);
+			Vector3 home=new Vector3(0,12,-0.5f);
+			Assert.False(GameUi.instance.isShow());
+			Assert.NotEqual(home,Camera.main.transform.position);
+			press(new Vector3(0,0,-2));
+			Engine.frames(60);
+			Assert.Equal(0,gm.shootnum);
+			Engine.seconds(4);
+			Assert.True(MainCamera.instance.isBeginOver());
+			Assert.True(GameBegin.instance.isOver());
+			Assert.True(GameUi.instance.isShow());
+			Assert.Equal(home,Camera.main.transform.position);
+			Assert.Equal(2,Scene.obj(A+"gamebegin").GetComponent<AudioSource>().played.Count);
+			Assert.True(newTeaching.instance.isTeaching());
+			Assert.Equal(67,newTeaching.showTeachingIndex);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G2 -------------------------------------------------------------------------------------
+
+		// A red shot into a red pair clears the three, scores, and counts a step; a second match
+		// in a row makes a combo of 2.
+		[Fact]
+		public void shotsMatchThreeScoreAndCombo(){
+			play(0);
+			load(Jelly.TYPE_ID.RED);
+			Jelly[] p=pair(Jelly.TYPE_ID.RED);
+			int reds=count(Jelly.TYPE_ID.RED);
+			shoot(mid(p));
+			Assert.True(p[0]==null&&p[1]==null);
+			Assert.Equal(reds-2,count(Jelly.TYPE_ID.RED));
+			Assert.Equal(1,gm.combo);
+			int score=gm.score;
+			Assert.True(score>0);
+			load(Jelly.TYPE_ID.RED);
+			p=pair(Jelly.TYPE_ID.RED);
+			shoot(mid(p));
+			Assert.True(p[0]==null&&p[1]==null);
+			Assert.Equal(2,gm.combo);
+			Assert.True(gm.score>score);
+			Engine.seconds(2);
+			// Fails on a game fault: GameUi.cs:785 steps the label by gap/100*1000*dt and casts to int,
+			// so once the gap is under 6 points (at 60 fps) the step truncates to 0 and it stops short.
+			Assert.Equal(""+gm.score,text("gameui/score"));
+			Assert.Equal(25-gm.shootnum,jd.gameSteps);
+			Assert.Equal(""+jd.gameSteps,text("gameui/steps"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Rules: the shot sticks; a group of two stays, a group of three pops, and what then hangs
+		// from nothing falls (28 here, counting the 20+ and the 25+ slide achievements).
+		[Fact]
+		public void twoStayThreePopAndWhatHangsFreeFalls(){
+			save();
+			string file=writeLevel(15,
+				"RRRRRRRRR",
+				".....RRB",
+				"BBBBBB..B",
+				"BBBBB..B",
+				"BBBBB...B",
+				"BBBB...B",
+				"BBBB....B",
+				"BBBB...R");
+			try {
+				open(15);
+				int n=board.Length;
+				Jelly single=front().Last();
+				Assert.Equal(Jelly.TYPE_ID.RED,single.m_type);
+				shoot(single.transform.position);
+				Assert.Equal(n+1,board.Length);
+				Jelly stuck=board.OrderBy(j=>j.transform.position.z).Last();
+				Assert.Equal(Jelly.TYPE_ID.RED,stuck.m_type);
+				Assert.InRange(Vector3.Distance(stuck.transform.position,single.transform.position),LevelScene.spacing-0.01f,LevelScene.spacing+0.1f);
+
+				Jelly[] hold=board.Where(j=>j.m_type==Jelly.TYPE_ID.RED&&j.transform.position.z<-4).ToArray();
+				Jelly[] hanging=board.Where(j=>j.m_type==Jelly.TYPE_ID.BLUE&&j.transform.position.x<1).ToArray();
+				Assert.Equal(2,hold.Length);
+				Assert.Equal(28,hanging.Length);
+				shoot(mid(hold)+new Vector3(0,0,LevelScene.spacing));
+				Assert.True(hold[0]==null&&hold[1]==null);
+				Assert.All(hanging,j=>Assert.True(j==null||j.m_state==Jelly.State.SLIDE&&j.rigidbody.useGravity));
+				Assert.DoesNotContain(board,j=>hanging.Contains(j));
+				Assert.True(achieved(5));
+				Assert.True(achieved(6));
+				Assert.Empty(Engine.exceptions);
+			} finally {
+				File.Delete(file);
+			}
+		}
+
+		// A pop of 20 or more counts "15+" and "20+" alike.
+		[Fact]
+		public void aPopOfTwentyCountsBothBigGroupAchievements(){
+			save();
+			string file=writeLevel(16,"RRRRRRRRR","RRRRRRRR","RRRRRRRRR","RRRRRRRR","RRRRRRRRR");
+			try {
+				open(16);
+				Jelly[] all=board;
+				Assert.Equal(34,all.Length);
+				shoot(front()[3].transform.position);
+				Engine.seconds(1);
+				Assert.All(all,j=>Assert.True(j==null));
+				Assert.True(achieved(3));
+				Assert.True(achieved(4));
+				Assert.Empty(Engine.exceptions);
+			} finally {
+				File.Delete(file);
+			}
+		}
+
+		// G3 -------------------------------------------------------------------------------------
+
+		// Each shipped scene's obstacle is made from the level data and does its part: the snow
+		// clouds come a row nearer after a shot that clears nothing, a lightning bean knocks the
+		// factory jet out, the rainbow black hole pulls a passing shot, the jungle snail crawls
+		// after each shot.
+		[Fact]
+		public void sceneObstaclesAreCreatedAndAct(){
+			play(1);
+			Transform clouds=((Ice_Clouds)UnityEngine.Object.FindObjectOfType(typeof(Ice_Clouds))).transform;
+			float z=clouds.position.z;
+			Jelly.TYPE_ID c=loaded.m_type;
+			shoot(mid(pair(c,true)));
+			Engine.seconds(1);
+			Assert.Equal(z+0.6f,clouds.position.z,2);
+
+			play(3);
+			Jetpipe jet=(Jetpipe)UnityEngine.Object.FindObjectOfType(typeof(Jetpipe));
+			Assert.Equal(new Vector3(3.5f,-0.4f,1.5f),jet.transform.position);
+			GameManager.itemnum_lb=1;
+			tap("GameUi/Item_Lb");
+			Assert.Equal(Jelly.TYPE_ID.Lightning_闪电豆,loaded.m_type);
+			press(new Vector3(3f,0,1.5f));
+			Engine.frames(20);
+			Assert.False(jet.transform.Find("jet").gameObject.activeSelf);
+			Assert.Equal(1,PlayerPrefs.GetInt("frequency_sceneObstacle"));
+
+			play(4);
+			Magnetic hole=(Magnetic)UnityEngine.Object.FindObjectOfType(typeof(Magnetic));
+			for(int i=0;i<900&&hole.transform.localScale.x<1;i++){
+				Engine.frame();
+			}
+			Jelly shot=loaded;
+			press(new Vector3(0,0,-2));
+			Engine.frames(15);
+			Assert.Equal(Jelly.State.SHOOTMOVE,shot.m_state);
+			Assert.True(shot.rigidbody.velocity.x>0.5f);
+
+			play(13);
+			Transform snail=((Snail)UnityEngine.Object.FindObjectOfType(typeof(Snail))).transform;
+			Assert.Equal(new Vector3(1.8f,0,0.75f),snail.position);
+			shoot(behind);
+			Assert.Equal(1.3f,snail.position.x,1);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G4 -------------------------------------------------------------------------------------
+
+		// Level 1 (two peaches): a yellow match opens the first peach, a shot takes it, a flame
+		// fruit burns the second.
+		static void winLevel1(){
+			play(0);
+			GameManager.strength=3;
+			GameManager.itemnum_flame=1;
+			GameManager.itemuprate[1]=9;
+			load(Jelly.TYPE_ID.YELLOW);
+			shoot(mid(pair(Jelly.TYPE_ID.YELLOW)));
+			Jelly[] peaches=board.Where(j=>j.m_type==Jelly.TYPE_ID.Clearance_桃子).OrderByDescending(j=>j.transform.position.z).ToArray();
+			Vector3 first=peaches[0].transform.position;
+			shoot(first);
+			Assert.Equal(1,jd.ClearanceIndex);
+			Assert.Equal("1/2",text("gameui/cranknum"));
+			tap("GameUi/Item_Flame");
+			shoot(first+new Vector3(0.15f,0,0.1f));
+		}
+
+		// The second peach wins: the win panel counts the score up, the level is cleared and saved,
+		// the next level opens, and the win gives back a point of stamina.
+		[Fact]
+		public void clearingThePeachesWinsSavesAndOpensTheNextLevel(){
+			winLevel1();
+			Assert.True(WinInterface.instance.isShow());
+			Assert.True(GameManager.isRanked[0]);
+			Assert.Equal("True",PlayerPrefs.GetString("isRanked0"));
+			Assert.Equal(Rankbutton.State.Ranked,GameManager.rankbuttons_st[0]);
+			Assert.Equal(Rankbutton.State.Ranking,GameManager.rankbuttons_st[1]);
+			Engine.seconds(3);
+			Assert.Equal(""+gm.score,text("winInterface/winscore"));
+			Assert.Equal(gm.score,PlayerPrefs.GetInt("rankHighScore0"));
+			Assert.NotNull(Scene.find("Ranking(Clone)"));
+			Assert.Equal(1,PlayerPrefs.GetInt("frequency_Clearance_s1"));
+			Assert.Equal(4,PlayerPrefs.GetInt("strength"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G5 -------------------------------------------------------------------------------------
+
+		// After the win: "again" spends stamina and reloads this scene; "next" goes to the map,
+		// which then moves on to the next level.
+		[Fact]
+		public void afterWinAgainReloadsAndNextGoesToTheMap(){
+			winLevel1();
+			Engine.seconds(3);
+			int strength=GameManager.strength;
+			Scene.tap(Scene.obj(A+"winInterface/b_again"));
+			Assert.Equal("gamescene",Application.levelRequested);
+			Assert.Equal(strength-1,PlayerPrefs.GetInt("strength"));
+
+			winLevel1();
+			Engine.seconds(3);
+			RankSceneManager.isRankingGO=false;
+			Scene.tap(Scene.obj(A+"winInterface/b_next"));
+			Assert.Equal("newSelecthurdles",Application.levelRequested);
+			Assert.True(RankSceneManager.isRankingGO);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G6 -------------------------------------------------------------------------------------
+
+		// Level 9: the boss flies in, the HUD shows its health and the countdown, it goes down to
+		// grab a peach, and a flame fruit burning that peach strikes it with lightning.
+		[Fact]
+		public void theBossGrabsAPeachAndALightningStrikeHurtsIt(){
+			play(8);
+			GameManager.itemnum_flame=1;
+			GameManager.itemuprate[1]=9;
+			NewBoss2 boss=(NewBoss2)UnityEngine.Object.FindObjectOfType(typeof(NewBoss2));
+			Assert.True(Scene.obj(A+"gameui/Sprite (boss-血条)").GetComponent<UISprite>().enabled);
+			Assert.False(Scene.obj(A+"gameui/steps").activeSelf);
+			int t=GameUi.instance.getBossTime();
+			Assert.Equal(120,t);
+			// Open the front row before both peaches: pop the pair in front of each.
+			System.Collections.Generic.List<Vector3> gaps=new System.Collections.Generic.List<Vector3>();
+			foreach(Jelly p in board.Where(j=>j.m_type==Jelly.TYPE_ID.Clearance_桃子).ToArray()){
+				Jelly[] f=front();
+				int i=Array.IndexOf(f,f.OrderBy(j=>Mathf.Abs(j.transform.position.x-p.transform.position.x)).First());
+				Jelly[] two=i>0&&f[i-1].m_type==f[i].m_type ? new[]{f[i-1],f[i]} : new[]{f[i],f[i+1]};
+				gaps.Add(mid(two));
+				load(two[0].m_type);
+				shoot(mid(two));
+				Assert.True(two[0]==null&&two[1]==null);
+			}
+			for(int i=0;i<1200&&boss.m_state!=NewBoss2.State.AbsorbEnergy;i++){
+				Engine.frame();
+			}
+			Assert.Equal(NewBoss2.State.AbsorbEnergy,boss.m_state);
+			Assert.True(GameUi.instance.getBossTime()<t);
+			Vector3 b=boss.transform.position;
+			Jelly grabbed=nearest(Jelly.TYPE_ID.Clearance_桃子,new Vector3(b.x,0,b.z));
+			Assert.True(Vector2.Distance(new Vector2(b.x,b.z),new Vector2(grabbed.transform.position.x,grabbed.transform.position.z))<0.2f);
+			tap("GameUi/Item_Flame");
+			shoot(gaps.OrderBy(g=>Vector3.Distance(g,grabbed.transform.position)).First());
+			Assert.True(Scene.obj(A+"gameui/Sprite (boss-血条)").GetComponent<UISprite>().fillAmount<1);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G7 -------------------------------------------------------------------------------------
+
+		// Tapping an item turns the loaded shot into it (from stock, or paid in gold): the lightning
+		// bean clears the struck colour across rows, the flame fruit burns around where it lands,
+		// the grapes arc to the aim and clear what they touch.
+		[Fact]
+		public void itemsLightningFlameAndGrapes(){
+			play(0);
+			GameManager.itemnum_lb=1;
+			GameManager.gold=1000;
+			GameManager.itemnum_magic=1;
+			tap("GameUi/Item_Lb");
+			Assert.Equal(Jelly.TYPE_ID.Lightning_闪电豆,loaded.m_type);
+			Assert.Equal(0,PlayerPrefs.GetInt("itemnum_lb"));
+			int reds=count(Jelly.TYPE_ID.RED);
+			shoot(front()[0].transform.position);
+			Assert.True(count(Jelly.TYPE_ID.RED)<=reds-4);
+			Assert.Equal(0,count(Jelly.TYPE_ID.Lightning_闪电豆));
+
+			tap("GameUi/Item_Flame");
+			Assert.Equal(Jelly.TYPE_ID.Flame_火焰果,loaded.m_type);
+			Assert.Equal(1000-190,PlayerPrefs.GetInt("gold"));
+			int n=board.Length;
+			shoot(front()[front().Length/2].transform.position);
+			Assert.True(board.Length<=n-2);
+			Assert.Equal(0,count(Jelly.TYPE_ID.Flame_火焰果));
+
+			tap("GameUi/Item_magic");
+			Assert.Equal(Jelly.TYPE_ID.MagicGrapes_葡萄,loaded.m_type);
+			n=board.Length;
+			Jelly target=front()[0];
+			shoot(target.transform.position);
+			Assert.True(target==null);
+			Assert.True(board.Length<n);
+			Assert.Equal(0,count(Jelly.TYPE_ID.MagicGrapes_葡萄));
+			Assert.Equal(new[]{0,0},new[]{GameManager.itemnum_lb,GameManager.itemnum_magic});
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// G8 -------------------------------------------------------------------------------------
+
+		// A shot that sticks, then a tap on the clock: the clock flies up, and the board, the steps
+		// and the loaded shot come back as before the shot; one undo per shot.
+		[Fact]
+		public void theClockUndoesTheLastShot(){
+			play(0);
+			GameManager.timeclocknum=1;
+			Jelly.TYPE_ID c=loaded.m_type;
+			string[] before=board.Select(j=>j.m_type+" "+j.transform.position).OrderBy(x=>x).ToArray();
+			int steps=jd.gameSteps;
+			shoot(mid(pair(c,true)));
+			Assert.Equal(before.Length+1,board.Length);
+			Assert.True(gm.isCanBackTime());
+			tap("Clock");
+			Assert.Equal(0,PlayerPrefs.GetInt("timeclocknum"));
+			Assert.False(BackTimeClock.instance.isOver());
+			Engine.seconds(4);
+			Assert.True(BackTimeClock.instance.isOver());
+			Assert.Equal(before,board.Select(j=>j.m_type+" "+j.transform.position).OrderBy(x=>x).ToArray());
+			Assert.Equal(steps,jd.gameSteps);
+			Assert.Equal(""+steps,text("gameui/steps"));
+			Assert.Equal(c,loaded.m_type);
+			Assert.False(gm.isCanBackTime());
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Rule: the last step spent without a win opens the revive screen ("out of candy").
+		[Fact]
+		public void theLastStepWithoutAWinOpensTheReviveScreen(){
+			play(0);
+			while(jd.gameSteps>0){
+				shoot(behind);
+			}
+			Assert.False(fuhuoInterface.instance.isShow());
+			Engine.seconds(1.5f);
+			Assert.True(fuhuoInterface.instance.isShow());
+			Assert.Equal("糖果没有了\n要接着玩么？",text("fuhuoInterface/Panel/content"));
+			press(new Vector3(0,0,-2));
+			Assert.Equal(Jelly.State.BESHOOT,loaded.m_state);
+			Assert.Empty(Engine.exceptions);
+		}
+	}
+}
