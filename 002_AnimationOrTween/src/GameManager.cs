@@ -432,7 +432,10 @@ public class GameManager : MonoBehaviour {
 			initLevel();
 		}
 		updateShootJelly();
-		JellysData.instance.updateJellysData();
+		//复活界面或礼包打开时关卡暂停，否则每帧都会重新打开它
+		if(!fuhuoInterface.instance.isShow()&&!PushUi.instance.isShow()){
+			JellysData.instance.updateJellysData();
+		}
 		updateItemTrigger();
 		updateInput();
 		updateNoSteps();
