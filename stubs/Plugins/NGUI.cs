@@ -10,7 +10,7 @@ public class UIWidget : MonoBehaviour {
 
 // A text widget; the text may carry NGUI colour markup, kept as given.
 public class UILabel : UIWidget {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public string text = "";
 	public Effect effectStyle = Effect.None;
@@ -49,11 +49,8 @@ public class UIScrollBar : MonoBehaviour {
 	}
 }
 
-// Lays its children out in rows (or columns) of cells; setting repositionNow does it at the next Update.
+// Lays its children out in rows of cells; setting repositionNow does it at the next Update.
 public class UIGrid : MonoBehaviour {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -80,9 +77,7 @@ public class UIGrid : MonoBehaviour {
 		int x = 0, y = 0;
 		foreach (Transform t in list){
 			float z = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, z) :
-				new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0){
 				x = 0;
 				++y;
@@ -110,12 +105,9 @@ public class UIEventListener : MonoBehaviour {
 }
 
 // Plays from its from value to its to value over duration, after delay, while enabled.
-// Once stops at the end and turns itself off; Loop starts over; PingPong goes back and forth.
+// It stops at the end and turns itself off.
 // Turning it off and on again (or its object) plays it again from the start, delay included.
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 
@@ -145,22 +137,13 @@ public abstract class UITweener : MonoBehaviour {
 		}
 		mElapsed += dt;
 		float f = (duration > 0f) ? mElapsed / duration : 1f;
-		if (style == Style.Once){
-			if (f >= 1f){
-				OnUpdate(1f);
-				mPlaying = false;
-				enabled = false;
-				return;
-			}
-			OnUpdate(f);
-		} else if (duration <= 0f){
+		if (f >= 1f){
 			OnUpdate(1f);
-		} else if (style == Style.Loop){
-			OnUpdate(f - Mathf.Floor(f));
-		} else {
-			f = f - 2f * Mathf.Floor(f * 0.5f);
-			OnUpdate(f > 1f ? 2f - f : f);
+			mPlaying = false;
+			enabled = false;
+			return;
 		}
+		OnUpdate(f);
 	}
 
 	// Puts the tweened value at factor (0 = from, 1 = to).

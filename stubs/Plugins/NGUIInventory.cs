@@ -8,7 +8,6 @@ public class InvBaseItem {
 	public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
 
 	public int id;
-	public string name;
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
@@ -48,18 +47,15 @@ public class InvDatabase : MonoBehaviour {
 public class InvGameItem {
 	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
 
-	int mBaseItemID;
 	InvBaseItem mBaseItem;
 
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem bi){
-		mBaseItemID = id;
 		mBaseItem = bi;
 	}
 
-	public int baseItemID { get { return mBaseItemID; } }
 	public InvBaseItem baseItem { get { return mBaseItem; } }
 }
 

@@ -7,22 +7,15 @@ namespace UnityEngine {
 
 	public class AndroidJavaObject : IDisposable {
 		public readonly string className;
-		public readonly object[] args;
-		public bool disposed { get; private set; }
 
-		public AndroidJavaObject(string className, params object[] args){ this.className = className; this.args = args; }
-		public void Dispose(){ disposed = true; }
+		public AndroidJavaObject(string className, params object[] args){ this.className = className; }
+		public void Dispose(){}
 
 		public T GetStatic<T>(string fieldName){ return (T)AndroidJava.getStatic(className, fieldName); }
 		public void CallStatic(string methodName, params object[] args){ AndroidJava.callStatic(className, methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args){
 			object r = AndroidJava.callStatic(className, methodName, args);
 			return r == null ? default(T) : (T)Convert.ChangeType(r, typeof(T), CultureInfo.InvariantCulture);
-		}
-		public void Call(string methodName, params object[] args){ AndroidJava.call(this, methodName, args); }
-		public T Call<T>(string methodName, params object[] args){
-			object r = AndroidJava.call(this, methodName, args);
-			return r == null ? default(T) : (T)r;
 		}
 	}
 
@@ -32,7 +25,7 @@ namespace UnityEngine {
 
 	// a reminder the phone's notification service keeps (PluginsForPushSDK.addTask)
 	public class Reminder {
-		public string ticker, title, text;
+		public string title, text;
 		public long startMs;
 		// phone clock (ms) when it is due, and whether it has been shown in the status bar
 		public long dueMs;
@@ -61,11 +54,9 @@ namespace UnityEngine {
 		public static bool sleeping;
 		public static long sleepUntilMs;
 		public static long clockMs;
-		public static bool payInitialized;
 
 		static readonly List<(string obj, string method, string arg)> queue = new List<(string, string, string)>(), ready = new List<(string, string, string)>();
 		static readonly AndroidJavaObject activity = new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
-		public static AndroidJavaObject currentActivity { get { return activity; } }
 
 		internal static void reset(){
 			payAnswer = "0";
@@ -78,7 +69,6 @@ namespace UnityEngine {
 			sleeping = false;
 			sleepUntilMs = 0;
 			clockMs = 0;
-			payInitialized = false;
 		}
 
 		static string shortName(string cls){ int i = cls.LastIndexOf('.'); return i < 0 ? cls : cls.Substring(i + 1); }
@@ -92,11 +82,6 @@ namespace UnityEngine {
 		internal static object getStatic(string cls, string field){
 			if(cls == UnityPlayer && field == "currentActivity") return activity;
 			throw new Exception("java.lang.NoSuchFieldError: " + cls + "." + field);
-		}
-
-		internal static object call(AndroidJavaObject target, string method, object[] args){
-			calls.Add(shortName(target.className) + "#" + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], show)) + ")");
-			return null;
 		}
 
 		// UnitySendMessage from Java: delivered in the next frame, after its coroutines
@@ -131,7 +116,7 @@ namespace UnityEngine {
 			switch(cls){
 				case UnitedPay:
 				case UniPay:
-					if(method == "init"){ payInitialized = true; return null; }
+					if(method == "init") return null;
 					if(method == "pay"){
 						// pay(activity, code, objectName, methodName)
 						string code = (string)args[1], obj = (string)args[2], m = (string)args[3];
@@ -143,7 +128,7 @@ namespace UnityEngine {
 				case PushSDK:
 					if(method == "addTask"){
 						long start = Convert.ToInt64(args[3], CultureInfo.InvariantCulture);
-						reminders.Add(new Reminder { ticker = (string)args[0], title = (string)args[1], text = (string)args[2], startMs = start, dueMs = clockMs + start });
+						reminders.Add(new Reminder { title = (string)args[1], text = (string)args[2], startMs = start, dueMs = clockMs + start });
 						return null;
 					}
 					if(method == "removeAll"){ reminders.Clear(); return null; }

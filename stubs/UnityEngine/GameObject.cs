@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public int layer { get; set; }
 		public bool isStatic { get; set; }
 
-		public GameObject() : this("New Game Object") {}
 		public GameObject(string name){
 			this.name = name;
 			_transform = new Transform();
@@ -39,25 +38,16 @@ namespace UnityEngine {
 		}
 		// Unity 4's deprecated GameObject.active: reads as activeInHierarchy, sets as SetActive
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public void SetActiveRecursively(bool state){
-			foreach(Transform t in _transform.children.ToArray()) t.go.SetActiveRecursively(state);
-			SetActive(state);
-		}
 		public void SetActive(bool value){
 			if(_activeSelf == value) return;
 			bool was = activeInHierarchy;
 			_activeSelf = value;
 			bool now = activeInHierarchy;
 			if(!was && now) Engine.activate(this);
-			else if(was && !now) Engine.deactivate(this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)Engine.addComponent(this, typeof(T)); }
 		public Component AddComponent(Type type){ return Engine.addComponent(this, type); }
-		public Component AddComponent(string className){
-			Type t = Engine.findType(className);
-			return t == null ? null : Engine.addComponent(this, t);
-		}
 
 		public T GetComponent<T>() where T : Component {
 			foreach(Component c in components) if(c is T t && !c.destroyed) return t;
@@ -78,22 +68,6 @@ namespace UnityEngine {
 			List<T> l = new List<T>();
 			foreach(Component c in components) if(c is T t && !c.destroyed) l.Add(t);
 			return l.ToArray();
-		}
-		public Component[] GetComponents(Type type){
-			List<Component> l = new List<Component>();
-			foreach(Component c in components) if(type.IsInstanceOfType(c) && !c.destroyed) l.Add(c);
-			return l.ToArray();
-		}
-		// depth first, over active objects only (as Unity 4)
-		public T GetComponentInChildren<T>() where T : Component {
-			if(!activeInHierarchy) return null;
-			T t = GetComponent<T>();
-			if(t != null) return t;
-			foreach(Transform ch in _transform.children){
-				t = ch.go.GetComponentInChildren<T>();
-				if(t != null) return t;
-			}
-			return null;
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
@@ -121,10 +95,7 @@ namespace UnityEngine {
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-		public void SendMessage(string methodName){ SendMessage(methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value){ SendMessage(methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options){ SendMessage(methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options){ SendMessage(methodName, value, true, options); }
@@ -133,19 +104,6 @@ namespace UnityEngine {
 			if(activeInHierarchy && !destroyed)
 				foreach(Component c in components.ToArray()) if(!c.destroyed && Messages.send(c, methodName, value, hasArg)) got = true;
 			if(!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName){ BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value){ BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options){
-			bool got = broadcast(methodName, value);
-			if(!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		bool broadcast(string methodName, object value){
-			if(!activeInHierarchy || destroyed) return false;
-			bool got = false;
-			foreach(Component c in components.ToArray()) if(!c.destroyed && Messages.send(c, methodName, value, value != null)) got = true;
-			foreach(Transform ch in _transform.children.ToArray()) if(ch.go.broadcast(methodName, value)) got = true;
-			return got;
 		}
 
 		// "a/b/c" is a path (each step active, "/a/..." from a root); a single name is any active object of that name
@@ -165,16 +123,6 @@ namespace UnityEngine {
 				if(ok) return go;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag){ return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag){
-			foreach(GameObject go in Engine.objects) if(!go.destroyed && go._tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag){
-			List<GameObject> l = new List<GameObject>();
-			foreach(GameObject go in Engine.objects) if(!go.destroyed && go._tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
 		}
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		string _name = "";
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID(){ return id; }
 		internal Object cloneShallow(){ Object o = (Object)MemberwiseClone(); o.id = ++lastId; o.destroyed = false; return o; }
 
@@ -33,9 +32,6 @@ namespace UnityEngine {
 		public override string ToString(){ return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj){ Engine.destroyLater(obj, 0); }
-		public static void Destroy(Object obj, float t){ Engine.destroyLater(obj, t); }
-		public static void DestroyImmediate(Object obj){ Engine.destroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target){}
 
 		public static Object Instantiate(Object original){ return Cloner.instantiate(original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation){ return Cloner.instantiate(original, true, position, rotation); }
@@ -52,8 +48,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	public class Component : Object {
@@ -65,36 +59,18 @@ namespace UnityEngine {
 		public Transform transform { get { return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? base.name : go.name; } set { if(go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t){ return go.CompareTag(t); }
 		// Unity 4's deprecated Component.active is the GameObject's
 		public bool active { get { return go.active; } set { go.active = value; } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type){ return go.GetComponent(type); }
 		public Component GetComponent(string type){ return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type){ return go.GetComponents(type); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() where T : Component { return go.GetComponentInParent<T>(); }
 
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
-		public Light light { get { return go.light; } }
-		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-
-		public void SendMessage(string methodName){ go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value){ go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options){ go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options){ go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName){ go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value){ go.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options){ go.BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options){ go.BroadcastMessage(methodName, value, options); }
 
 		// engine types' hooks: after Instantiate copied the fields, each frame
 		internal virtual void onCloned(){}
@@ -110,7 +86,7 @@ namespace UnityEngine {
 			set {
 				if(_enabled == value) return;
 				_enabled = value;
-				if(awoken && !destroyed && go != null && go.activeInHierarchy) Messages.send(this, value ? "OnEnable" : "OnDisable");
+				if(value && awoken && !destroyed && go != null && go.activeInHierarchy) Messages.send(this, "OnEnable");
 			}
 		}
 		internal override bool isOn { get { return _enabled; } }
@@ -120,21 +96,6 @@ namespace UnityEngine {
 		public static void print(object message){ Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine){ return Engine.startCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName){ return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value){
-			MethodInfo m = Messages.find(GetType(), methodName, value != null ? 1 : 0);
-			if(m == null) return null;
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null));
-		}
-		public void StopCoroutine(IEnumerator routine){ Engine.stopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine){ if(routine != null) routine.done = true; }
-		public void StopAllCoroutines(){ Engine.stopCoroutines(this, null); }
-		public void Invoke(string methodName, float time){ Engine.invokeLater(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate){ Engine.invokeLater(this, methodName, time, repeatRate); }
-		public void CancelInvoke(){ Engine.cancelInvoke(this, null); }
-		public void CancelInvoke(string methodName){ Engine.cancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName){ return Engine.isInvoking(this, methodName); }
-		public bool useGUILayout { get; set; }
 	}
 
 	public class YieldInstruction {}
@@ -143,38 +104,15 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal bool done;
 		internal object waiting;
-		internal float waitUntil;
 		internal int startFrame;
 	}
-	public sealed class WaitForSeconds : YieldInstruction {
-		internal float seconds;
-		public WaitForSeconds(float seconds){ this.seconds = seconds; }
-	}
-	public sealed class WaitForEndOfFrame : YieldInstruction {}
-	public sealed class WaitForFixedUpdate : YieldInstruction {}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute {
 		public AddComponentMenu(string menuName){}
-		public AddComponentMenu(string menuName, int order){}
 	}
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute {}
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute {
-		public RequireComponent(Type t){}
-		public RequireComponent(Type t, Type t2){}
-	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max){} }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t){} }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t){} }
 
 	// Unity's by-name dispatch: a MonoBehaviour's methods of that name, private ones and base classes' too
 	internal static class Messages {
@@ -192,11 +130,6 @@ namespace UnityEngine {
 		}
 
 		// the method to call: with one parameter when an argument is given (else with none), or the other form
-		internal static MethodInfo find(Type t, string name, int argCount){
-			MethodInfo[] ms = all(t, name);
-			foreach(MethodInfo m in ms) if(m.GetParameters().Length == argCount) return m;
-			return ms.Length > 0 ? ms[0] : null;
-		}
 		internal static MethodInfo find(Type t, string name, object arg, bool hasArg){
 			MethodInfo[] ms = all(t, name);
 			if(hasArg){

@@ -4,51 +4,27 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Impulse = 1 }
 
 	public class PhysicMaterial : Object {
 		public float bounciness { get; set; }
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public PhysicMaterial(){}
-		public PhysicMaterial(string name){ this.name = name; }
 	}
 
 	public class Rigidbody : Component {
 		Vector3 _velocity;
-		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool detectCollisions { get; set; } = true;
-		public bool freezeRotation { get; set; }
 		internal bool sleeping;
-		internal Vector3 force;
 
 		public Vector3 velocity { get { return _velocity; } set { _velocity = value; sleeping = false; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void MovePosition(Vector3 p){ transform.position = p; }
-		public void MoveRotation(Quaternion r){ transform.rotation = r; }
 
-		public void AddForce(Vector3 f){ AddForce(f, ForceMode.Force); }
-		public void AddForce(float x, float y, float z){ AddForce(new Vector3(x, y, z), ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode){
 			sleeping = false;
-			switch(mode){
-				case ForceMode.Impulse: _velocity += f / mass; break;
-				case ForceMode.VelocityChange: _velocity += f; break;
-				case ForceMode.Force: force += f / mass; break;
-				default: force += f; break;
-			}
-		}
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius){
-			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0, ForceMode.Force);
-		}
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier){
-			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
+			_velocity += f / mass;
 		}
 		// along the line from the centre (lowered by upwardsModifier), fading to nothing at the radius
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode){
@@ -61,9 +37,7 @@ namespace UnityEngine {
 			if(dir.sqrMagnitude == 0) dir = Vector3.up;
 			AddForce(dir * explosionForce * falloff, mode);
 		}
-		public void Sleep(){ _velocity = Vector3.zero; angularVelocity = Vector3.zero; sleeping = true; }
-		public void WakeUp(){ sleeping = false; }
-		public bool IsSleeping(){ return sleeping; }
+		public void Sleep(){ _velocity = Vector3.zero; sleeping = true; }
 		internal bool moving { get { return !isKinematic; } }
 	}
 
@@ -72,16 +46,8 @@ namespace UnityEngine {
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		public Rigidbody attachedRigidbody { get { return go == null ? null : go.GetComponentInParent<Rigidbody>() ?? go.GetComponent<Rigidbody>(); } }
 		internal override bool isOn { get { return _enabled; } }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance){
-			Shape s = shape();
-			hitInfo = new RaycastHit();
-			if(!s.raycast(ray, out float t, out Vector3 n) || t > maxDistance) return false;
-			hitInfo = Physics.hit(this, ray, t, n);
-			return true;
-		}
 		internal virtual Shape shape(){ return new Shape { center = transform.position, radius = 0 }; }
 	}
 
@@ -120,9 +86,9 @@ namespace UnityEngine {
 			return e;
 		}
 
-		// ray entry distance and normal; none from inside
-		public bool raycast(Ray ray, out float t, out Vector3 normal){
-			t = 0; normal = Vector3.zero;
+		// ray entry distance; none from inside
+		public bool raycast(Ray ray, out float t){
+			t = 0;
 			if(!box){
 				Vector3 oc = ray.origin - center;
 				float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - radius * radius;
@@ -130,52 +96,39 @@ namespace UnityEngine {
 				float disc = b * b - c;
 				if(disc < 0) return false;
 				t = -b - (float)Math.Sqrt(disc);
-				if(t < 0) return false;
-				normal = (ray.GetPoint(t) - center).normalized;
-				return true;
+				return t >= 0;
 			}
 			Quaternion inv = Quaternion.Inverse(rotation);
 			Vector3 o = inv * (ray.origin - center), d = inv * ray.direction;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axisHit = 0; float sign = 1;
 			for(int i = 0; i < 3; i++){
 				if(Math.Abs(d[i]) < 1e-9f){
 					if(o[i] < -half[i] || o[i] > half[i]) return false;
 					continue;
 				}
 				float t1 = (-half[i] - o[i]) / d[i], t2 = (half[i] - o[i]) / d[i];
-				float s = -1;
-				if(t1 > t2){ float x = t1; t1 = t2; t2 = x; s = 1; }
-				if(t1 > tmin){ tmin = t1; axisHit = i; sign = s; }
+				if(t1 > t2){ float x = t1; t1 = t2; t2 = x; }
+				if(t1 > tmin) tmin = t1;
 				if(t2 < tmax) tmax = t2;
 				if(tmin > tmax) return false;
 			}
-			if(tmin < 0) return false;
 			t = tmin;
-			normal = axis(axisHit) * sign;
-			return true;
+			return tmin >= 0;
 		}
 	}
 
 	public struct ContactPoint {
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision {
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get; internal set; }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider == null ? null : collider.transform; } }
 		public ContactPoint[] contacts { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit {
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
@@ -185,9 +138,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		// the largest move of a body within one sub-step (keeps fast shots from passing through)
 		internal static float maxStepMove = 0.1f;
 		const float skin = 0.01f;
@@ -214,7 +165,7 @@ namespace UnityEngine {
 			}
 			float fastest = 0;
 			foreach(Rigidbody r in bodies){
-				Vector3 v = r.velocity + (r.useGravity ? gravity : Vector3.zero) * dt + r.force * dt;
+				Vector3 v = r.velocity + (r.useGravity ? gravity : Vector3.zero) * dt;
 				fastest = Math.Max(fastest, v.magnitude * dt);
 			}
 			int n = Math.Max(1, Math.Min(32, (int)Math.Ceiling(fastest / maxStepMove)));
@@ -224,17 +175,15 @@ namespace UnityEngine {
 					if(r.destroyed || r.isKinematic || r.sleeping) continue;
 					Vector3 v = r.velocity;
 					if(r.useGravity) v += gravity * h;
-					v += r.force * h;
 					if(r.drag > 0) v *= 1f / (1f + r.drag * h);
 					r.velocity = v;
 					r.transform.position += v * h;
 				}
 				contacts();
 			}
-			foreach(Rigidbody r in bodies) r.force = Vector3.zero;
 		}
 
-		struct Contact { public Collider a, b; public Vector3 normal, point, rv; public float depth; public bool trigger; }
+		struct Contact { public Collider a, b; public Vector3 normal, point; public float depth; public bool trigger; }
 
 		static void contacts(){
 			List<Collider> cols = liveColliders();
@@ -271,8 +220,7 @@ namespace UnityEngine {
 					if(!overlap(shapes[i], shapes[j], out Vector3 normal, out float depth, out Vector3 point)) continue;
 					if(depth <= (was ? -skin : 0)) continue;
 					now[key] = new Pair { a = cols[i], b = cols[j], trigger = trigger };
-					Contact c = new Contact { a = cols[i], b = cols[j], normal = normal, depth = depth, point = point, trigger = trigger,
-						rv = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero) };
+					Contact c = new Contact { a = cols[i], b = cols[j], normal = normal, depth = depth, point = point, trigger = trigger };
 					if(!trigger && depth > 0) respond(c, ra, rb);
 					if(!was) enters.Add(c);
 				}
@@ -285,27 +233,21 @@ namespace UnityEngine {
 					send(c.a, "OnTriggerEnter", c.b);
 					send(c.b, "OnTriggerEnter", c.a);
 				}else{
-					send(c.a, "OnCollisionEnter", collision(c.b, c.a, c.point, -c.normal, c.rv));
-					send(c.b, "OnCollisionEnter", collision(c.a, c.b, c.point, c.normal, -c.rv));
+					send(c.a, "OnCollisionEnter", collision(c.b, c.point));
+					send(c.b, "OnCollisionEnter", collision(c.a, c.point));
 				}
 			}
 			foreach(Pair p in exits){
-				if(!eligible(p.a) || !eligible(p.b)) continue;
-				if(p.trigger){
-					send(p.a, "OnTriggerExit", p.b);
-					send(p.b, "OnTriggerExit", p.a);
-				}else{
-					send(p.a, "OnCollisionExit", collision(p.b, p.a, p.a.transform.position, Vector3.zero, Vector3.zero));
-					send(p.b, "OnCollisionExit", collision(p.a, p.b, p.b.transform.position, Vector3.zero, Vector3.zero));
-				}
+				if(p.trigger || !eligible(p.a) || !eligible(p.b)) continue;
+				send(p.a, "OnCollisionExit", collision(p.b, p.a.transform.position));
+				send(p.b, "OnCollisionExit", collision(p.a, p.b.transform.position));
 			}
 		}
 
 		static bool eligible(Collider c){ return c && c.enabled && c.gameObject.activeInHierarchy; }
 
-		static Collision collision(Collider other, Collider self, Vector3 point, Vector3 normal, Vector3 rv){
-			return new Collision { collider = other, rigidbody = other.attachedRigidbody, relativeVelocity = rv,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } } };
+		static Collision collision(Collider other, Vector3 point){
+			return new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
 		}
 
 		// to the collider's object, and to its rigidbody's when that is another object
@@ -410,42 +352,26 @@ namespace UnityEngine {
 			return depth > -skin;
 		}
 
-		internal static RaycastHit hit(Collider c, Ray ray, float t, Vector3 n){
-			return new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t), normal = n };
+		internal static RaycastHit hit(Collider c, Ray ray, float t){
+			return new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray){ return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Ray ray, float distance){ return RaycastAll(ray, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask){ return RaycastAll(new Ray(origin, direction), distance, layerMask); }
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask){
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach(Collider c in liveColliders()){
 				if((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if(c.shape().raycast(ray, out float t, out Vector3 n) && t <= distance) hits.Add(hit(c, ray, t, n));
+				if(c.shape().raycast(ray, out float t) && t <= distance) hits.Add(hit(c, ray, t));
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits.ToArray();
 		}
-		public static bool Raycast(Ray ray){ return Raycast(ray, out _, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance){ return Raycast(ray, out _, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, float distance, int layerMask){ return Raycast(ray, out _, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo){ return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance){ return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask){ return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance){ return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance){ return Raycast(new Ray(origin, direction), out _, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask){
 			RaycastHit[] all = RaycastAll(ray, distance, layerMask);
 			hitInfo = all.Length > 0 ? all[0] : new RaycastHit();
 			return all.Length > 0;
-		}
-		public static Collider[] OverlapSphere(Vector3 position, float radius){ return OverlapSphere(position, radius, AllLayers); }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask){
-			Shape s = new Shape { center = position, radius = radius };
-			List<Collider> l = new List<Collider>();
-			foreach(Collider c in liveColliders())
-				if((layerMask & (1 << c.gameObject.layer)) != 0 && overlap(s, c.shape(), out _, out float d, out _) && d >= 0) l.Add(c);
-			return l.ToArray();
 		}
 	}
 }

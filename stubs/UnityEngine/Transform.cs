@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum Space { World = 0, Self = 1 }
-
 	public class Transform : Component, IEnumerable {
 		Vector3 _localPosition = Vector3.zero;
 		Quaternion _localRotation = Quaternion.identity;
@@ -35,13 +33,11 @@ namespace UnityEngine {
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p){
 			Vector3 v = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
 			return _parent == null ? v : _parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z){ return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p){
 			Vector3 v = _parent == null ? p : _parent.InverseTransformPoint(p);
 			v = Quaternion.Inverse(_localRotation) * (v - _localPosition);
@@ -49,14 +45,13 @@ namespace UnityEngine {
 		}
 		static float div(float a, float b){ return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 d){ return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d){ return Quaternion.Inverse(rotation) * d; }
 
 		public Transform parent {
 			get { return _parent; }
-			set { SetParent(value, true); }
+			set { setParent(value); }
 		}
-		public void SetParent(Transform p){ SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays){
+		// the world position, rotation and scale stay
+		void setParent(Transform p){
 			if(p == _parent) return;
 			for(Transform a = p; a != null; a = a._parent) if(a == this) return;
 			Vector3 pos = position, scale = lossyScale;
@@ -65,22 +60,16 @@ namespace UnityEngine {
 			if(_parent != null) _parent.children.Remove(this);
 			_parent = p;
 			if(p != null) p.children.Add(this);
-			if(worldPositionStays){
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				_localScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			_localScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
 			bool now = go.activeInHierarchy;
 			if(!was && now) Engine.activate(go);
-			else if(was && !now) Engine.deactivate(go);
 		}
 		public Transform root { get { Transform t = this; while(t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i){ return children[i]; }
-		public bool IsChildOf(Transform p){ for(Transform t = this; t != null; t = t._parent) if(t == p) return true; return false; }
-		public void DetachChildren(){ foreach(Transform c in children.ToArray()) c.parent = null; }
-		public int GetSiblingIndex(){ return _parent == null ? 0 : _parent.children.IndexOf(this); }
 		public IEnumerator GetEnumerator(){ return children.ToArray().GetEnumerator(); }
 
 		// a child by name, or a path "a/b" over children (inactive ones too)
@@ -94,27 +83,10 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild(string name){ return Find(name); }
 
-		public void Translate(Vector3 v){ Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space relativeTo){ position += relativeTo == Space.Self ? TransformDirection(v) : v; }
-		public void Translate(float x, float y, float z){ Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo){ Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 v, Transform relativeTo){ position += relativeTo == null ? v : relativeTo.TransformDirection(v); }
+		public void Translate(Vector3 v){ position += TransformDirection(v); }
 
-		public void Rotate(Vector3 euler){ Rotate(euler, Space.Self); }
-		public void Rotate(Vector3 euler, Space relativeTo){
-			Quaternion q = Quaternion.Euler(euler);
-			if(relativeTo == Space.Self) _localRotation = _localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z){ Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo){ Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle){ Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo){
-			if(relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(Vector3 euler){ _localRotation = _localRotation * Quaternion.Euler(euler); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle){
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
@@ -126,7 +98,5 @@ namespace UnityEngine {
 			Vector3 d = worldPosition - position;
 			if(d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void LookAt(Transform target){ if(target != null) LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp){ if(target != null) LookAt(target.position, worldUp); }
 	}
 }
