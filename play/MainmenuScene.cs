@@ -63,7 +63,7 @@ public static class MainmenuScene {
 	}
 
 	// The "恭喜获得" toast: opens by its scale tween, text in the child "text".
-	static Transform noticePrefab(string n){
+	public static Transform noticePrefab(string n){
 		Scene.add<UILabel>(n+"/text");
 		Scene.add<UIPanel>(n);
 		TweenScale ts=Scene.add<TweenScale>(n);
@@ -76,7 +76,7 @@ public static class MainmenuScene {
 	// The daily task panel: five rows, and the task table Task reads. Slot 1 has a follow-up branch
 	// 1; slot 2 has five branches and their five follow-ups; slot 4's branches are the ones the
 	// game counts (Task.updateTaskRate(4, n)).
-	static Transform taskPrefab(string t,Transform notice){
+	public static Transform taskPrefab(string t,Transform notice){
 		for(int i=1;i<=5;i++){
 			string s=t+"/task"+i;
 			Scene.add<UIPanel>(s);

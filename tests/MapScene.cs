@@ -201,55 +201,17 @@ namespace Tests {
 			return ach.transform;
 		}
 
-		// The daily task panel: five rows, each claim area ratebgN a 1-unit box the UI camera's ray
-		// meets (rows 2 units apart). Slot 3 (index 2) has five branches and their five follow-ups.
+		// The menu's daily task panel, each claim area ratebgN a 1-unit box the UI camera's ray meets
+		// (rows 2 units apart).
 		static Transform taskPrefab(Transform notice){
-			string t="prefabs/Task";
+			Transform t=MainmenuScene.taskPrefab("prefabs/Task",notice);
 			for(int i=1;i<=5;i++){
-				string s=t+"/task"+i;
-				Scene.add<UIPanel>(s).transform.localPosition=new Vector3(0,6-2*i,0);
-				Scene.obj(s+"/needto");
-				Scene.obj(s+"/needword");
-				GameObject rb=Scene.obj(s+"/ratebg"+i);
-				rb.transform.localPosition=new Vector3(3,0,0);
-				rb.AddComponent<BoxCollider>().size=Vector3.one;
-				foreach(string l in new string[]{"taskinfo","rewardinfo","percentage"}){
-					Scene.add<UILabel>(s+"/"+l+i);
-				}
-				Scene.add<UISprite>(s+"/rate"+i);
-				Scene.add<UISprite>(s+"/receiveed_bg"+i);
+				t.Find("task"+i).localPosition=new Vector3(0,6-2*i,0);
+				Transform rb=t.Find("task"+i+"/ratebg"+i);
+				rb.localPosition=new Vector3(3,0,0);
+				rb.gameObject.AddComponent<BoxCollider>().size=Vector3.one;
 			}
-			foreach(string icon in new string[]{"colck","flame","gold","lb","magic"}){
-				Scene.obj(t+"/task3/imgIcon/"+icon);
-			}
-			Scene.add<UILabel>(t+"/goldadd/goldnum");
-			Scene.obj(t+"/goldadd/goldaddb");
-			Scene.obj(t+"/closeb");
-			Task task=Scene.add<Task>(t);
-			task.trans_notice=notice;
-			string[] gold={"金币","金币"};
-			task.infos=new Task.TaskInfo[]{
-				info(new string[]{"消除100个果冻"},new int[]{100},gold,new int[]{100}),
-				info(new string[]{"使用1次道具","使用3次道具"},new int[]{1,3},gold,new int[]{100,200}),
-				info(new string[]{"打败1个Boss","打败1个Boss","打败1个Boss","打败1个Boss","打败1个Boss",
-					"打败2个Boss","打败2个Boss","打败2个Boss","打败2个Boss","打败2个Boss"},
-					new int[]{1,1,1,1,1,2,2,2,2,2},
-					new string[]{"破坏球","火焰果","魔法葡萄","时光机","金币","破坏球","火焰果","魔法葡萄","时光机","金币"},
-					new int[]{2,2,2,2,300,3,3,3,3,500}),
-				info(new string[]{"胜利3次"},new int[]{3},gold,new int[]{200}),
-				info(new string[]{"一次消除6个以上果冻"},new int[]{10},gold,new int[]{100}),
-			};
-			return task.transform;
-		}
-
-		static Task.TaskInfo info(string[] info,int[] maxRate,string[] rewardinfo,int[] rewardnum){
-			Task.TaskInfo ti=new Task.TaskInfo();
-			ti.info=info;
-			ti.maxRate=maxRate;
-			ti.rewardinfo=rewardinfo;
-			ti.rewardnum=rewardnum;
-			ti.isMarked=new bool[info.Length];
-			return ti;
+			return t;
 		}
 	}
 }

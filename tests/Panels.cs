@@ -49,14 +49,7 @@ namespace Tests {
 			if(old!=null){
 				return old.transform;
 			}
-			string n="prefabs/Notice";
-			Scene.add<UILabel>(n+"/text");
-			Scene.add<UIPanel>(n);
-			TweenScale ts=Scene.add<TweenScale>(n);
-			ts.from=new Vector3(1,0,1);
-			ts.to=Vector3.one;
-			ts.duration=0.2f;
-			return Scene.add<Notice>(n).transform;
+			return MainmenuScene.noticePrefab("prefabs/Notice");
 		}
 
 		static GameObject gameShop(){
