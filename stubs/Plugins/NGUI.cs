@@ -128,7 +128,8 @@ public abstract class UITweener : MonoBehaviour {
 			mElapsed = 0f;
 		}
 		mLastFrame = Time.frameCount;
-		float dt = Time.deltaTime;
+		// NGUI's tweens ignore the time scale (ignoreTimeScale is on by default), delay included
+		float dt = Time.unscaledDeltaTime;
 		if (mDelayLeft > 0f){
 			mDelayLeft -= dt;
 			if (mDelayLeft > 0f) return;

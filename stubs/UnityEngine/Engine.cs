@@ -11,7 +11,7 @@ namespace UnityEngine {
 	// the host's handle on the player loop
 	public static class Engine {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
+		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static float fixedAccumulator;
 
@@ -88,25 +88,21 @@ namespace UnityEngine {
 		}
 
 		static void endOfFrame(){
-			for(int pass = 0; pass < 10 && toDestroy.Count > 0; pass++){
-				var due = toDestroy.FindAll(d => d.at <= Time.time + 1e-6f);
-				if(due.Count == 0) break;
-				toDestroy.RemoveAll(d => d.at <= Time.time + 1e-6f);
-				foreach(var d in due) destroyNow(d.obj);
-			}
+			// every Destroy of the frame, physics callbacks' too, is done by its end
+			foreach(Object o in toDestroy.ToArray()) destroyNow(o);
+			toDestroy.Clear();
 			objects.RemoveAll(g => g.destroyed);
 		}
 
-		internal static void destroyLater(Object obj, float t){
-			if(!obj) return;
-			toDestroy.Add((obj, Time.time + t));
+		internal static void destroyLater(Object obj){
+			if(obj) toDestroy.Add(obj);
 		}
 		internal static void destroyNow(Object obj){
 			if(!obj) return;
 			if(obj is GameObject go){
 				destroyTree(go);
-				if(go.transform._parent != null) go.transform._parent.children.Remove(go.transform);
-				go.transform._parent = null;
+				if(go._transform._parent != null) go._transform._parent.children.Remove(go._transform);
+				go._transform._parent = null;
 			}else if(obj is Transform){
 				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
 			}else if(obj is Component c){
@@ -226,7 +222,6 @@ namespace UnityEngine {
 			dst._activeSelf = src._activeSelf;
 			dst.tag = src.tag;
 			dst.layer = src.layer;
-			dst.isStatic = src.isStatic;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			foreach(Component c in src.components){
@@ -294,6 +289,7 @@ namespace UnityEngine {
 		static float _deltaTime;
 		internal static bool inFixed;
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : _deltaTime; } }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		static float _time;
@@ -302,12 +298,13 @@ namespace UnityEngine {
 		public static int frameCount { get; private set; }
 
 		internal static void beginFrame(float dt){
+			unscaledDeltaTime = dt;
 			_deltaTime = dt * timeScale;
 			_time += _deltaTime;
 			frameCount++;
 		}
 		internal static void reset(){
-			_deltaTime = 0; _time = 0; fixedTime = 0; inFixed = false;
+			_deltaTime = unscaledDeltaTime = 0; _time = 0; fixedTime = 0; inFixed = false;
 			timeScale = 1f; fixedDeltaTime = 0.02f;
 			frameCount = 0;
 		}
@@ -326,18 +323,17 @@ namespace UnityEngine {
 	// what the host sets is read by the next frame; Down/Up are the edges between frames
 	public static class Input {
 		static readonly bool[] hostMouse = new bool[3], curMouse = new bool[3], prevMouse = new bool[3];
-		static Vector3 hostMousePos, curMousePos;
+		static Vector3 hostMousePos, curMousePos, prevMousePos;
 		static readonly HashSet<KeyCode> hostKeys = new HashSet<KeyCode>(), curKeys = new HashSet<KeyCode>(), prevKeys = new HashSet<KeyCode>();
 		static Touch[] hostTouches = new Touch[0], curTouches = new Touch[0];
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static void setMouse(Vector3 position, bool held){ hostMousePos = position; hostMouse[0] = held; }
 		public static void setKey(KeyCode key, bool held){ if(held) hostKeys.Add(key); else hostKeys.Remove(key); }
 		public static void setTouches(params Touch[] touches){ hostTouches = touches ?? new Touch[0]; }
-		public static void setAxis(string name, float value){ axes[name] = value; }
 
 		internal static void beginFrame(){
 			for(int i = 0; i < 3; i++){ prevMouse[i] = curMouse[i]; curMouse[i] = hostMouse[i]; }
+			prevMousePos = curMousePos;
 			curMousePos = hostMousePos;
 			prevKeys.Clear(); prevKeys.UnionWith(curKeys);
 			curKeys.Clear(); curKeys.UnionWith(hostKeys);
@@ -345,10 +341,9 @@ namespace UnityEngine {
 		}
 		internal static void reset(){
 			for(int i = 0; i < 3; i++){ hostMouse[i] = curMouse[i] = prevMouse[i] = false; }
-			hostMousePos = curMousePos = Vector3.zero;
+			hostMousePos = curMousePos = prevMousePos = Vector3.zero;
 			hostKeys.Clear(); curKeys.Clear(); prevKeys.Clear();
 			hostTouches = new Touch[0]; curTouches = new Touch[0];
-			axes.Clear();
 		}
 
 		public static Vector3 mousePosition { get { return curMousePos; } }
@@ -358,7 +353,8 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key){ return curKeys.Contains(key) && !prevKeys.Contains(key); }
 		public static int touchCount { get { return curTouches.Length; } }
 		public static Touch GetTouch(int index){ return curTouches[index]; }
-		public static float GetAxis(string name){ return axes.TryGetValue(name, out float v) ? v : 0f; }
+		// "Mouse X": the mouse's travel since the last frame, at Unity's default sensitivity (0.1)
+		public static float GetAxis(string name){ return name == "Mouse X" ? (curMousePos.x - prevMousePos.x) * 0.1f : 0f; }
 	}
 
 	public static class Screen {
@@ -411,7 +407,7 @@ namespace UnityEngine {
 		public override string ToString(){ return text; }
 	}
 
-	// assets from <directory of this assembly>/Resources, by path with or without the file's extension
+	// assets from <directory of this assembly>/Resources, by path without the file's extension, as Unity
 	public static class Resources {
 		public static string folder { get { return Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources"); } }
 
@@ -426,7 +422,6 @@ namespace UnityEngine {
 		}
 		static string find(string path){
 			string full = Path.Combine(folder, path.Replace('\\', '/'));
-			if(File.Exists(full)) return full;
 			string dir = Path.GetDirectoryName(full), n = Path.GetFileName(full);
 			if(!Directory.Exists(dir)) return null;
 			foreach(string f in Directory.GetFiles(dir))

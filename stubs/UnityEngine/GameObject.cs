@@ -10,7 +10,6 @@ namespace UnityEngine {
 		[NotCopied] internal bool _activeSelf = true;
 		string _tag = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 
 		public GameObject(string name){
 			this.name = name;
@@ -25,7 +24,7 @@ namespace UnityEngine {
 		}
 
 		public GameObject gameObject { get { return this; } }
-		public Transform transform { get { return _transform; } }
+		public Transform transform { get { alive(); return _transform; } }
 		public string tag { get { return _tag; } set { _tag = value; } }
 		public bool CompareTag(string t){ return _tag == t; }
 
@@ -50,14 +49,17 @@ namespace UnityEngine {
 		public Component AddComponent(Type type){ return Engine.addComponent(this, type); }
 
 		public T GetComponent<T>() where T : Component {
+			alive();
 			foreach(Component c in components) if(c is T t && !c.destroyed) return t;
 			return null;
 		}
 		public Component GetComponent(Type type){
+			alive();
 			foreach(Component c in components) if(type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 		public Component GetComponent(string type){
+			alive();
 			foreach(Component c in components){
 				if(c.destroyed) continue;
 				for(Type b = c.GetType(); b != null; b = b.BaseType) if(b.Name == type || b.FullName == type) return c;
@@ -65,12 +67,14 @@ namespace UnityEngine {
 			return null;
 		}
 		public T[] GetComponents<T>() where T : Component {
+			alive();
 			List<T> l = new List<T>();
 			foreach(Component c in components) if(c is T t && !c.destroyed) l.Add(t);
 			return l.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
+			alive();
 			List<T> l = new List<T>();
 			collect(l, includeInactive);
 			return l.ToArray();
@@ -81,6 +85,7 @@ namespace UnityEngine {
 			foreach(Transform ch in _transform.children) ch.go.collect(l, includeInactive);
 		}
 		public T GetComponentInParent<T>() where T : Component {
+			alive();
 			for(Transform t = _transform; t != null; t = t.parent){
 				if(!t.go.activeInHierarchy) continue;
 				T c = t.go.GetComponent<T>();

@@ -18,6 +18,8 @@ namespace UnityEngine {
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 		public int GetInstanceID(){ return id; }
+		// members of a destroyed object throw, as Unity's
+		internal void alive(){ if(destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it."); }
 		internal Object cloneShallow(){ Object o = (Object)MemberwiseClone(); o.id = ++lastId; o.destroyed = false; return o; }
 
 		public static implicit operator bool(Object o){ return (object)o != null && !o.destroyed; }
@@ -31,7 +33,7 @@ namespace UnityEngine {
 		public override int GetHashCode(){ return id; }
 		public override string ToString(){ return name + " (" + GetType().FullName + ")"; }
 
-		public static void Destroy(Object obj){ Engine.destroyLater(obj, 0); }
+		public static void Destroy(Object obj){ Engine.destroyLater(obj); }
 
 		public static Object Instantiate(Object original){ return Cloner.instantiate(original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation){ return Cloner.instantiate(original, true, position, rotation); }
@@ -48,6 +50,10 @@ namespace UnityEngine {
 		}
 	}
 
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message){}
+	}
+
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	public class Component : Object {
@@ -55,17 +61,17 @@ namespace UnityEngine {
 		[NotCopied] internal bool awoken;
 		[NotCopied] internal bool started;
 
-		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go == null ? null : go.transform; } }
+		public GameObject gameObject { get { alive(); return go; } }
+		public Transform transform { get { alive(); return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? base.name : go.name; } set { if(go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		// Unity 4's deprecated Component.active is the GameObject's
 		public bool active { get { return go.active; } set { go.active = value; } }
 
-		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(string type){ return go.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
+		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(string type){ return gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(false); }
 
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }

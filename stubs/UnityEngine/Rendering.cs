@@ -128,27 +128,19 @@ namespace UnityEngine {
 	}
 
 	public struct AnimatorStateInfo {
-		public int nameHash { get; internal set; }
-		public float normalizedTime { get; internal set; }
+		public int nameHash { get; }
+		public float normalizedTime { get; }
 	}
 
-	// the current state is what the host sets (state), its normalizedTime running with time; nothing reads the parameters back
+	// no controller runs it: no current state (nameHash 0) and no transition; nothing reads the parameters back
 	public class Animator : Behaviour {
 		public float speed { get; set; } = 1f;
-		public string state = "";
-		public float stateLength = 1f;
-		public float normalizedTime;
-		public bool inTransition;
 
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetBool(string name, bool value){ bools[name] = value; }
-		public bool IsInTransition(int layerIndex){ return inTransition; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex){
-			string full = state.Contains(".") ? state : "Base Layer." + state;
-			return new AnimatorStateInfo { nameHash = StringToHash(full), normalizedTime = normalizedTime };
-		}
-		internal override void engineUpdate(float dt){ if(stateLength > 0) normalizedTime += dt * speed / stateLength; }
+		public bool IsInTransition(int layerIndex){ return false; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex){ return new AnimatorStateInfo(); }
 
 		// a stable hash of the name (FNV-1a)
 		public static int StringToHash(string name){
