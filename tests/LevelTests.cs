@@ -77,14 +77,14 @@ namespace Tests {
 		static string text(string path){ return Scene.obj(A+path).GetComponent<UILabel>().text; }
 
 		// A test level written to Resources as the game reads levels: rows left to right from the
-		// hidden anchor row, '.' empty, R/B a colour; red shots only.
+		// hidden anchor row, '.' empty, R/B a colour, I ice; red shots only.
 		static string writeLevel(int rank,params string[] rows){
 			string xml="<ROOT>\n";
 			foreach(string r in rows){
 				char[] c=r.PadRight(9,'.').Substring(0,r.Length).Reverse().ToArray();
 				xml+="<jellys";
 				for(int i=0;i<9;i++){
-					string n=i<c.Length ? (c[i]=='R' ? "RED" : c[i]=='B' ? "BLUE" : "NULL") : "NULL";
+					string n=i<c.Length ? (c[i]=='R' ? "RED" : c[i]=='B' ? "BLUE" : c[i]=='I' ? "Ice_冰块" : "NULL") : "NULL";
 					xml+=" jellyname"+(i+1)+"=\""+n+"\"";
 				}
 				xml+="/>\n";
@@ -201,7 +201,7 @@ namespace Tests {
 			}
 		}
 
-		// A pop of 20 or more counts "15+" and "20+" alike.
+		// A pop of 20 or more counts "15+" and "20+" alike, each with its popup.
 		[Fact]
 		public void aPopOfTwentyCountsBothBigGroupAchievements(){
 			save();
@@ -210,11 +210,46 @@ namespace Tests {
 				open(16);
 				Jelly[] all=board;
 				Assert.Equal(34,all.Length);
-				shoot(front()[3].transform.position);
-				Engine.seconds(1);
+				press(front()[3].transform.position);
+				for(int i=0;i<120&&!achieved(4);i++){
+					Engine.frame();
+				}
+				// Its slow motion holds no popup back: NGUI tweens in real time, so the second
+				// popup waits its 1.6 s and opens in 1 s.
+				Assert.True(Time.timeScale<1);
+				TweenScale second=((Achfx)UnityEngine.Object.FindObjectsOfType(typeof(Achfx))[1]).GetComponent<TweenScale>();
+				Engine.seconds(2.5f);
+				Assert.True(second.enabled);
+				Engine.seconds(0.2f);
+				Assert.False(second.enabled);
 				Assert.All(all,j=>Assert.True(j==null));
 				Assert.True(achieved(3));
 				Assert.True(achieved(4));
+				Assert.Empty(Engine.exceptions);
+			} finally {
+				File.Delete(file);
+			}
+		}
+
+		// Ice stops a shot: late in a level too (15 s in), the shot is gone by the end of the frame
+		// it cracks the ice in, and the ice takes that one hit.
+		[Fact]
+		public void iceStopsTheShotInTheFrameItHits(){
+			save();
+			string file=writeLevel(15,"RRRRRRRRR","IIIIIIII");
+			try {
+				open(15);
+				Engine.frames(604);
+				Jelly ice=front()[3];
+				Jelly shot=loaded;
+				press(ice.transform.position);
+				for(int i=0;i<120&&ice.iceHitNum==0;i++){
+					Engine.frame();
+				}
+				Assert.True(shot==null);
+				Engine.frames(60);
+				Assert.Equal(1,ice.iceHitNum);
+				Assert.Equal(Jelly.State.STOP,ice.m_state);
 				Assert.Empty(Engine.exceptions);
 			} finally {
 				File.Delete(file);
@@ -364,6 +399,27 @@ namespace Tests {
 			tap("GameUi/Item_Flame");
 			shoot(gaps.OrderBy(g=>Vector3.Distance(g,grabbed.transform.position)).First());
 			Assert.True(Scene.obj(A+"gameui/Sprite (boss-血条)").GetComponent<UISprite>().fillAmount<1);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Rule: after a grab the boss level brings a new peach out in place of a jelly; when that
+		// happens while a shot flies, the level goes on.
+		[Fact]
+		public void aPeachComingOutDuringAFlightKeepsTheLevelGoing(){
+			play(8);
+			NewBoss2 boss=(NewBoss2)UnityEngine.Object.FindObjectOfType(typeof(NewBoss2));
+			int peaches=count(Jelly.TYPE_ID.Clearance_桃子);
+			for(int i=0;i<1200&&boss.m_state!=NewBoss2.State.AbsorbEnergy;i++){
+				Engine.frame();
+			}
+			for(int i=0;i<600&&boss.m_state==NewBoss2.State.AbsorbEnergy;i++){
+				Engine.frame();
+			}
+			Assert.Equal(peaches-1,count(Jelly.TYPE_ID.Clearance_桃子));
+			Engine.frames(40);
+			press(front()[0].transform.position);
+			Engine.frames(40);
+			Assert.Equal(peaches,count(Jelly.TYPE_ID.Clearance_桃子));
 			Assert.Empty(Engine.exceptions);
 		}
 

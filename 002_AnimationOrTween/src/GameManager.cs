@@ -472,6 +472,8 @@ public class GameManager : MonoBehaviour {
 	//队列跟着枪走；检查飞行中的果冻是否结束
 	private void updateShootJelly(){
 		if(isFlying){
+			// jellies destroyed since the last frame (one a new boss peach replaced) leave the list before it is walked
+			JellysData.instance.UpdateJellyList();
 			Jelly j=m_getShootJelly;
 			if(j==null){
 				toShootOver(false);
