@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Object, Component, Behaviour and MonoBehaviour: names, the fake null, Instantiate (deep copy), Destroy at the end of the frame, messages and coroutines; plus the script attributes.
+// Stands in for UnityEngine.Object, Component, Behaviour and MonoBehaviour: names, the fake null, Instantiate (deep copy), Destroy at the end of the frame, MissingReferenceException from a destroyed object's members, messages and coroutines; plus the script attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
