@@ -11,7 +11,8 @@ namespace Tests {
 	public class LevelTests {
 
 		const string A=LevelScene.anchor+"/";
-		static readonly Vector3 behind=new Vector3(0,0,5.5f);
+		// A press to the side: the shot glances off the left wall into the board.
+		static readonly Vector3 side=new Vector3(-3,0,2);
 		static GameManager gm { get { return GameManager.instance; } }
 		static JellysData jd { get { return JellysData.instance; } }
 		static Jelly loaded { get { return gm.m_getShootJelly; } }
@@ -48,10 +49,10 @@ namespace Tests {
 			Engine.frames(60);
 		}
 		static void tap(string path){ press(Scene.obj(path).transform.position); }
-		// Throws shots away behind the gun until the loaded one has the wanted colour.
+		// The gun's swap brings the next shot in when it has the wanted colour.
 		static void load(Jelly.TYPE_ID t){
-			for(int i=0;i<30&&loaded.m_type!=t;i++){
-				shoot(behind);
+			if(loaded.m_type!=t){
+				Gun.instance.toTurn();
 			}
 			Assert.Equal(t,loaded.m_type);
 		}
@@ -131,22 +132,21 @@ namespace Tests {
 
 		// G2 -------------------------------------------------------------------------------------
 
-		// A red shot into a red pair clears the three, scores, and counts a step; a second match
-		// in a row makes a combo of 2.
+		// A shot into a pair of its colour clears the three, scores, and counts a step; a second
+		// match in a row makes a combo of 2.
 		[Fact]
 		public void shotsMatchThreeScoreAndCombo(){
 			play(0);
-			load(Jelly.TYPE_ID.RED);
-			Jelly[] p=pair(Jelly.TYPE_ID.RED);
-			int reds=count(Jelly.TYPE_ID.RED);
+			Jelly.TYPE_ID c=loaded.m_type;
+			Jelly[] p=pair(c);
+			int n=count(c);
 			shoot(mid(p));
 			Assert.True(p[0]==null&&p[1]==null);
-			Assert.Equal(reds-2,count(Jelly.TYPE_ID.RED));
+			Assert.Equal(n-2,count(c));
 			Assert.Equal(1,gm.combo);
 			int score=gm.score;
 			Assert.True(score>0);
-			load(Jelly.TYPE_ID.RED);
-			p=pair(Jelly.TYPE_ID.RED);
+			p=pair(loaded.m_type);
 			shoot(mid(p));
 			Assert.True(p[0]==null&&p[1]==null);
 			Assert.Equal(2,gm.combo);
@@ -157,6 +157,19 @@ namespace Tests {
 			Assert.Equal(""+gm.score,text("gameui/score"));
 			Assert.Equal(25-gm.shootnum,jd.gameSteps);
 			Assert.Equal(""+jd.gameSteps,text("gameui/steps"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// A press behind the gun fires forward as the gun points: at (1, 5.5), 1.2 behind the gun
+		// at (0, 4.3) and 1 to the side, the shot flies along (1, -1.2).
+		[Fact]
+		public void aPressBehindTheGunFiresForward(){
+			play(0);
+			Jelly shot=loaded;
+			press(new Vector3(1,0,5.5f));
+			Engine.frame();
+			Assert.Equal(Jelly.State.SHOOTMOVE,shot.m_state);
+			Assert.True(Vector3.Distance(new Vector3(1,0,-1.2f).normalized,shot.rigidbody.velocity.normalized)<0.01f);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -225,8 +238,8 @@ namespace Tests {
 
 		// Each shipped scene's obstacle is made from the level data and does its part: the snow
 		// clouds come a row nearer after a shot that clears nothing, a lightning bean knocks the
-		// factory jet out, the rainbow black hole pulls a passing shot, the jungle snail crawls
-		// after each shot.
+		// factory jet out, the rainbow black hole pulls a passing shot and its aim preview, the
+		// jungle snail crawls after each shot.
 		[Fact]
 		public void sceneObstaclesAreCreatedAndAct(){
 			play(1);
@@ -248,21 +261,27 @@ namespace Tests {
 			Assert.False(jet.transform.Find("jet").gameObject.activeSelf);
 			Assert.Equal(1,PlayerPrefs.GetInt("frequency_sceneObstacle"));
 
+			// The hole sits at its entry (50,30) as the snail would, and pulls the aim preview as
+			// it pulls the shot (launched at x speed -4.6 past its left).
 			play(4);
 			Magnetic hole=(Magnetic)UnityEngine.Object.FindObjectOfType(typeof(Magnetic));
+			Assert.Equal(new Vector3(0,0,0.75f),hole.transform.position);
 			for(int i=0;i<900&&hole.transform.localScale.x<1;i++){
 				Engine.frame();
 			}
 			Jelly shot=loaded;
-			press(new Vector3(0,0,-2));
-			Engine.frames(15);
+			press(new Vector3(-1.5f,0,-2));
+			Engine.frame();
+			Jelly preview=gm.m_SimulationJelly;
+			Engine.frames(8);
 			Assert.Equal(Jelly.State.SHOOTMOVE,shot.m_state);
-			Assert.True(shot.rigidbody.velocity.x>0.5f);
+			Assert.True(shot.rigidbody.velocity.x>-4);
+			Assert.True(preview.rigidbody.velocity.x>-4);
 
 			play(13);
 			Transform snail=((Snail)UnityEngine.Object.FindObjectOfType(typeof(Snail))).transform;
 			Assert.Equal(new Vector3(1.8f,0,0.75f),snail.position);
-			shoot(behind);
+			shoot(side);
 			Assert.Equal(1.3f,snail.position.x,1);
 			Assert.Empty(Engine.exceptions);
 		}
@@ -406,6 +425,40 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// An item paid for is used or not taken: a second item is refused while one is loaded or
+		// waits for the shot in flight, the clock while an item is loaded, an item while the clock
+		// undoes. Each item or clock used counts daily-task slot 1 ("use 3 items").
+		[Fact]
+		public void anItemIsTakenOnlyToBeUsedAndCountsTheDailyTask(){
+			play(0);
+			GameManager.isRanked[4]=true;
+			GameManager.tastbranch_id[1]=1;
+			GameManager.tastMaxRate[1]=3;
+			GameManager.itemnum_flame=2;
+			GameManager.itemnum_lb=1;
+			GameManager.timeclocknum=1;
+			tap("GameUi/Item_Flame");
+			tap("GameUi/Item_Lb");
+			Assert.Equal(Jelly.TYPE_ID.Flame_火焰果,loaded.m_type);
+			Assert.Equal(1,GameManager.itemnum_lb);
+			press(front()[0].transform.position);
+			Engine.frames(2);
+			tap("GameUi/Item_Lb");
+			tap("GameUi/Item_Flame");
+			Assert.Equal(1,GameManager.itemnum_flame);
+			Engine.frames(60);
+			Assert.Equal(Jelly.TYPE_ID.Lightning_闪电豆,loaded.m_type);
+			tap("Clock");
+			Assert.Equal(1,GameManager.timeclocknum);
+			shoot(front()[0].transform.position);
+			tap("Clock");
+			tap("GameUi/Item_Flame");
+			Engine.seconds(4);
+			Assert.Equal(new[]{0,0,1},new[]{GameManager.timeclocknum,GameManager.itemnum_lb,GameManager.itemnum_flame});
+			Assert.Equal(3,PlayerPrefs.GetInt("tastRate1"));
+			Assert.Empty(Engine.exceptions);
+		}
+
 		// G8 -------------------------------------------------------------------------------------
 
 		// A shot that sticks, then a tap on the clock: the clock flies up, and the board, the steps
@@ -437,9 +490,8 @@ namespace Tests {
 		[Fact]
 		public void theLastStepWithoutAWinOpensTheReviveScreen(){
 			play(0);
-			while(jd.gameSteps>0){
-				shoot(behind);
-			}
+			jd.updateSteps(1-jd.gameSteps);
+			shoot(side);
 			Assert.False(fuhuoInterface.instance.isShow());
 			Engine.seconds(1.5f);
 			Assert.True(fuhuoInterface.instance.isShow());

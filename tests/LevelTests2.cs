@@ -367,6 +367,32 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// Out of steps while paused, or while the clock undoes the last shot: the revive screen
+		// waits for the pause to close, and the clock gives the step back.
+		[Fact]
+		public void outOfStepsWaitsForThePauseAndTheClock(){
+			foreach(bool pause in new[]{true,false}){
+				level(0,()=>PlayerPrefs.SetInt("timeclocknum",1));
+				JellysData.instance.updateSteps(1-JellysData.instance.gameSteps);
+				press(new Vector3(0,0,-2));
+				if(pause){
+					tap("gameui/pause");
+				}else{
+					press(Scene.obj("Clock").transform.position,0);
+				}
+				Engine.seconds(4);
+				Assert.False(fuhuoInterface.instance.isShow());
+				if(pause){
+					tap("GamePause/backgameb");
+					Engine.seconds(2);
+					Assert.True(fuhuoInterface.instance.isShow());
+				}else{
+					Assert.Equal(1,JellysData.instance.gameSteps);
+				}
+				Assert.Empty(Engine.exceptions);
+			}
+		}
+
 		// A master level has no revive: its last step ends on the lose screen.
 		[Fact]
 		public void masterLevelLosesWithoutRevive(){
@@ -389,6 +415,39 @@ namespace Tests {
 			Assert.Equal("糖果压线咯\n要接着玩么？",text("fuhuoInterface/Panel/content"));
 			Engine.seconds(5.5f);
 			Assert.True(loseInterface.instance.isShow());
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Rules of the board ----------------------------------------------------------------------
+
+		// A shot up a gap to the top row, above which the hidden anchor row has no colliders,
+		// sticks in the top row's slot.
+		[Fact]
+		public void aShotThroughAGapSticksInTheTopRow(){
+			level(0,null,-1,()=>{
+				foreach(RankData.RankDataTable.Jellys row in RankData.instance.m_关卡数[0].m_果冻行数.Skip(2)){
+					for(int c=3;c<6;c++){
+						row.m_行果冻数[c]=Jelly.TYPE_ID.NULL;
+					}
+				}
+			});
+			float z=JellysData.instance.m_jellyList.Cast<Jelly>().Where(j=>j!=null&&j.m_type!=Jelly.TYPE_ID.Obstacle).Min(j=>j.transform.position.z);
+			Vector3 top=new Vector3(0,0,z);
+			press(top);
+			Assert.Contains(JellysData.instance.m_jellyList.Cast<Jelly>(),j=>j!=null&&Vector3.Distance(j.transform.position,top)<0.01f);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// A monitor's air brushes dye jellies into the colours the level shoots (here only green).
+		[Fact]
+		public void airBrushesDyeIntoTheColoursTheLevelShoots(){
+			level(0,null,-1,()=>RankData.instance.m_关卡数[0].m_射击球=new[]{Jelly.TYPE_ID.GREEN});
+			Jelly[] board=JellysData.instance.m_jellyList.Cast<Jelly>().Where(j=>j!=null).ToArray();
+			for(int i=0;i<3;i++){
+				JellysData.instance.addAirBrush(board[0],i);
+			}
+			Engine.seconds(3);
+			Assert.Equal(3,board.Count(j=>j!=null&&j.m_type==Jelly.TYPE_ID.GREEN));
 			Assert.Empty(Engine.exceptions);
 		}
 

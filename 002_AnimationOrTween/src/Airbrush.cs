@@ -2,15 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Air brush launched by a Monitors jelly. delay seconds after toOut it flies from the monitor to a
-/// plain-coloured jelly picked by JellysData.getCanBrushJellys and dyes it another colour, then
-/// removes itself; the monitor closes once all its brushes are gone. A dyed jelly is tagged
-/// "deying" by setMat, so the next brush picks another one. With nothing to brush it just goes.
+/// plain-coloured jelly picked by JellysData.getCanBrushJellys and dyes it another of the colours
+/// the level shoots, then removes itself; the monitor closes once all its brushes are gone. A dyed
+/// jelly is tagged "deying" by setMat, so the next brush picks another one. With nothing to brush
+/// it just goes.
 /// </summary>
 [AddComponentMenu("MyGame/Airbrush")]
 public class Airbrush : MonoBehaviour {
 	public float flyTime = 0.5f;    //飞到果冻的时间
-	//可染的颜色，与JellysData的染色贴图相同
-	private static Jelly.TYPE_ID[] colorTypes = new Jelly.TYPE_ID[] {Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.BROWN, Jelly.TYPE_ID.GREEN, Jelly.TYPE_ID.PURPLE, Jelly.TYPE_ID.WHITE};
 	private Jelly target;
 	private float time;
 	private int st;
@@ -49,8 +48,9 @@ public class Airbrush : MonoBehaviour {
 		}
 	}
 
-	// Dyes j one of the other colours.
+	// Dyes j one of the other colours the level shoots.
 	private void toBrush(Jelly j){
+		Jelly.TYPE_ID[] colorTypes = RankData.instance.m_关卡数[RankData.rank].m_射击球;
 		int ran = Random.Range(0,colorTypes.Length);
 		if(colorTypes[ran] == j.m_type){
 			ran = (ran+1)%colorTypes.Length;

@@ -480,6 +480,8 @@ public class GameManager : MonoBehaviour {
 			}else if(j.m_state==Jelly.State.SHOOTMOVE&&j.m_type!=Jelly.TYPE_ID.MagicGrapes_葡萄){
 				// rows that came in during the flight must be solid too
 				JellysData.instance.changeJellyListTrigger(false);
+				//穿过空隙到顶的停在顶行
+				JellysData.instance.isConnectTopPoint(j);
 			}
 		}
 		if(m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT){
@@ -532,6 +534,8 @@ public class GameManager : MonoBehaviour {
 	//步数用完：复活或失败（糖果没有了）
 	private void updateNoSteps(){
 		if(noStepsDelay<0){return;}
+		//暂停、商店和闹钟倒流时等待
+		if(GamePause.instance.isPause()||Loading.instance.isShow()||Taskinshop.instance.isShow()||GameShop.instance.isShow()||!BackTimeClock.instance.isOver()){return;}
 		noStepsDelay-=Time.deltaTime;
 		if(noStepsDelay>=0){return;}
 		if(!JellysData.instance.isNoSteps()||isGameWin||JellysData.instance.isClearStepMode()
@@ -640,10 +644,11 @@ public class GameManager : MonoBehaviour {
 		return getShootDir();
 	}
 
-	//从枪口到目标的平面方向
+	//枪指向目标的平面方向，枪口总朝前（Gun.RotateTo）
 	private Vector3 getShootDir(){
-		Vector3 dir=targetpos-Gun.instance.gunmuzzle_pos;
+		Vector3 dir=targetpos-Gun.instance.transform.position;
 		dir.y=0;
+		dir.z=-Mathf.Abs(dir.z);
 		if(dir.sqrMagnitude==0){
 			return new Vector3(0,0,-1);
 		}
@@ -862,14 +867,19 @@ public class GameManager : MonoBehaviour {
 
 	private void toUseItem(Jelly.TYPE_ID type,int id,string instruction,bool isTeach){
 		if(m_getShootJelly==null){return;}
-		//已经装着这个道具了
-		if(pendingItem==type||(m_getShootJelly.m_state==Jelly.State.BESHOOT&&m_getShootJelly.m_type==type)){return;}
+		//已经装着或等着一个道具，或闹钟正在倒流
+		if(pendingItem!=Jelly.TYPE_ID.NULL||!BackTimeClock.instance.isOver()||(m_getShootJelly.m_state==Jelly.State.BESHOOT&&isItem(m_getShootJelly.m_type))){return;}
 		if(!isTeach&&!payItem(id,instruction)){return;}
 		if(m_getShootJelly.m_state==Jelly.State.BESHOOT){
 			changeShootJelly(type);
 		}else{
 			pendingItem=type;
 		}
+		Task.updateTaskRate(1,tastbranch_id[1]);
+	}
+
+	private static bool isItem(Jelly.TYPE_ID t){
+		return t==Jelly.TYPE_ID.Lightning_闪电豆||t==Jelly.TYPE_ID.Flame_火焰果||t==Jelly.TYPE_ID.MagicGrapes_葡萄;
 	}
 
 	public void toUseItemLb(bool isTeach){
@@ -885,14 +895,16 @@ public class GameManager : MonoBehaviour {
 	}
 
 	//==========================时间倒流
+	//装着道具时不倒流，否则道具丢失
 	public bool isCanBackTime(){
-		return isHaveBackTime&&m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT&&!isGameWin;
+		return isHaveBackTime&&m_getShootJelly!=null&&m_getShootJelly.m_state==Jelly.State.BESHOOT&&!isItem(m_getShootJelly.m_type)&&!isGameWin;
 	}
 
 	public void toUseTimeClock(bool isTeach){
 		if(!isCanBackTime()||!BackTimeClock.instance.isOver()){return;}
 		if(!isTeach&&!payItem(3,"timeclock")){return;}
 		BackTimeClock.instance.startClock();
+		Task.updateTaskRate(1,tastbranch_id[1]);
 	}
 
 	//闹钟动画结束：还原上一步的果冻和发射队列

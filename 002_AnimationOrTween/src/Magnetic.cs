@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Rainbow-level black hole, an in/out cycle like Jetpipe's. toOut brings it out (it grows to its
-/// prefab size); it stays in play for c_inTime seconds, pulling the jelly in flight toward itself
-/// when it passes within radius, then shrinks away for a random loseMinTime..loseMaxTime seconds
-/// and comes out again.
+/// Rainbow-level black hole, an in/out cycle like Jetpipe's. It sits at its level's locationx/y
+/// (x = 3 - locationx / 100 * 6, z = 3 - locationy / 100 * 7.5, as the snail). toOut brings it out
+/// (it grows to its prefab size); it stays in play for c_inTime seconds, pulling the jelly in
+/// flight and the aim preview toward itself when they pass within radius, then shrinks away for a
+/// random loseMinTime..loseMaxTime seconds and comes out again.
 /// </summary>
 [AddComponentMenu("MyGame/Magnetic")]
 public class Magnetic : MonoBehaviour {
@@ -25,6 +26,8 @@ public class Magnetic : MonoBehaviour {
 	void Awake(){
 		size = transform.localScale;
 		transform.localScale = Vector3.zero;
+		RankData.RankDataTable.SenceTypes sc = RankData.instance.m_关卡数[RankData.rank].m_场景元素[0];
+		transform.position = new Vector3(3-sc.locationx/100*6,transform.position.y,3-sc.locationy/100*7.5f);
 	}
 
 	public void toOut(){
@@ -55,7 +58,11 @@ public class Magnetic : MonoBehaviour {
 	}
 
 	void toPull(){
-		Jelly j = GameManager.instance.m_getShootJelly;
+		pull(GameManager.instance.m_getShootJelly);
+		pull(GameManager.instance.m_SimulationJelly);
+	}
+
+	void pull(Jelly j){
 		if(j == null || j.m_state != Jelly.State.SHOOTMOVE){
 			return;
 		}
