@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds scene objects by path and taps them, for the start and the tests.
+/// Builds scene objects by path, and gives a finger's input (taps, touches, swipes, the back key),
+/// for the start and the tests.
 /// </summary>
 public static class Scene {
 
@@ -54,9 +55,53 @@ public static class Scene {
 		return null;
 	}
 
-	// A tap as NGUI's camera hands it: the OnClick message, which UIEventListener passes to onClick.
+	// A tap on go: where a click handler waits on it, NGUI's OnClick, which UIEventListener passes
+	// to onClick; else a finger on its screen point, through the camera that shows it.
 	public static void tap(GameObject go){
-		go.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
+		if(go.GetComponent<UIEventListener>()!=null){
+			go.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
+		}else{
+			press(camera(go).WorldToScreenPoint(go.transform.position));
+		}
+	}
+
+	// The camera that shows go: the UI camera above it, else the main camera.
+	public static Camera camera(GameObject go){
+		return go.GetComponentInParent<Camera>() ?? Camera.main;
+	}
+
+	// One frame of a finger at screen point p in the given phase (moved dy pixels up); the mouse
+	// follows it, pressed until the finger lifts, as the phone passes touches on to the mouse.
+	public static void touch(Vector3 p,TouchPhase phase,float dy=0){
+		Input.setTouches(new Touch{phase=phase,position=new Vector2(p.x,p.y),deltaPosition=new Vector2(0,dy)});
+		Input.setMouse(p,phase!=TouchPhase.Ended);
+		Engine.frame();
+	}
+
+	// A finger put down on screen point p and lifted without moving, a frame each.
+	public static void press(Vector3 p){
+		touch(p,TouchPhase.Began);
+		touch(p,TouchPhase.Ended);
+		Input.setTouches();
+	}
+
+	// A finger swiped up by dy pixels a frame for the given frames, across the middle of the screen.
+	public static void swipe(float dy,int frames){
+		Vector3 p=new Vector3(Screen.width/2,Screen.height/2,0);
+		touch(p,TouchPhase.Began);
+		for(int i=0;i<frames;i++){
+			touch(p,TouchPhase.Moved,dy);
+		}
+		touch(p,TouchPhase.Ended);
+		Input.setTouches();
+	}
+
+	// The back key (Escape) pressed for a frame and released for one.
+	public static void escape(){
+		Input.setKey(KeyCode.Escape,true);
+		Engine.frame();
+		Input.setKey(KeyCode.Escape,false);
+		Engine.frame();
 	}
 
 	// The active labels under go and their text, by path below go.

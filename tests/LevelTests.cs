@@ -37,17 +37,13 @@ namespace Tests {
 
 		// The player's press and release on the screen point of a world point.
 		static void press(Vector3 world){
-			Vector3 s=Camera.main.WorldToScreenPoint(world);
-			Input.setMouse(s,true);
-			Engine.frame();
-			Input.setMouse(s,false);
-			Engine.frame();
+			Scene.press(Camera.main.WorldToScreenPoint(world));
 		}
 		static void shoot(Vector3 at){
 			press(at);
 			Engine.frames(60);
 		}
-		static void tap(string path){ press(Scene.obj(path).transform.position); }
+		static void tap(string path){ Scene.tap(Scene.obj(path)); }
 		// Throws shots away behind the gun until the loaded one has the wanted colour.
 		static void load(Jelly.TYPE_ID t){
 			for(int i=0;i<30&&loaded.m_type!=t;i++){

@@ -57,11 +57,7 @@ namespace Tests {
 
 		// A press and release on a point of the board or a 3D button, then the frames a shot needs.
 		static void press(Vector3 world,int after=40){
-			Vector3 p=Camera.main.WorldToScreenPoint(world);
-			Input.setMouse(p,true);
-			Engine.frame();
-			Input.setMouse(p,false);
-			Engine.frame();
+			Scene.press(Camera.main.WorldToScreenPoint(world));
 			Engine.frames(after);
 		}
 

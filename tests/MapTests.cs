@@ -56,31 +56,12 @@ namespace Tests {
 			return null;
 		}
 
-		static void touch(Vector3 p,TouchPhase phase,float dy=0){
-			Input.setTouches(new Touch{phase=phase,position=new Vector2(p.x,p.y),deltaPosition=new Vector2(0,dy)});
-			Engine.frame();
-		}
-
 		// A finger put down on the level's button and lifted without moving.
 		static void tapLevel(int id,bool master=false){
 			Vector3 p=Camera.main.WorldToScreenPoint(level(id,master).transform.position);
 			Assert.True(p.z>0);
-			Input.setMouse(p,false);
-			touch(p,TouchPhase.Began);
-			touch(p,TouchPhase.Ended);
-			Input.setTouches();
+			Scene.press(p);
 			Engine.frame();
-		}
-
-		// A finger swiped vertically by dy pixels a frame.
-		static void drag(float dy,int frames){
-			Vector3 p=new Vector3(640,360,0);
-			touch(p,TouchPhase.Began);
-			for(int i=0;i<frames;i++){
-				touch(p,TouchPhase.Moved,dy);
-			}
-			touch(p,TouchPhase.Ended);
-			Input.setTouches();
 		}
 
 		static void tap(string path){
@@ -93,11 +74,7 @@ namespace Tests {
 		// A mouse press and release over a UI collider, as the task panel reads it.
 		static void release(GameObject target){
 			Camera ui=GameObject.Find("UI Root (2D)/Camera").GetComponent<Camera>();
-			Vector3 p=ui.WorldToScreenPoint(target.transform.position);
-			Input.setMouse(p,true);
-			Engine.frame();
-			Input.setMouse(p,false);
-			Engine.frame();
+			Scene.press(ui.WorldToScreenPoint(target.transform.position));
 		}
 
 		static bool shown(string path){
@@ -127,7 +104,7 @@ namespace Tests {
 		public void s1_swipeTurnsTheMapWithinItsRangeAndEscapeGoesToTheMenu(){
 			open();
 			Assert.Equal(0f,RankSceneManager.tempMoveX);
-			drag(-8,10);
+			Scene.swipe(-8,10);
 			Engine.seconds(1);
 			float x=RankSceneManager.tempMoveX;
 			Assert.True(x< -20);
@@ -140,7 +117,7 @@ namespace Tests {
 			}
 			// Lifting a swiping finger is no tap; a swipe past the top stops there.
 			Assert.Null(Application.levelRequested);
-			drag(400,5);
+			Scene.swipe(400,5);
 			Engine.seconds(1);
 			Assert.Equal(0f,RankSceneManager.tempMoveX);
 			Assert.Equal(0f,rankScenes()[0].tempMoveRotX,2);
@@ -235,12 +212,12 @@ namespace Tests {
 			Rankbutton boss=level(36);
 			RankScene rs=boss.transform.parent.GetComponent<RankScene>();
 			Vector3 p=new Vector3(640,360,0);
-			touch(p,TouchPhase.Began);
+			Scene.touch(p,TouchPhase.Began);
 			for(int i=0;i<100 && rs.tempMoveRotX>3;i++){
-				touch(p,TouchPhase.Moved,-20);
+				Scene.touch(p,TouchPhase.Moved,-20);
 			}
-			touch(p,TouchPhase.Moved,0);
-			touch(p,TouchPhase.Ended);
+			Scene.touch(p,TouchPhase.Moved,0);
+			Scene.touch(p,TouchPhase.Ended);
 			Input.setTouches();
 			return boss;
 		}
@@ -470,7 +447,7 @@ namespace Tests {
 			Assert.True(newTeaching.instance.isTeaching(0));
 			Assert.Equal(-135f,RankSceneManager.tempMoveX);
 			Assert.NotEmpty(Array.FindAll(GameObject.Find(anchor+"/teachingtext").GetComponentsInChildren<UILabel>(),l=>l.text=="[ffffff]滑"));
-			drag(100,8);
+			Scene.swipe(100,8);
 			Engine.frames(2);
 			Assert.Equal(0f,RankSceneManager.tempMoveX);
 			Assert.True(newTeaching.instance.isTeaching(1));
@@ -490,10 +467,7 @@ namespace Tests {
 			tapLevel(0);
 			Assert.Equal(4,GameManager.strength);
 			Engine.seconds(1);
-			Input.setMouse(Vector3.zero,true);
-			Engine.frame();
-			Input.setMouse(Vector3.zero,false);
-			Engine.frame();
+			Scene.press(Vector3.zero);
 			Assert.False(newTeaching.instance.isTeaching());
 			tapLevel(0);
 			Assert.Equal(3,GameManager.strength);

@@ -32,12 +32,6 @@ namespace Tests {
 		static GameObject obj(string path){ return Scene.obj(A+path); }
 		static void tap(string path){ Scene.tap(obj(path)); }
 
-		static void escape(){
-			Input.setKey(KeyCode.Escape,true);
-			Engine.frame();
-			Input.setKey(KeyCode.Escape,false);
-			Engine.frame();
-		}
 
 		static bool notice(string text){
 			foreach(UILabel l in obj("Registration").GetComponentsInChildren<UILabel>()){
@@ -292,14 +286,14 @@ namespace Tests {
 		public void escapeAsksThenQuitsThroughTheBillingService(){
 			save(0);
 			launch();
-			escape();
+			Scene.escape();
 			Assert.True(ExitBox.instance.isShow());
 			tap("ExitBox/nob");
 			Engine.frames(30);
 			Assert.False(ExitBox.instance.isShow());
 			Assert.False(Application.quitRequested);
 
-			escape();
+			Scene.escape();
 			tap("ExitBox/yesb");
 			Assert.Equal("PluginsForUnitedPay.pay(activity, exit, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
 			Engine.frame();
