@@ -390,9 +390,9 @@ namespace UnityEngine {
 		public static void LogException(Exception e){ add("Exception: " + e.GetType().Name + ": " + e.Message); }
 	}
 
-	// the save game, in memory for the process
+	// the save game, in memory for the process (the host may read and fill prefs to keep it in a file)
 	public static class PlayerPrefs {
-		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		public static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 		public static void SetInt(string key, int value){ prefs[key] = value; }
 		public static void SetFloat(string key, float value){ prefs[key] = value; }
 		public static void SetString(string key, string value){ prefs[key] = value; }
