@@ -1,43 +1,93 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The start: does what the Unity player does for the boot scene mainmenu, then taps each object
-/// named on the command line (a name or the end of its path, e.g. bpivb/receiveb) with a second of
-/// frames after each. It prints the game's log, the labels of the panels shown, the plug-in calls
-/// and answers, and stops when the game quits or asks for another scene.
+/// The start: does what the Unity player does. It reads the save (save.txt in the folder it runs
+/// in), loads the boot scene mainmenu and every scene the game asks for, and gives each argument as
+/// a finger's input (README) with a second of frames after each. It prints the game's log, the
+/// plug-in calls and answers, the panels shown and their labels, the map's level buttons in view
+/// and a level's board and gun, and stops when the game quits or the arguments end, writing the save.
 /// </summary>
 public static class Program {
 
+	const string saveFile="save.txt";
 	static int calls, answers, exceptions;
 	static string reminders="";
 
 	public static void Main(string[] args){
-		PlayerPrefs.DeleteAll();
+		read();
 		Debug.echo=true;
-		Application.loadedLevelName="mainmenu";
-		Console.WriteLine("> load mainmenu");
-		MainmenuScene.build();
-		Engine.seconds(1);
-		if(!report()){
-			return;
-		}
-		foreach(string a in args){
-			GameObject go=Scene.find(a);
-			if(go==null){
-				Console.WriteLine("> tap "+a+": no active object of that name");
-				continue;
-			}
-			Console.WriteLine("> tap "+Scene.path(go));
-			Scene.tap(go);
-			Engine.seconds(1);
-			if(!report()){
-				return;
+		UnityEngine.Random.seed=7;
+		load("mainmenu");
+		int next=0;
+		while(report()){
+			if(Application.levelRequested!=null){
+				load(Application.levelRequested);
+			}else if(next<args.Length){
+				step(args[next++]);
+			}else{
+				break;
 			}
 		}
+		write();
 	}
 
-	// What the step brought; false once the game quit or asked for another scene.
+	// Ends the scene's objects (statics stay) and builds the scene asked for, then a second of frames.
+	static void load(string name){
+		Console.WriteLine("> load "+name);
+		foreach(GameObject g in Engine.allObjects){
+			if(g.transform.parent==null){
+				UnityEngine.Object.Destroy(g);
+			}
+		}
+		Engine.frame();
+		Application.levelRequested=null;
+		Application.loadedLevelName=name;
+		if(name=="mainmenu"){
+			MainmenuScene.build();
+		}else if(name=="newSelecthurdles"){
+			MapScene.build();
+		}else{
+			LevelScene.build(RankData.rank,RankData.masterRank);
+		}
+		Engine.seconds(1);
+	}
+
+	// One argument as a finger's input, then a second of frames.
+	static void step(string a){
+		string[] xz=a.Split(',');
+		float x, z;
+		if(a=="escape"){
+			Console.WriteLine("> escape");
+			Scene.escape();
+		}else if(a=="wait"){
+			Console.WriteLine("> wait");
+		}else if(a.StartsWith("swipe:")){
+			Console.WriteLine("> "+a);
+			Scene.swipe(float.Parse(a.Substring(6),CultureInfo.InvariantCulture)/10,10);
+		}else if(xz.Length==2 && float.TryParse(xz[0],NumberStyles.Float,CultureInfo.InvariantCulture,out x) && float.TryParse(xz[1],NumberStyles.Float,CultureInfo.InvariantCulture,out z)){
+			Console.WriteLine("> press "+a);
+			Scene.press(Camera.main.WorldToScreenPoint(new Vector3(x,0,z)));
+		}else{
+			string[] nv=a.Split('=');
+			GameObject go=Scene.find(nv[0]);
+			if(go==null){
+				Console.WriteLine("> "+a+": no active object of that name");
+			}else if(nv.Length==2){
+				Console.WriteLine("> slide "+Scene.path(go)+" to "+nv[1]);
+				go.GetComponent<UIScrollBar>().scrollValue=float.Parse(nv[1],CultureInfo.InvariantCulture);
+			}else{
+				Console.WriteLine("> tap "+Scene.path(go));
+				Scene.tap(go);
+			}
+		}
+		Engine.seconds(1);
+	}
+
+	// What the step brought; false once the game quit.
 	static bool report(){
 		for(;exceptions<Engine.exceptions.Count;exceptions++){
 			Exception e=Engine.exceptions[exceptions];
@@ -60,14 +110,100 @@ public static class Program {
 				Console.WriteLine("shown: "+t.name+(labels=="" ? "" : "  "+labels));
 			}
 		}
-		if(Application.levelRequested!=null){
-			Console.WriteLine("level requested: "+Application.levelRequested);
-			return false;
+		if(RankSceneManager.instance!=null){
+			levelButtons();
+		}
+		if(GameManager.instance!=null){
+			board();
 		}
 		if(Application.quitRequested){
 			Console.WriteLine("quit");
 			return false;
 		}
 		return true;
+	}
+
+	// The map's level buttons in view: on the screen, on the near side of the globe (nearer the
+	// camera than their section's centre), and the first a tap at their screen point reaches.
+	static void levelButtons(){
+		Transform cam=Camera.main.transform;
+		foreach(GameObject g in Engine.allObjects){
+			Rankbutton rb=g.GetComponent<Rankbutton>();
+			if(rb==null || !g.activeInHierarchy || (g.transform.position-cam.position).sqrMagnitude>=(g.transform.parent.position-cam.position).sqrMagnitude){
+				continue;
+			}
+			Vector3 p=Camera.main.WorldToScreenPoint(g.transform.position);
+			RaycastHit hit;
+			if(p.z>0 && p.x>=0 && p.x<=Screen.width && p.y>=0 && p.y<=Screen.height && Physics.Raycast(Camera.main.ScreenPointToRay(p),out hit,100) && hit.transform==g.transform){
+				string level=rb.m_type==Rankbutton.rankButtonType.Masters ? "M"+(rb.rankID+1) : ""+(rb.rankID+1);
+				Console.WriteLine("level button: "+Scene.path(g)+"  level "+level+", "+rb.m_state);
+			}
+		}
+	}
+
+	// The board row by row from the top (each jelly's type and board point X,Z), the gun's jelly and the next.
+	static void board(){
+		List<Jelly> js=new List<Jelly>();
+		foreach(Jelly j in JellysData.instance.m_jellyList){
+			if(j!=null && j.m_type!=Jelly.TYPE_ID.Obstacle){
+				js.Add(j);
+			}
+		}
+		js.Sort((a,b)=>z(a)!=z(b) ? z(a).CompareTo(z(b)) : a.transform.position.x.CompareTo(b.transform.position.x));
+		string row="";
+		for(int i=0;i<js.Count;i++){
+			row+=(row=="" ? "" : " | ")+js[i].m_type+" "+point(js[i].transform.position.x)+","+point(z(js[i]));
+			if(i==js.Count-1 || z(js[i+1])!=z(js[i])){
+				Console.WriteLine("board: "+row);
+				row="";
+			}
+		}
+		Jelly gun=GameManager.instance.m_getShootJelly, next=null;
+		foreach(Jelly j in UnityEngine.Object.FindObjectsOfType(typeof(Jelly))){
+			if(j!=gun && (j.transform.position-Gun.instance.gunmuzzle_nextpos).sqrMagnitude<0.0001f){
+				next=j;
+			}
+		}
+		Console.WriteLine("gun: "+(gun==null ? "none" : gun.m_type.ToString())+(next==null ? "" : ", next: "+next.m_type));
+	}
+
+	// A jelly's row: its z to two places.
+	static double z(Jelly j){
+		return Math.Round(j.transform.position.z,2);
+	}
+
+	// To two places; adding 0.0 turns -0 into 0.
+	static string point(double v){
+		return (Math.Round(v,2)+0.0).ToString(CultureInfo.InvariantCulture);
+	}
+
+	// The save file: a line a key, "int NAME=VALUE", "float NAME=VALUE" or "string NAME=VALUE".
+	static void read(){
+		if(!File.Exists(saveFile)){
+			return;
+		}
+		foreach(string line in File.ReadAllLines(saveFile)){
+			int sp=line.IndexOf(' '), eq=line.IndexOf('=');
+			if(sp<0 || eq<sp){
+				continue;
+			}
+			string type=line.Substring(0,sp), key=line.Substring(sp+1,eq-sp-1), v=line.Substring(eq+1);
+			if(type=="int"){
+				PlayerPrefs.SetInt(key,int.Parse(v));
+			}else if(type=="float"){
+				PlayerPrefs.SetFloat(key,float.Parse(v,CultureInfo.InvariantCulture));
+			}else{
+				PlayerPrefs.SetString(key,v);
+			}
+		}
+	}
+
+	static void write(){
+		List<string> lines=new List<string>();
+		foreach(KeyValuePair<string,object> p in new SortedDictionary<string,object>(PlayerPrefs.prefs,StringComparer.Ordinal)){
+			string type=p.Value is int ? "int" : p.Value is float ? "float" : "string";
+			lines.Add(type+" "+p.Key+"="+Convert.ToString(p.Value,CultureInfo.InvariantCulture));
+		}
+		File.WriteAllLines(saveFile,lines);
 	}
 }
