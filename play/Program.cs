@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -58,8 +59,7 @@ public static class Program {
 
 	// One argument as a finger's input, then a second of frames.
 	static void step(string a){
-		string[] xz=a.Split(',');
-		float x, z;
+		string[] xz=a.Split(','), nv=a.Split('=');
 		if(a=="escape"){
 			Console.WriteLine("> escape");
 			Scene.escape();
@@ -67,24 +67,27 @@ public static class Program {
 			Console.WriteLine("> wait");
 		}else if(a.StartsWith("swipe:")){
 			Console.WriteLine("> "+a);
-			Scene.swipe(float.Parse(a.Substring(6),CultureInfo.InvariantCulture)/10,10);
-		}else if(xz.Length==2 && float.TryParse(xz[0],NumberStyles.Float,CultureInfo.InvariantCulture,out x) && float.TryParse(xz[1],NumberStyles.Float,CultureInfo.InvariantCulture,out z)){
+			Scene.swipe(num(a.Substring(6))/10,10);
+		}else if(GameManager.instance!=null && Regex.IsMatch(a,@"^-?[0-9.]+,-?[0-9.]+$")){
 			Console.WriteLine("> press "+a);
-			Scene.press(Camera.main.WorldToScreenPoint(new Vector3(x,0,z)));
+			Scene.press(Camera.main.WorldToScreenPoint(new Vector3(num(xz[0]),0,num(xz[1]))));
 		}else{
-			string[] nv=a.Split('=');
 			GameObject go=Scene.find(nv[0]);
 			if(go==null){
 				Console.WriteLine("> "+a+": no active object of that name");
 			}else if(nv.Length==2){
 				Console.WriteLine("> slide "+Scene.path(go)+" to "+nv[1]);
-				go.GetComponent<UIScrollBar>().scrollValue=float.Parse(nv[1],CultureInfo.InvariantCulture);
+				go.GetComponent<UIScrollBar>().scrollValue=num(nv[1]);
 			}else{
 				Console.WriteLine("> tap "+Scene.path(go));
 				Scene.tap(go);
 			}
 		}
 		Engine.seconds(1);
+	}
+
+	static float num(string s){
+		return float.Parse(s,CultureInfo.InvariantCulture);
 	}
 
 	// What the step brought; false once the game quit.
@@ -191,7 +194,7 @@ public static class Program {
 			if(type=="int"){
 				PlayerPrefs.SetInt(key,int.Parse(v));
 			}else if(type=="float"){
-				PlayerPrefs.SetFloat(key,float.Parse(v,CultureInfo.InvariantCulture));
+				PlayerPrefs.SetFloat(key,num(v));
 			}else{
 				PlayerPrefs.SetString(key,v);
 			}
