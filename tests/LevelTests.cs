@@ -38,17 +38,13 @@ namespace Tests {
 
 		// The player's press and release on the screen point of a world point.
 		static void press(Vector3 world){
-			Vector3 s=Camera.main.WorldToScreenPoint(world);
-			Input.setMouse(s,true);
-			Engine.frame();
-			Input.setMouse(s,false);
-			Engine.frame();
+			Scene.press(Camera.main.WorldToScreenPoint(world));
 		}
 		static void shoot(Vector3 at){
 			press(at);
 			Engine.frames(60);
 		}
-		static void tap(string path){ press(Scene.obj(path).transform.position); }
+		static void tap(string path){ Scene.tap(Scene.obj(path)); }
 		// The gun's swap brings the next shot in when it has the wanted colour.
 		static void load(Jelly.TYPE_ID t){
 			if(loaded.m_type!=t){
