@@ -152,8 +152,6 @@ namespace Tests {
 			Assert.Equal(2,gm.combo);
 			Assert.True(gm.score>score);
 			Engine.seconds(2);
-			// Fails on a game fault: GameUi.cs:785 steps the label by gap/100*1000*dt and casts to int,
-			// so once the gap is under 6 points (at 60 fps) the step truncates to 0 and it stops short.
 			Assert.Equal(""+gm.score,text("gameui/score"));
 			Assert.Equal(25-gm.shootnum,jd.gameSteps);
 			Assert.Equal(""+jd.gameSteps,text("gameui/steps"));
@@ -328,6 +326,31 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// Without strength, again and next offer the refill (here the pack, unpaid) and stay; the
+		// map button goes to the map.
+		[Fact]
+		public void afterWinWithoutStrengthAgainAndNextStayAndTheMapButtonLeaves(){
+			winLevel1();
+			Engine.seconds(3);
+			// The win gives a point back, so no game path reaches the win screen with none.
+			GameManager.strength=0;
+			foreach(string b in new[]{"b_again","b_next"}){
+				Scene.tap(Scene.obj(A+"winInterface/"+b));
+				Assert.True(Taskinshop.instance.isShow());
+				Scene.tap(Scene.obj(A+"Taskinshop/yesb"));
+				Engine.seconds(1);
+				Assert.False(Taskinshop.instance.isShow());
+			}
+			Assert.Null(Application.levelRequested);
+			Assert.Equal(0,GameManager.strength);
+			RankSceneManager.isRankingGO=false;
+			Scene.tap(Scene.obj(A+"winInterface/b_close"));
+			Assert.Equal("newSelecthurdles",Application.levelRequested);
+			Assert.True(Loading.instance.isShow());
+			Assert.False(RankSceneManager.isRankingGO);
+			Assert.Empty(Engine.exceptions);
+		}
+
 		// G6 -------------------------------------------------------------------------------------
 
 		// Level 9: the boss flies in, the HUD shows its health and the countdown, it goes down to
@@ -403,6 +426,25 @@ namespace Tests {
 			Assert.True(board.Length<n);
 			Assert.Equal(0,count(Jelly.TYPE_ID.MagicGrapes_葡萄));
 			Assert.Equal(new[]{0,0},new[]{GameManager.itemnum_lb,GameManager.itemnum_magic});
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// With none in stock and too little gold, an item opens the fast-buy for the 2400-gold pack;
+		// paid, the item is bought from it and loaded.
+		[Fact]
+		public void itemWithoutStockOrGoldOpensTheFastBuy(){
+			play(0);
+			Jelly.TYPE_ID c=loaded.m_type;
+			tap("GameUi/Item_Lb");
+			Assert.True(Taskinshop.instance.isShow());
+			Assert.Equal("当前金币不足，是否购买19元超值包获取2400金币？",text("Taskinshop/text/text"));
+			Assert.Equal(c,loaded.m_type);
+			AndroidJava.payAnswer="1";
+			Scene.tap(Scene.obj(A+"Taskinshop/yesb"));
+			Assert.Equal("PluginsForUnitedPay.pay(activity, 3, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
+			Engine.frame();
+			Assert.Equal(2400-400,PlayerPrefs.GetInt("gold"));
+			Assert.Equal(Jelly.TYPE_ID.Lightning_闪电豆,loaded.m_type);
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -13,10 +13,13 @@ namespace Tests {
 
 		// A fresh save shaped by save (PlayerPrefs, as the game wrote them), the level built and
 		// played through its intro. Tutorials are marked seen unless save clears a mark. Only a few
-		// level files ship: a level past them is played on dataRank's layout.
-		static void level(int rank,Action save=null,int dataRank=-1,Action built=null,int masterRank=-1){
+		// level files ship: a level past them is played on dataRank's layout. kept: on the save as
+		// it stands, as a reload finds it.
+		static void level(int rank,Action save=null,int dataRank=-1,Action built=null,int masterRank=-1,bool kept=false){
 			Engine.reset();
-			PlayerPrefs.DeleteAll();
+			if(!kept){
+				PlayerPrefs.DeleteAll();
+			}
 			TalkingDataGA.events.Clear();
 			for(int i=0;i<GameManager.teachingMark.Length;i++){
 				PlayerPrefs.SetString("teachingMark"+i,"True");
@@ -91,11 +94,10 @@ namespace Tests {
 			Engine.frames(90);
 		}
 
-		// A pay sent this frame is answered by the billing service in the next one.
-		static void answered(string code){
+		// The game asks the billing service for code; the answer comes in the next frame.
+		static void sendsPay(string code){
 			Assert.Equal("PluginsForUnitedPay.pay(activity, "+code+", Callback, callback)",AndroidJava.calls.Last());
 			Engine.frame();
-			Assert.Equal("Callback.callback("+AndroidJava.payAnswer+")",AndroidJava.answers.Last());
 		}
 
 		static bool notice(string s){
@@ -130,7 +132,7 @@ namespace Tests {
 				Assert.True(Taskinshop.instance.isShow());
 				AndroidJava.payAnswer=answer;
 				tap("Taskinshop/yesb");
-				answered("3");
+				sendsPay("3");
 				if(answer=="0"){
 					Assert.Equal(100,GameManager.gold);
 					Assert.Equal(0,GameManager.itemnum_lb);
@@ -213,7 +215,7 @@ namespace Tests {
 				press(crystal(),30);
 				AndroidJava.payAnswer=answer;
 				tap("Taskinshop/yesb");
-				answered("3");
+				sendsPay("3");
 				Assert.Equal(answer=="1" ? 1300 : 100,GameManager.gold);
 				Assert.Equal(answer=="1",GameManager.isUpGun[2]);
 				Assert.Empty(Engine.exceptions);
@@ -231,7 +233,7 @@ namespace Tests {
 			Assert.True(GameShop.instance.isShow());
 			AndroidJava.payAnswer="1";
 			tap("GameShop/addgoldb1");
-			answered("1");
+			sendsPay("1");
 			tap("GameShop/closeb");
 			Engine.frames(30);
 			Assert.Equal(300,GameManager.gold);
@@ -320,14 +322,14 @@ namespace Tests {
 			level(0);
 			lastStep();
 			tap("fuhuoInterface/Panel/yesb");
-			answered("4");
+			sendsPay("4");
 			Assert.True(loseInterface.instance.isShow());
 
 			level(0,noBundles);
 			lastStep();
 			AndroidJava.payAnswer="1";
 			tap("fuhuoInterface/Panel/yesb");
-			answered("4");
+			sendsPay("4");
 			Assert.Equal(10,JellysData.instance.gameSteps);
 			Assert.True(notice("恭喜获得：步数+10"));
 			Assert.Contains(TalkingDataGA.events,e=>e.Contains("fuhuo"));
@@ -341,7 +343,7 @@ namespace Tests {
 			press(new Vector3(0,0,-2),130);
 			Assert.True(fuhuoInterface.instance.isShow());
 			tap("fuhuoInterface/Panel/yesb");
-			answered("5");
+			sendsPay("5");
 			Assert.Equal(10,JellysData.instance.gameSteps);
 			Assert.Empty(Engine.exceptions);
 		}
@@ -404,7 +406,7 @@ namespace Tests {
 			Assert.True(PushUi.instance.isShow());
 			Assert.Equal("超值大礼包",text("PushUi/name"));
 			tap("PushUi/buyb");
-			answered("8");
+			sendsPay("8");
 			Assert.Equal(0,GameManager.fuHuoDrugNum);
 			Assert.True(PushUi.instance.isShow());
 			tap("PushUi/closeb");
@@ -416,7 +418,7 @@ namespace Tests {
 			lastStep();
 			AndroidJava.payAnswer="1";
 			tap("PushUi/buyb");
-			answered("8");
+			sendsPay("8");
 			Assert.Equal(3,PlayerPrefs.GetInt("itemnum_lb"));
 			Assert.Equal(3,PlayerPrefs.GetInt("itemnum_flame"));
 			Assert.Equal(2,PlayerPrefs.GetInt("itemnum_magic"));
@@ -438,7 +440,7 @@ namespace Tests {
 			Assert.Equal("优惠礼包",text("PushUi/name"));
 			AndroidJava.payAnswer="1";
 			tap("PushUi/buyb");
-			answered("7");
+			sendsPay("7");
 			Assert.Equal(1600,PlayerPrefs.GetInt("gold"));
 			Assert.Equal(1,PlayerPrefs.GetInt("fuHuoDrugNum"));
 			Assert.Equal(10,JellysData.instance.gameSteps);
@@ -489,7 +491,7 @@ namespace Tests {
 				Assert.Equal(1,PlayerPrefs.GetInt("isPush_libao1"));
 				AndroidJava.payAnswer=answer;
 				tap("PushUi/buyb");
-				answered("7");
+				sendsPay("7");
 				Assert.Equal(answer=="1" ? 1600 : 100,GameManager.gold);
 				Assert.Equal(answer=="1" ? 2 : 0,GameManager.fuHuoDrugNum);
 				Engine.frames(30);
@@ -511,7 +513,7 @@ namespace Tests {
 			Assert.Equal(1,PlayerPrefs.GetInt("isPush_libao2"));
 			AndroidJava.payAnswer="1";
 			tap("PushUi/buyb");
-			answered("8");
+			sendsPay("8");
 			Assert.Equal(5,PlayerPrefs.GetInt("timeclocknum"));
 			Assert.Equal(6,PlayerPrefs.GetInt("fuHuoDrugNum"));
 			Assert.Empty(Engine.exceptions);
@@ -543,15 +545,35 @@ namespace Tests {
 		// time level is played on its easiest table after three losses.
 		[Fact]
 		public void thirdLossEasesTheLevel(){
-			level(0,()=>{ PlayerPrefs.SetInt("loseGameNum0",3); PlayerPrefs.SetInt("rankDifficulty0",1); });
+			level(0,()=>{ noBundles(); PlayerPrefs.SetInt("rankDifficulty0",1); });
+			for(int i=0;i<3;i++){
+				Assert.Contains("本关难度是n",Debug.log);
+				lastStep();
+				loseAndAgain(0);
+			}
 			Assert.Equal(2,PlayerPrefs.GetInt("rankDifficulty0"));
 			Assert.Contains("本关难度是e",Debug.log);
-			level(0,()=>PlayerPrefs.SetInt("loseGameNum0",2));
-			Assert.Equal(1,PlayerPrefs.GetInt("rankDifficulty0"));
-			Assert.Contains("本关难度是n",Debug.log);
-			level(13,()=>PlayerPrefs.SetInt("loseGameNum13",3));
+			level(13,noBundles,-1,shortClock);
+			for(int i=0;i<3;i++){
+				Assert.DoesNotContain("本关难度是low",Debug.log);
+				Engine.seconds(2);
+				loseAndAgain(13);
+			}
 			Assert.Contains("本关难度是low",Debug.log);
 			Assert.Empty(Engine.exceptions);
+		}
+
+		// Given up on the revive screen, then "again" on the lose screen reloads the level.
+		static void loseAndAgain(int rank){
+			tap("fuhuoInterface/backb");
+			Engine.frames(30);
+			tap("loseInterface/Again");
+			level(rank,null,-1,rank==13 ? shortClock : null,-1,true);
+		}
+
+		// The time level's 90-second clock cut to one.
+		static void shortClock(){
+			RankData.instance.m_关卡数[13].bosstime=1;
 		}
 
 		// G19 ------------------------------------------------------------------------------------

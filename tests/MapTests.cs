@@ -162,6 +162,8 @@ namespace Tests {
 			tapLevel(1);
 			Assert.Equal(4,GameManager.strength);
 			Assert.Equal(4,PlayerPrefs.GetInt("strength"));
+			// Spent from full: a fresh 15-minute countdown to the next point.
+			Assert.InRange(GameManager.tiliMin*60+GameManager.tiliSec,895,900);
 			Assert.Null(Application.levelRequested);
 			Engine.seconds(2);
 			Assert.Equal(1,RankData.rank);

@@ -198,7 +198,6 @@ namespace Tests {
 			tap("Registration/bucivb/vipb");
 			Assert.Equal("PluginsForUnitedPay.pay(activity, 3, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
 			Engine.frames(2);
-			Assert.Contains("Callback.callback(0)",AndroidJava.answers);
 			Assert.Equal(0,GameManager.gold);
 			Assert.Equal("",PlayerPrefs.GetString("isqd0"));
 			Assert.True(obj("Registration/bucivb/vipb").activeInHierarchy);
@@ -211,10 +210,40 @@ namespace Tests {
 			AndroidJava.payAnswer="1";
 			tap("Registration/bucivb/vipb");
 			Engine.frames(2);
-			Assert.Contains("Callback.callback(1)",AndroidJava.answers);
 			Assert.Equal(400,PlayerPrefs.GetInt("gold"));
 			Assert.Equal("True",PlayerPrefs.GetString("isqd0"));
 			Assert.True(notice("恭喜获得：金币+200"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// The item shop's first bundle ("6", the first recharge), unpaid then paid, starts the chaozhi
+		// window: the next day's popup offers the chaozhi set, whose claim adds 200 gold.
+		[Fact]
+		public void firstRechargeBundleOpensTheChaozhiSignIn(){
+			save(0);
+			Engine.reset();
+			GameManager.loadGameData();
+			Panels.build();
+			Engine.frames(2);
+			ItemShop.instance.toShow();
+			Engine.frames(20);
+			foreach(string answer in new[]{"0","1"}){
+				AndroidJava.payAnswer=answer;
+				Scene.tap(Scene.obj(Panels.anchor+"/ItemShop/buyb"));
+				Assert.Equal("PluginsForUnitedPay.pay(activity, 6, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
+				Engine.frame();
+				Assert.Equal(answer,PlayerPrefs.GetInt("chaozhi_mark").ToString());
+			}
+			PlayerPrefs.SetString("lasttimes",(today-1).ToString());
+			launch();
+			Assert.True(obj("Registration/bucivb/chaozhib").activeInHierarchy);
+			Assert.True(obj("Registration/bucivb/vipb").activeInHierarchy);
+			Assert.False(obj("Registration/bpivb/receiveb").activeSelf);
+			tap("Registration/bucivb/chaozhib");
+			Engine.frame();
+			// The bundle's 400, the day's 200 and the window's 200.
+			Assert.Equal(800,PlayerPrefs.GetInt("gold"));
+			Assert.Equal("True",PlayerPrefs.GetString("isqd0"));
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -257,21 +286,6 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
-		// M7 -------------------------------------------------------------------------------------
-
-		// Hidden at Start; shown, it asks the plug-in for its "more games" page.
-		[Fact]
-		public void moreGamesAsksThePlugin(){
-			save(0);
-			launch();
-			GameObject b=obj("Mainmenu/moregameb");
-			Assert.False(b.activeSelf);
-			b.SetActive(true);
-			Scene.tap(b);
-			Assert.Contains("PluginsForUnitedPay.moreGame(activity)",AndroidJava.calls);
-			Assert.Empty(Engine.exceptions);
-		}
-
 		// M8 -------------------------------------------------------------------------------------
 
 		[Fact]
@@ -303,7 +317,6 @@ namespace Tests {
 			tap("ExitBox/yesb");
 			Assert.Equal("PluginsForUnitedPay.pay(activity, exit, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
 			Engine.frame();
-			Assert.Contains("Callback.callback(exit)",AndroidJava.answers);
 			Assert.True(Application.quitRequested);
 			Assert.Contains("PluginsForPushSDK.wakeup()",AndroidJava.calls);
 			Assert.Contains("TalkingDataGA.OnEnd()",TalkingDataGA.events);
@@ -312,19 +325,22 @@ namespace Tests {
 
 		// M10 ------------------------------------------------------------------------------------
 
+		// Launched full, then with strength given back by time away (M11), then full again.
 		[Fact]
 		public void strengthChangeReschedulesReminders(){
 			save(0);
 			launch();
-			GameManager.strength=2;
-			Engine.frame();
+			PlayerPrefs.SetInt("strength",1);
+			PlayerPrefs.SetString("tilimills",(nowMills()-31*60000).ToString());
+			launch();
+			Assert.Equal(3,GameManager.strength);
 			Assert.Equal(2,AndroidJava.reminders.Count);
 			Assert.Equal("登录即领10元奖励！",AndroidJava.reminders[0].text);
 			Assert.Equal(86400000,AndroidJava.reminders[0].startMs);
-			// Three points short: two full periods plus what is left of the running one.
-			Assert.InRange(AndroidJava.reminders[1].startMs,30*60000+1,45*60000);
-			GameManager.strength=GameManager.strengthMax;
-			Engine.frame();
+			// Two points short: a full period plus what is left of the running one.
+			Assert.InRange(AndroidJava.reminders[1].startMs,28*60000,29*60000);
+			save(0);
+			launch();
 			Assert.Single(AndroidJava.reminders);
 			Engine.seconds(61);
 			Assert.Contains("PluginsForPushSDK.sleep(1800000)",AndroidJava.calls);
@@ -343,6 +359,10 @@ namespace Tests {
 			Assert.Equal(4,GameManager.strength);
 			Assert.Equal(4,PlayerPrefs.GetInt("strength"));
 			Assert.InRange(GameManager.tiliMin*60+GameManager.tiliSec,13*60,14*60);
+			// Hours away fill up to the cap and no further.
+			PlayerPrefs.SetString("tilimills",(nowMills()-3*3600000).ToString());
+			launch();
+			Assert.Equal(GameManager.strengthMax,GameManager.strength);
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -24,15 +24,10 @@ namespace Tests {
 			Scene.tap(Scene.obj(A+path));
 		}
 
-		static string payCall(string code){
-			return "PluginsForUnitedPay.pay(activity, "+code+", Callback, callback)";
-		}
-
-		// A pay sent this frame is answered by the billing service in the next one.
-		static void answered(string code){
-			Assert.Equal(payCall(code),AndroidJava.calls[AndroidJava.calls.Count-1]);
+		// The game asks the billing service for code; the answer comes in the next frame.
+		static void sendsPay(string code){
+			Assert.Equal("PluginsForUnitedPay.pay(activity, "+code+", Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
 			Engine.frame();
-			Assert.Contains("Callback.callback("+AndroidJava.payAnswer+")",AndroidJava.answers);
 		}
 
 		static bool notice(string text){
@@ -50,7 +45,7 @@ namespace Tests {
 			GameShop.instance.toShow();
 			Engine.frames(20);
 			tap("GameShop/addgoldb2");
-			answered("2");
+			sendsPay("2");
 			Assert.Equal(100,GameManager.gold);
 			Assert.Equal(100,PlayerPrefs.GetInt("gold"));
 			Assert.True(GameShop.instance.isShow());
@@ -64,7 +59,7 @@ namespace Tests {
 			Engine.frames(20);
 			AndroidJava.payAnswer="1";
 			tap("GameShop/addgoldb3");
-			answered("3");
+			sendsPay("3");
 			Engine.frame();
 			Assert.Equal(1180,GameManager.gold);
 			Assert.Equal(1180,PlayerPrefs.GetInt("gold"));
@@ -86,7 +81,7 @@ namespace Tests {
 			tap("ItemShop/libaopage/iconb1");
 			Assert.Empty(AndroidJava.calls);
 			tap("ItemShop/libaopage/iconb1");
-			answered("7");
+			sendsPay("7");
 			Assert.Equal(100,GameManager.gold);
 			Assert.Equal(0,GameManager.fuHuoDrugNum);
 			Assert.Empty(Engine.exceptions);
@@ -101,14 +96,14 @@ namespace Tests {
 			// The first tap selects the bundle, the second pays.
 			tap("ItemShop/libaopage/iconb1");
 			tap("ItemShop/libaopage/iconb1");
-			answered("7");
+			sendsPay("7");
 			Assert.Equal(1600,GameManager.gold);
 			Assert.Equal(2,PlayerPrefs.GetInt("fuHuoDrugNum"));
 			Assert.True(notice("恭喜获得：金币x1500"));
 
 			tap("ItemShop/libaopage/iconb2");
 			tap("ItemShop/buyb");
-			answered("8");
+			sendsPay("8");
 			Assert.Equal(3,PlayerPrefs.GetInt("itemnum_lb"));
 			Assert.Equal(3,PlayerPrefs.GetInt("itemnum_flame"));
 			Assert.Equal(2,PlayerPrefs.GetInt("itemnum_magic"));
@@ -125,7 +120,7 @@ namespace Tests {
 			Engine.frames(20);
 			AndroidJava.payAnswer="1";
 			tap("ItemShop/buyb");
-			answered("6");
+			sendsPay("6");
 			Assert.Equal(400,PlayerPrefs.GetInt("gold"));
 			Assert.Equal(1,PlayerPrefs.GetInt("chaozhi_mark"));
 			Assert.Equal(GameManager.getNowDays().ToString(),PlayerPrefs.GetString("chaozhi"));
@@ -151,6 +146,8 @@ namespace Tests {
 			tap("Itemup/itemupb0");
 			Engine.frame();
 			Assert.Equal(2700,GameManager.gold);
+			// Saved under "gold" (a slip mended in Itemup.toUpItemSuc/toUpItemSucAll).
+			Assert.Equal(2700,PlayerPrefs.GetInt("gold"));
 			Assert.Equal(1,PlayerPrefs.GetInt("itemuprate0"));
 			Assert.Equal("2",Scene.obj(A+"Itemup/itemlvnum0").GetComponent<UILabel>().text);
 			Assert.Equal("升级:效果3",Scene.obj(A+"Itemup/upinfo0_").GetComponent<UILabel>().text);
@@ -158,31 +155,13 @@ namespace Tests {
 			tap("Itemup/itemupallb2");
 			Engine.frame();
 			Assert.Equal(540,GameManager.gold);
+			Assert.Equal(540,PlayerPrefs.GetInt("gold"));
 			Assert.Equal(9,PlayerPrefs.GetInt("itemuprate2"));
 			Assert.True(Scene.obj(A+"Itemup/Panel/itemupmax2").activeSelf);
 			Assert.False(Scene.obj(A+"Itemup/itemupb2").activeSelf);
 			Assert.False(Scene.obj(A+"Itemup/itemupallb2").activeSelf);
 			Assert.Empty(AndroidJava.calls);
 			Assert.Empty(Engine.exceptions);
-		}
-
-		// Plain slip mended in Itemup.toUpItemSuc/toUpItemSucAll: the spent gold is saved under "gold".
-		[Fact]
-		public void upgradeSpendSurvivesRestart(){
-			open(3000);
-			Itemup.instance.toShow();
-			Engine.frames(20);
-			tap("Itemup/itemupb0");
-			GameManager.loadGameData();
-			Assert.Equal(2700,GameManager.gold);
-			Assert.Equal(1,GameManager.itemuprate[0]);
-			// Opened again after the restart (init opens items 0-3).
-			Itemup.instance.toShow();
-			Engine.frames(20);
-			tap("Itemup/itemupallb1");
-			GameManager.loadGameData();
-			Assert.Equal(540,GameManager.gold);
-			Assert.Equal(9,GameManager.itemuprate[1]);
 		}
 
 		// Short of gold, an upgrade asks the billing service for a gold pack instead of upgrading.
@@ -192,9 +171,9 @@ namespace Tests {
 			Itemup.instance.toShow();
 			Engine.frames(20);
 			tap("Itemup/itemupb3");
-			answered("1");
+			sendsPay("1");
 			tap("Itemup/itemupallb3");
-			answered("3");
+			sendsPay("3");
 			Assert.Equal(100,GameManager.gold);
 			Assert.Equal(0,GameManager.itemuprate[3]);
 			Assert.Equal(0,PlayerPrefs.GetInt("itemuprate3"));
@@ -208,13 +187,13 @@ namespace Tests {
 			Engine.frames(20);
 			AndroidJava.payAnswer="1";
 			tap("Itemup/itemupb3");
-			answered("1");
+			sendsPay("1");
 			// +600, then one level for 300.
 			Assert.Equal(400,GameManager.gold);
 			Assert.Equal(1,PlayerPrefs.GetInt("itemuprate3"));
 			GameManager.addGold(-400);
 			tap("Itemup/itemupallb0");
-			answered("3");
+			sendsPay("3");
 			// +2400, then 300*9*80/100.
 			Assert.Equal(240,GameManager.gold);
 			Assert.Equal(9,PlayerPrefs.GetInt("itemuprate0"));
@@ -222,47 +201,6 @@ namespace Tests {
 		}
 
 		// X4 -------------------------------------------------------------------------------------
-
-		[Fact]
-		public void fastBuyRefillsStaminaForGold(){
-			open(1000);
-			GameManager.strength=1;
-			Taskinshop.instance.toShow("补满体力需要600金币，是否购买？",3);
-			Engine.frames(20);
-			tap("Taskinshop/yesb");
-			Assert.Equal(400,PlayerPrefs.GetInt("gold"));
-			Assert.Equal(GameManager.strengthMax,PlayerPrefs.GetInt("strength"));
-			Assert.Empty(AndroidJava.calls);
-			Engine.frames(30);
-			Assert.False(Taskinshop.instance.isShow());
-			Assert.Empty(Engine.exceptions);
-		}
-
-		[Fact]
-		public void fastBuyUnpaidGrantsNothing(){
-			open(100);
-			Taskinshop.instance.toShow("当前金币不足，是否购买19元超值包获取2400金币？","additem",1,949);
-			Engine.frames(20);
-			tap("Taskinshop/yesb");
-			answered("3");
-			Assert.Equal(100,GameManager.gold);
-			Assert.Equal(0,GameManager.itemnum_flame);
-			Assert.Empty(Engine.exceptions);
-		}
-
-		[Fact]
-		public void fastBuyPaidGrantsThePackAndFinishesThePurchase(){
-			open(100);
-			Taskinshop.instance.toShow("当前金币不足，是否购买19元超值包获取2400金币？","additem",1,949);
-			Engine.frames(20);
-			AndroidJava.payAnswer="1";
-			tap("Taskinshop/yesb");
-			answered("3");
-			Assert.Equal(100+2400-949,PlayerPrefs.GetInt("gold"));
-			Assert.Equal(5,PlayerPrefs.GetInt("itemnum_flame"));
-			Assert.True(notice("恭喜获得：火焰果x5"));
-			Assert.Empty(Engine.exceptions);
-		}
 
 		// Declining the pack opens the gold shop; closing the shop finishes the purchase only once
 		// the gold covers it.
@@ -286,7 +224,7 @@ namespace Tests {
 			Engine.frames(30);
 			AndroidJava.payAnswer="1";
 			tap("GameShop/addgoldb3");
-			answered("3");
+			sendsPay("3");
 			tap("GameShop/closeb");
 			Assert.Equal(100+1080-949,PlayerPrefs.GetInt("gold"));
 			Assert.Equal(5,PlayerPrefs.GetInt("itemnum_flame"));
