@@ -76,8 +76,9 @@ namespace Tests {
 		static Jelly nearest(Jelly.TYPE_ID t,Vector3 p){ return board.Where(j=>j.m_type==t).OrderBy(j=>Vector3.Distance(j.transform.position,p)).First(); }
 		static string text(string path){ return Scene.obj(A+path).GetComponent<UILabel>().text; }
 
-		// A test level written to Resources as the game reads levels: rows left to right from the
-		// hidden anchor row, '.' empty, R/B a colour; red shots only.
+		// A test level written to Resources in place of the shipped one (put back by restore), as the
+		// game reads levels: rows left to right from the hidden anchor row, '.' empty, R/B a colour;
+		// red shots only.
 		static string writeLevel(int rank,params string[] rows){
 			string xml="<ROOT>\n";
 			foreach(string r in rows){
@@ -93,9 +94,11 @@ namespace Tests {
 				+"<maxstarscore score=\"3000\"/><sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\"/>"
 				+"<stargold stargold=\"1\"/><stargold stargold=\"99\"/><steps step=\"30\"/></ROOT>";
 			string file=Path.Combine(Resources.folder,"RankData/GeneralData/rank"+(rank+1)+".xml");
+			File.Copy(file,file+".shipped",true);
 			File.WriteAllText(file,xml);
 			return file;
 		}
+		static void restore(string file){ File.Move(file+".shipped",file,true); }
 		static bool achieved(int type){
 			int i=Array.FindIndex(Achievement2.achiInfos,a=>a.type==type);
 			return Achievement2.achiInfos[i].isached;
@@ -197,7 +200,7 @@ namespace Tests {
 				Assert.True(achieved(6));
 				Assert.Empty(Engine.exceptions);
 			} finally {
-				File.Delete(file);
+				restore(file);
 			}
 		}
 
@@ -217,7 +220,7 @@ namespace Tests {
 				Assert.True(achieved(4));
 				Assert.Empty(Engine.exceptions);
 			} finally {
-				File.Delete(file);
+				restore(file);
 			}
 		}
 

@@ -12,8 +12,8 @@ namespace Tests {
 		const string A=LevelScene.anchor+"/";
 
 		// A fresh save shaped by save (PlayerPrefs, as the game wrote them), the level built and
-		// played through its intro. Tutorials are marked seen unless save clears a mark. Only a few
-		// level files ship: a level past them is played on dataRank's layout.
+		// played through its intro. Tutorials are marked seen unless save clears a mark. Levels 1-40
+		// ship: a level past them is played on dataRank's layout.
 		static void level(int rank,Action save=null,int dataRank=-1,Action built=null,int masterRank=-1){
 			Engine.reset();
 			PlayerPrefs.DeleteAll();
@@ -107,7 +107,7 @@ namespace Tests {
 		// From level 18 an item under 3 in stock is offered after the intro; 2000 gold buys 5.
 		[Fact]
 		public void buyItemOfferWithGold(){
-			level(17,()=>PlayerPrefs.SetInt("gold",2500),0);
+			level(17,()=>PlayerPrefs.SetInt("gold",2500));
 			Assert.True(shown("buy/lb"));
 			Assert.False(shown("buy/magic"));
 			tap("buy/buy");
@@ -124,7 +124,7 @@ namespace Tests {
 		[Fact]
 		public void buyItemOfferShortOfGold(){
 			foreach(string answer in new[]{"0","1"}){
-				level(17,()=>PlayerPrefs.SetInt("gold",100),0);
+				level(17,()=>PlayerPrefs.SetInt("gold",100));
 				tap("buy/buy");
 				Engine.frames(30);
 				Assert.True(Taskinshop.instance.isShow());
@@ -155,7 +155,7 @@ namespace Tests {
 				PlayerPrefs.SetInt("itemuprate0",9);
 				PlayerPrefs.SetInt("itemuprate2",3);
 				PlayerPrefs.SetString("isopeneditem2","True");
-			},0);
+			});
 			Assert.False(shown("buy"));
 			Assert.True(shown("guide/magic"));
 			Assert.False(shown("guide/lb"));
@@ -170,7 +170,7 @@ namespace Tests {
 				PlayerPrefs.SetInt("gold",2000);
 				stocked();
 				PlayerPrefs.SetInt("itemuprate2",9);
-			},0);
+			});
 			Assert.True(shown("guide/lb"));
 			Assert.False(shown("guide/magic"));
 			Assert.Empty(Engine.exceptions);
@@ -603,7 +603,7 @@ namespace Tests {
 			Engine.frames(30);
 			Assert.True(Itemup.instance.isShow());
 
-			level(17,()=>PlayerPrefs.SetInt("openFunctionSt2",1),0);
+			level(17,()=>PlayerPrefs.SetInt("openFunctionSt2",1));
 			Assert.True(shown("buy"));
 			tap("gameui/goldaddb");
 			tap("gameui/itemupb");
