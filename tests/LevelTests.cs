@@ -270,10 +270,15 @@ namespace Tests {
 
 		// G4 -------------------------------------------------------------------------------------
 
-		// Level 1 (two peaches): a yellow match opens the first peach, a shot takes it, a flame
-		// fruit burns the second.
-		static void winLevel1(){
-			play(0);
+		// Level 1 (two peaches), or rank's level of the same layout: a yellow match opens the first
+		// peach, a shot takes it, a flame fruit burns the second.
+		internal static void winLevel1(int rank=0){
+			play(rank);
+			// From level 18 an item offer comes first.
+			if(rank>=17){
+				Scene.tap(Scene.obj(A+"buy/close"));
+				Engine.frames(30);
+			}
 			GameManager.strength=3;
 			GameManager.itemnum_flame=1;
 			GameManager.itemuprate[1]=9;
@@ -304,6 +309,22 @@ namespace Tests {
 			Assert.NotNull(Scene.find("Ranking(Clone)"));
 			Assert.Equal(1,PlayerPrefs.GetInt("frequency_Clearance_s1"));
 			Assert.Equal(4,PlayerPrefs.GetInt("strength"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// The first win of level 36 starts the 24-hour lock of boss level 37; "next" then goes to
+		// the map without moving on.
+		[Fact]
+		public void winningLevel36LocksTheBossLevel(){
+			winLevel1(35);
+			Engine.seconds(3);
+			Assert.True(GameManager.isOpenBossLock());
+			RankSceneManager.isRankingGO=false;
+			Scene.tap(Scene.obj(A+"winInterface/b_next"));
+			Assert.Equal(1,PlayerPrefs.GetInt("bosslockedmark36"));
+			Assert.False(GameManager.isOpenBossLock());
+			Assert.Equal("newSelecthurdles",Application.levelRequested);
+			Assert.False(RankSceneManager.isRankingGO);
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -230,10 +230,19 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
-		// Levels 1-36 cleared, the first clear of 36 locked boss level 37 hoursAgo; the map is
-		// swiped until 37's section faces the camera, and the finger held still before lifting.
-		static Rankbutton lockedBoss(double hoursAgo){
-			open(()=>{ cleared(36); PlayerPrefs.SetInt("bosslockedmark36",1); PlayerPrefs.SetString("bosslockmills",millsAgo(hoursAgo)); });
+		// Level 36 won (its first win locks boss level 37) and, hoursLater, the map on that save,
+		// swiped until 37's section faces the camera, the finger held still before lifting.
+		static Rankbutton lockedBoss(double hoursLater=0){
+			LevelTests.winLevel1(35);
+			Engine.seconds(3);
+			Scene.tap(Scene.obj(LevelScene.anchor+"/winInterface/b_next"));
+			open(()=>{
+				PlayerPrefs.SetString("teachingMark0","True");
+				PlayerPrefs.SetString("teachingMark32","True");
+				if(hoursLater>0){
+					PlayerPrefs.SetString("bosslockmills",millsAgo(hoursLater));
+				}
+			},fresh:false);
 			Rankbutton boss=level(36);
 			RankScene rs=boss.transform.parent.GetComponent<RankScene>();
 			Vector3 p=new Vector3(640,360,0);
@@ -249,24 +258,25 @@ namespace Tests {
 
 		[Fact]
 		public void s4_lockedBossShowsItsTime_unpaidFastOpenKeepsTheLock(){
-			Rankbutton boss=lockedBoss(2);
+			Rankbutton boss=lockedBoss();
 			Assert.Equal(Rankbutton.State.BossLocked,boss.m_state);
 			tapLevel(36);
 			Assert.True(RankLockUi.instance.isShow());
-			Assert.Equal("剩余时间:21:59",text(anchor+"/RankLockUi/time"));
+			Assert.Equal("剩余时间:23:59",text(anchor+"/RankLockUi/time"));
 			tap(anchor+"/RankLockUi/fastopen");
 			Engine.seconds(1);
 			Assert.True(RankLockUi.instance.isShow());
 			Assert.Equal(Rankbutton.State.BossLocked,boss.m_state);
 			Assert.Equal(1,GameManager.bosslockedmark[36]);
-			Assert.Equal(5,GameManager.strength);
+			// Still the 4 the win left.
+			Assert.Equal(4,GameManager.strength);
 			Assert.Null(Application.levelRequested);
 			Assert.Empty(Engine.exceptions);
 		}
 
 		[Fact]
 		public void s4_lockedBoss_paidFastOpenUnlocksIt(){
-			Rankbutton boss=lockedBoss(2);
+			Rankbutton boss=lockedBoss();
 			tapLevel(36);
 			AndroidJava.payAnswer="1";
 			tap(anchor+"/RankLockUi/fastopen");
