@@ -73,8 +73,9 @@ namespace Tests {
 		static Jelly nearest(Jelly.TYPE_ID t,Vector3 p){ return board.Where(j=>j.m_type==t).OrderBy(j=>Vector3.Distance(j.transform.position,p)).First(); }
 		static string text(string path){ return Scene.obj(A+path).GetComponent<UILabel>().text; }
 
-		// A test level written to Resources as the game reads levels: rows left to right from the
-		// hidden anchor row, '.' empty, R/B a colour, I ice; red shots only.
+		// A test level written to Resources in place of the shipped one (put back by restore), as the
+		// game reads levels: rows left to right from the hidden anchor row, '.' empty, R/B a colour,
+		// I ice; red shots only.
 		static string writeLevel(int rank,params string[] rows){
 			string xml="<ROOT>\n";
 			foreach(string r in rows){
@@ -90,9 +91,11 @@ namespace Tests {
 				+"<maxstarscore score=\"3000\"/><sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\"/>"
 				+"<stargold stargold=\"1\"/><stargold stargold=\"99\"/><steps step=\"30\"/></ROOT>";
 			string file=Path.Combine(Resources.folder,"RankData/GeneralData/rank"+(rank+1)+".xml");
+			File.Copy(file,file+".shipped",true);
 			File.WriteAllText(file,xml);
 			return file;
 		}
+		static void restore(string file){ File.Move(file+".shipped",file,true); }
 		static bool achieved(int type){
 			int i=Array.FindIndex(Achievement2.achiInfos,a=>a.type==type);
 			return Achievement2.achiInfos[i].isached;
@@ -148,8 +151,6 @@ namespace Tests {
 			Assert.Equal(2,gm.combo);
 			Assert.True(gm.score>score);
 			Engine.seconds(2);
-			// Fails on a game fault: GameUi.cs:785 steps the label by gap/100*1000*dt and casts to int,
-			// so once the gap is under 6 points (at 60 fps) the step truncates to 0 and it stops short.
 			Assert.Equal(""+gm.score,text("gameui/score"));
 			Assert.Equal(25-gm.shootnum,jd.gameSteps);
 			Assert.Equal(""+jd.gameSteps,text("gameui/steps"));
@@ -206,7 +207,7 @@ namespace Tests {
 				Assert.True(achieved(6));
 				Assert.Empty(Engine.exceptions);
 			} finally {
-				File.Delete(file);
+				restore(file);
 			}
 		}
 
@@ -236,7 +237,7 @@ namespace Tests {
 				Assert.True(achieved(4));
 				Assert.Empty(Engine.exceptions);
 			} finally {
-				File.Delete(file);
+				restore(file);
 			}
 		}
 
@@ -319,10 +320,15 @@ namespace Tests {
 
 		// G4 -------------------------------------------------------------------------------------
 
-		// Level 1 (two peaches): a yellow match opens the first peach, a shot takes it, a flame
-		// fruit burns the second.
-		static void winLevel1(){
-			play(0);
+		// Level 1 (two peaches), or rank's level of the same layout: a yellow match opens the first
+		// peach, a shot takes it, a flame fruit burns the second.
+		internal static void winLevel1(int rank=0){
+			play(rank);
+			// From level 18 an item offer comes first.
+			if(rank>=17){
+				Scene.tap(Scene.obj(A+"buy/close"));
+				Engine.frames(30);
+			}
 			GameManager.strength=3;
 			GameManager.itemnum_flame=1;
 			GameManager.itemuprate[1]=9;
@@ -356,6 +362,22 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// The first win of level 36 starts the 24-hour lock of boss level 37; "next" then goes to
+		// the map without moving on.
+		[Fact]
+		public void winningLevel36LocksTheBossLevel(){
+			winLevel1(35);
+			Engine.seconds(3);
+			Assert.True(GameManager.isOpenBossLock());
+			RankSceneManager.isRankingGO=false;
+			Scene.tap(Scene.obj(A+"winInterface/b_next"));
+			Assert.Equal(1,PlayerPrefs.GetInt("bosslockedmark36"));
+			Assert.False(GameManager.isOpenBossLock());
+			Assert.Equal("newSelecthurdles",Application.levelRequested);
+			Assert.False(RankSceneManager.isRankingGO);
+			Assert.Empty(Engine.exceptions);
+		}
+
 		// G5 -------------------------------------------------------------------------------------
 
 		// After the win: "again" spends stamina and reloads this scene; "next" goes to the map,
@@ -375,6 +397,31 @@ namespace Tests {
 			Scene.tap(Scene.obj(A+"winInterface/b_next"));
 			Assert.Equal("newSelecthurdles",Application.levelRequested);
 			Assert.True(RankSceneManager.isRankingGO);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Without strength, again and next offer the refill (here the pack, unpaid) and stay; the
+		// map button goes to the map.
+		[Fact]
+		public void afterWinWithoutStrengthAgainAndNextStayAndTheMapButtonLeaves(){
+			winLevel1();
+			Engine.seconds(3);
+			// The win gives a point back, so no game path reaches the win screen with none.
+			GameManager.strength=0;
+			foreach(string b in new[]{"b_again","b_next"}){
+				Scene.tap(Scene.obj(A+"winInterface/"+b));
+				Assert.True(Taskinshop.instance.isShow());
+				Scene.tap(Scene.obj(A+"Taskinshop/yesb"));
+				Engine.seconds(1);
+				Assert.False(Taskinshop.instance.isShow());
+			}
+			Assert.Null(Application.levelRequested);
+			Assert.Equal(0,GameManager.strength);
+			RankSceneManager.isRankingGO=false;
+			Scene.tap(Scene.obj(A+"winInterface/b_close"));
+			Assert.Equal("newSelecthurdles",Application.levelRequested);
+			Assert.True(Loading.instance.isShow());
+			Assert.False(RankSceneManager.isRankingGO);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -508,6 +555,25 @@ namespace Tests {
 			Engine.seconds(4);
 			Assert.Equal(new[]{0,0,1},new[]{GameManager.timeclocknum,GameManager.itemnum_lb,GameManager.itemnum_flame});
 			Assert.Equal(3,PlayerPrefs.GetInt("tastRate1"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// With none in stock and too little gold, an item opens the fast-buy for the 2400-gold pack;
+		// paid, the item is bought from it and loaded.
+		[Fact]
+		public void itemWithoutStockOrGoldOpensTheFastBuy(){
+			play(0);
+			Jelly.TYPE_ID c=loaded.m_type;
+			tap("GameUi/Item_Lb");
+			Assert.True(Taskinshop.instance.isShow());
+			Assert.Equal("当前金币不足，是否购买19元超值包获取2400金币？",text("Taskinshop/text/text"));
+			Assert.Equal(c,loaded.m_type);
+			AndroidJava.payAnswer="1";
+			Scene.tap(Scene.obj(A+"Taskinshop/yesb"));
+			Assert.Equal("PluginsForUnitedPay.pay(activity, 3, Callback, callback)",AndroidJava.calls[AndroidJava.calls.Count-1]);
+			Engine.frame();
+			Assert.Equal(2400-400,PlayerPrefs.GetInt("gold"));
+			Assert.Equal(Jelly.TYPE_ID.Lightning_闪电豆,loaded.m_type);
 			Assert.Empty(Engine.exceptions);
 		}
 
