@@ -72,6 +72,21 @@ namespace Tests {
 			Assert.Equal(mode, RankData.instance.gamemode);
 		}
 
+		// Levels 1-40 load: the boss and time levels at the level indexes of bossrankid and
+		// fastModeid in their modes, the rest step levels, each with the two star-gold values that
+		// checkFastModeWin reads.
+		[Fact]
+		public void levels1To40(){
+			for(int rank = 0; rank < 40; rank++){
+				RankData.RankDataTable t = loadLevel(rank, -1);
+				Assert.Empty(Engine.exceptions);
+				RankData.GameMode mode = GameManager.bossrankid.Contains(rank) ? RankData.GameMode.BossMode
+					: GameManager.fastModeid.Contains(rank) ? RankData.GameMode.TimeMode : RankData.GameMode.StepMode;
+				Assert.Equal(mode, RankData.instance.gamemode);
+				Assert.Equal(2, t.gold.Length);
+			}
+		}
+
 		// sencetype has no null check: a level without it throws in Awake.
 		[Fact]
 		public void levelWithoutSencetypeThrows(){

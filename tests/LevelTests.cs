@@ -270,6 +270,177 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// Level 6: ice stops a shot and breaks at the second hit, a shot glances off a pinball, and a
+		// match opens a packaged jelly to the plain jelly inside.
+		[Fact]
+		public void iceStopsPinballTurnsPackagingOpens(){
+			play(5);
+			Jelly ice=board.Single(j=>j.m_type==Jelly.TYPE_ID.Ice_冰块);
+			int n=board.Length;
+			shoot(ice.transform.position);
+			Assert.Equal(1,ice.iceHitNum);
+			Assert.Equal(n,board.Length);
+			shoot(ice.transform.position);
+			Assert.True(ice==null);
+
+			Jelly pin=board.Single(j=>j.m_type==Jelly.TYPE_ID.Pinball);
+			Jelly shot=loaded;
+			n=board.Length;
+			shoot(pin.transform.position);
+			Assert.True(shot==null&&pin!=null);
+			Assert.Equal(n,board.Length);
+
+			Jelly.TYPE_ID c=loaded.m_type;
+			Jelly box=front().Single(j=>j.m_type==c&&j.name.StartsWith("P_"));
+			Vector3 at=box.transform.position;
+			Jelly two=front().Single(j=>j.m_type==c&&j!=box);
+			shoot(mid(new[]{box,two}));
+			Assert.True(box==null&&two==null);
+			Jelly opened=board.Single(j=>Vector3.Distance(j.transform.position,at)<0.05f);
+			Assert.Equal(c,opened.m_type);
+			Assert.False(opened.name.StartsWith("P_"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Level 7: a shot bursts a dye, an air bubble and a gold jelly (10 gold, remembered for the
+		// level) on its way; the dye turns the shot and the plain jellies beside it blue.
+		[Fact]
+		public void bubbleGoldAndDyeBurstOnContact(){
+			play(6);
+			Jelly dye=board.Single(j=>j.m_type==Jelly.TYPE_ID.Dyeing_染色蓝);
+			Vector3 d=dye.transform.position;
+			Jelly[] around=board.Where(j=>j!=dye&&Mathf.Abs(j.transform.position.z-d.z)<0.1f&&Mathf.Abs(j.transform.position.x-d.x)<0.7f).ToArray();
+			Jelly shot=loaded;
+			shoot(dye.transform.position);
+			Assert.True(dye==null);
+			Assert.Equal(2,around.Length);
+			Assert.All(around,j=>Assert.Equal(Jelly.TYPE_ID.BLUE,j.m_type));
+			Assert.True(shot==null||shot.m_type==Jelly.TYPE_ID.BLUE);
+
+			Jelly bubble=nearest(Jelly.TYPE_ID.AirBubbles_空气泡,behind);
+			shoot(bubble.transform.position);
+			Assert.True(bubble==null);
+
+			Jelly gold=board.Single(j=>j.m_type==Jelly.TYPE_ID.Gold);
+			int g=GameManager.gold;
+			shoot(gold.transform.position);
+			Assert.True(gold==null);
+			Assert.Equal(g+10,GameManager.gold);
+			Assert.Equal(1,PlayerPrefs.GetInt("tookGoldNum6"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Level 8: a shot landing next to a morph jelly turns it plain, next to a bomb sets it off
+		// (taking the peach beside it), next to thunder clears the thunder's row.
+		[Fact]
+		public void morphBombAndThunderGoOffBesideALandedShot(){
+			play(7);
+			Jelly m=board.Single(j=>j.m_type==Jelly.TYPE_ID.M_Red);
+			Vector3 at=m.transform.position;
+			shoot(at);
+			Assert.True(m==null);
+			Assert.Contains(board,j=>j.m_type==Jelly.TYPE_ID.RED&&Vector3.Distance(j.transform.position,at)<0.05f);
+
+			Jelly bomb=board.Single(j=>j.m_type==Jelly.TYPE_ID.Bomb1);
+			Jelly[] around=board.Where(j=>j!=bomb&&Vector3.Distance(j.transform.position,bomb.transform.position)<0.7f).ToArray();
+			Assert.Equal(4,around.Length);
+			shoot(bomb.transform.position);
+			Assert.True(bomb==null);
+			Assert.All(around,j=>Assert.True(j==null));
+			Assert.Equal(1,jd.ClearanceIndex);
+
+			Jelly thunder=board.Single(j=>j.m_type==Jelly.TYPE_ID.Thunder);
+			Jelly[] row=board.Where(j=>Mathf.Abs(j.transform.position.z-thunder.transform.position.z)<0.1f).ToArray();
+			Assert.Equal(4,row.Length);
+			shoot(thunder.transform.position);
+			Assert.All(row,j=>Assert.True(j==null));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Level 10: a wild jelly joins a match of any colour; the star turns at the first landing and
+		// fills the gaps around it with air bubbles; a shot into a step jelly gives its 2 steps.
+		[Fact]
+		public void wildStarAndStepJelly(){
+			play(9);
+			Jelly wild=front().Single(j=>j.m_type==Jelly.TYPE_ID.Wild_百搭);
+			Assert.Equal(0,count(Jelly.TYPE_ID.AirBubbles_空气泡));
+			shoot(wild.transform.position);
+			Assert.True(wild==null);
+			Assert.True(count(Jelly.TYPE_ID.AirBubbles_空气泡)>0);
+
+			Jelly s=board.Single(j=>j.m_type==Jelly.TYPE_ID.S_Red);
+			Assert.Equal(2,s.starStep);
+			int steps=jd.gameSteps;
+			shoot(s.transform.position);
+			Assert.True(s==null);
+			Assert.Equal(steps-1+2,jd.gameSteps);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Level 11 (haunted house): each imp rides its jelly and goes with it in a match; the monitor
+		// lights one more lamp at each landing and after the third sends out three air brushes that
+		// dye plain jellies; the rot takes a neighbour after 5 seconds and another 15-25 seconds later.
+		[Fact]
+		public void impsMonitorsAndRot(){
+			play(10);
+			Assert.Equal(1,count(Jelly.TYPE_ID.Rot_腐坏));
+			Engine.seconds(5);
+			Assert.Equal(2,count(Jelly.TYPE_ID.Rot_腐坏));
+			Assert.Equal(4,UnityEngine.Object.FindObjectsOfType(typeof(Imp)).Length);
+			Jelly.TYPE_ID c=loaded.m_type;
+			Jelly g=front().Single(j=>j.m_type==c&&j.isHaveImp);
+			Jelly two=front().Single(j=>j.m_type==c&&!j.isHaveImp&&Vector3.Distance(j.transform.position,g.transform.position)<0.7f);
+			shoot(mid(new[]{g,two}));
+			Assert.True(g==null);
+			Assert.Equal(3,UnityEngine.Object.FindObjectsOfType(typeof(Imp)).Length);
+
+			Jelly monitor=board.Single(j=>j.m_type==Jelly.TYPE_ID.Monitors);
+			shoot(front()[0].transform.position);
+			shoot(front()[0].transform.position);
+			Assert.Equal(2,monitor.monitorsIndex);
+			// The animator plays the third lamp.
+			Animator lamps=monitor.transform.Find("计时球").GetComponent<Animator>();
+			lamps.state="monitors_2";
+			lamps.normalizedTime=0;
+			Engine.seconds(1.1f);
+			Assert.Equal(-2,monitor.monitorsIndex);
+			Assert.Equal(3,UnityEngine.Object.FindObjectsOfType(typeof(Airbrush)).Length);
+			Engine.seconds(4);
+			Assert.Equal(3,monitor.monitorsIndex);
+			Assert.Equal(3,board.Count(j=>j.specialTags=="deying"&&j.name!=char.ToUpper(j.m_type.ToString()[0])+j.m_type.ToString().Substring(1).ToLower()+"Jelly(Clone)"));
+
+			Engine.seconds(20);
+			Assert.Equal(3,count(Jelly.TYPE_ID.Rot_腐坏));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		// Level 12: key cells take the level's key list for its difficulty ("n": blue, yellow) and a
+		// random cell one of its random colours; a shot takes a cherry on its way without counting
+		// it. Level 13: a gopher beside a match digs up a jelly of the matched colour.
+		[Fact]
+		public void keysRandomCherryAndGophers(){
+			play(11);
+			Jelly[] f=front();
+			Assert.Equal(0,count(Jelly.TYPE_ID.Key)+count(Jelly.TYPE_ID.Random));
+			Assert.Equal(new[]{Jelly.TYPE_ID.BLUE,Jelly.TYPE_ID.YELLOW},new[]{f[6].m_type,f[7].m_type});
+			Assert.Contains(f[0].m_type,new[]{Jelly.TYPE_ID.PURPLE,Jelly.TYPE_ID.BLUE,Jelly.TYPE_ID.YELLOW});
+			Jelly cherry=nearest(Jelly.TYPE_ID.Clearance_樱桃,behind);
+			shoot(cherry.transform.position);
+			Assert.True(cherry==null);
+			Assert.Equal(0,jd.ClearanceIndex);
+
+			play(12);
+			Jelly.TYPE_ID c=loaded.m_type;
+			Jelly[] p=pair(c);
+			Jelly gopher=front().Where(j=>j.isU_jelly()).OrderBy(j=>Vector3.Distance(j.transform.position,mid(p))).First();
+			Vector3 at=gopher.transform.position;
+			shoot(mid(p));
+			Engine.seconds(2);
+			Assert.True(p[0]==null&&p[1]==null&&gopher==null);
+			Assert.Equal(c,board.Single(j=>Vector3.Distance(j.transform.position,at)<0.05f).m_type);
+			Assert.Empty(Engine.exceptions);
+		}
+
 		// G4 -------------------------------------------------------------------------------------
 
 		// Level 1 (two peaches): a yellow match opens the first peach, a shot takes it, a flame
