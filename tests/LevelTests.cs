@@ -158,7 +158,8 @@ namespace Tests {
 		}
 
 		// A press behind the gun fires forward as the gun points: at (1, 5.5), 1.2 behind the gun
-		// at (0, 4.3) and 1 to the side, the shot flies along (1, -1.2).
+		// at (0, 4.3) and 1 to the side, the shot flies along (1, -1.2). A press on the gun's own
+		// point fires straight ahead, and the next press shoots again.
 		[Fact]
 		public void aPressBehindTheGunFiresForward(){
 			play(0);
@@ -167,6 +168,14 @@ namespace Tests {
 			Engine.frame();
 			Assert.Equal(Jelly.State.SHOOTMOVE,shot.m_state);
 			Assert.True(Vector3.Distance(new Vector3(1,0,-1.2f).normalized,shot.rigidbody.velocity.normalized)<0.01f);
+			Engine.seconds(3);
+			shot=loaded;
+			press(new Vector3(0,0,4.3f));
+			Engine.frame();
+			Assert.True(Vector3.Distance(new Vector3(0,0,-1),shot.rigidbody.velocity.normalized)<0.01f);
+			Engine.seconds(3);
+			shoot(side);
+			Assert.Equal(3,gm.shootnum);
 			Assert.Empty(Engine.exceptions);
 		}
 

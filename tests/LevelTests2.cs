@@ -240,16 +240,21 @@ namespace Tests {
 
 		// G12 ------------------------------------------------------------------------------------
 
-		// Pause stops the board; effects and volume are set and saved; resume plays on; the item
-		// shop opens from it.
+		// Pause (the back key or its button) stops the board, the back key again closes it;
+		// effects and volume are set and saved; resume plays on; the item shop opens from it.
 		[Fact]
 		public void pauseResumeAndSettings(){
 			level(0);
-			tap("gameui/pause");
+			Scene.escape();
 			Engine.frames(30);
 			Assert.True(GamePause.instance.isPause());
 			press(new Vector3(0,0,-2));
 			Assert.Equal(0,GameManager.instance.shootnum);
+			Scene.escape();
+			Engine.frames(30);
+			Assert.False(GamePause.instance.isPause());
+			tap("gameui/pause");
+			Engine.frames(30);
 			tap("GamePause/setb");
 			Assert.Equal("False",PlayerPrefs.GetString("effSwitch"));
 			ui("GamePause/Scroll Bar").GetComponent<UIScrollBar>().scrollValue=0.25f;

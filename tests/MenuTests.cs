@@ -198,6 +198,8 @@ namespace Tests {
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// Paid, VIP starts today: the day is claimed with the chaozhi bonus and VIP's revive drug,
+		// and the next day's popup offers the claim for both, which carries the drug again.
 		[Fact]
 		public void vipPaidClaimsTheDayWithTheChaozhiBonus(){
 			chaozhiWindow();
@@ -207,6 +209,13 @@ namespace Tests {
 			Assert.Equal(400,PlayerPrefs.GetInt("gold"));
 			Assert.Equal("True",PlayerPrefs.GetString("isqd0"));
 			Assert.True(notice("恭喜获得：金币+200"));
+			Assert.Equal(today.ToString(),PlayerPrefs.GetString("vip"));
+			Assert.Equal(1,PlayerPrefs.GetInt("fuHuoDrugNum"));
+			PlayerPrefs.SetString("lasttimes",(today-1).ToString());
+			launch();
+			tap("Registration/bcivi");
+			Engine.frame();
+			Assert.Equal(2,PlayerPrefs.GetInt("fuHuoDrugNum"));
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -230,5 +230,16 @@ namespace Tests {
 			Assert.Equal(5,PlayerPrefs.GetInt("itemnum_flame"));
 			Assert.Empty(Engine.exceptions);
 		}
+
+		// A plain question after a gold-picture dialog shows its words again, not the gold picture.
+		[Fact]
+		public void plainDialogAfterGoldDialogShowsItsQuestion(){
+			open(100);
+			Taskinshop.instance.toShow("当前金币不足，是否购买19元超值包获取2400金币？","addtili_pause",600,true);
+			Engine.frames(20);
+			Taskinshop.instance.toShow("补满体力需要600金币，是否购买？",3);
+			Assert.True(Scene.obj(A+"Taskinshop/text/text").GetComponent<UILabel>().enabled);
+			Assert.False(Scene.obj(A+"Taskinshop/text/showGold").activeSelf);
+		}
 	}
 }

@@ -49,6 +49,8 @@ public class Callback : MonoBehaviour
 			}else if(item.Equals("3")){
 				
 				if (ScriptForEgame.registration) {
+					GameManager.vip = GameManager.getNowDays();
+					PlayerPrefs.SetString("vip",GameManager.vip.ToString());
 					Registration.instance.onClick_receiveb(null);
 				} else {
 					GameShop.instance.addGold3();

@@ -651,7 +651,9 @@ public class GameManager : MonoBehaviour {
 		Vector3 dir=targetpos-Gun.instance.transform.position;
 		dir.y=0;
 		dir.z=-Mathf.Abs(dir.z);
-		if(dir.sqrMagnitude==0){
+		if(dir.normalized==Vector3.zero){
+			//按在枪上：目标移到枪正前方，枪也转向正前方
+			targetpos.z-=1;
 			return new Vector3(0,0,-1);
 		}
 		return dir.normalized;

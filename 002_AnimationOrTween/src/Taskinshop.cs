@@ -233,6 +233,8 @@ public class Taskinshop : MonoBehaviour
 		us_Taskinshop = new UniversalScale(transform,1.2f,0,1,1,5);
 		this.nextInstruction = nextInstruction;
 
+		goldshow.SetActive(false);
+		text.enabled = true;
 		text.text = s;
 		gameObject.SetActive(true);
 	}
@@ -242,6 +244,8 @@ public class Taskinshop : MonoBehaviour
 		us_Taskinshop = new UniversalScale(transform,1.2f,0,1,1,5);
 		this.s_nextInstruction = s_nextInstruction;
 		this.nextInstruction = -1;
+		goldshow.SetActive(false);
+		text.enabled = true;
 		text.text = s;
 
 		gameObject.SetActive(true);
@@ -273,6 +277,8 @@ public class Taskinshop : MonoBehaviour
 		this.nextInstruction = -1;
 		this.s_nextInstruction = s_nextInstruction;
 
+		goldshow.SetActive(false);
+		text.enabled = true;
 			text.text = s;
 		this.needgold = needgold;
 		this.needid = needid;

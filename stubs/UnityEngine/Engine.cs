@@ -83,8 +83,10 @@ namespace UnityEngine {
 				if(!any) break;
 			}
 		}
+		// as in Unity, a behaviour woken or enabled during the pass is first called in the next frame
 		static void messagePass(string name){
-			foreach(MonoBehaviour mb in liveBehaviours()) if(mb.started && Messages.has(mb, name)) Messages.send(mb, name);
+			foreach(MonoBehaviour mb in new List<MonoBehaviour>(liveBehaviours()))
+				if(mb.started && !mb.destroyed && mb.enabled && mb.go.activeInHierarchy && Messages.has(mb, name)) Messages.send(mb, name);
 		}
 
 		static void endOfFrame(){
