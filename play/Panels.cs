@@ -122,6 +122,9 @@ public static class Panels {
 		return p;
 	}
 
+	// The steps newTeaching.fingerClick handles: they wait for a tap on their finger.
+	static readonly int[] fingerSteps={2,4,12,14,15,16,18,19,20,23,26,27,28,29,30,33,34,35,39,43,44,45,46,47,48,49,50,51,56,57,58,59,63,64};
+
 	// newTeaching wakes, finds its 71 steps and hides itself; Itemup asks it whether a step runs.
 	static GameObject teaching(){
 		if(newTeaching.instance!=null){
@@ -130,6 +133,9 @@ public static class Panels {
 		GameObject p=panel("newTeaching");
 		for(int i=0;i<71;i++){
 			Scene.obj(anchor+"/newTeaching/teach"+i);
+		}
+		foreach(int i in fingerSteps){
+			Scene.add<UISprite>(anchor+"/newTeaching/teach"+i+"/finger");
 		}
 		p.AddComponent<newTeaching>();
 		return p;

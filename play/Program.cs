@@ -9,7 +9,7 @@ using UnityEngine;
 /// The start: does what the Unity player does. It reads the save (save.txt in the folder it runs
 /// in), loads the boot scene mainmenu and every scene the game asks for, and gives each argument as
 /// a finger's input (README) with a second of frames after each. It prints the game's log, the
-/// plug-in calls and answers, the panels shown and their labels, the map's level buttons in view
+/// plug-in calls and answers, the panels shown and their labels and bars, the map's level buttons in view
 /// and a level's board and gun, and stops when the game quits or the arguments end, writing the save.
 /// </summary>
 public static class Program {
@@ -21,7 +21,9 @@ public static class Program {
 	public static void Main(string[] args){
 		read();
 		Debug.echo=true;
-		UnityEngine.Random.seed=7;
+		// Seeded anew at each launch, as the player does; with SEED where it is set.
+		string seed=Environment.GetEnvironmentVariable("SEED");
+		UnityEngine.Random.seed=seed==null ? Environment.TickCount : int.Parse(seed);
 		load("mainmenu");
 		int next=0;
 		while(report()){
@@ -58,7 +60,7 @@ public static class Program {
 	}
 
 	// One argument as a finger's input, then a second of frames.
-	static void step(string a){
+	public static void step(string a){
 		string[] xz=a.Split(','), nv=a.Split('=');
 		if(a=="escape"){
 			Console.WriteLine("> escape");
@@ -78,6 +80,8 @@ public static class Program {
 			}else if(nv.Length==2){
 				Console.WriteLine("> slide "+Scene.path(go)+" to "+nv[1]);
 				go.GetComponent<UIScrollBar>().scrollValue=num(nv[1]);
+			}else if(go.GetComponent<UIEventListener>()==null && !inView(go)){
+				Console.WriteLine("> "+a+": not in view");
 			}else{
 				Console.WriteLine("> tap "+Scene.path(go));
 				Scene.tap(go);
@@ -126,8 +130,8 @@ public static class Program {
 		return true;
 	}
 
-	// The map's level buttons in view: on the screen, on the near side of the globe (nearer the
-	// camera than their section's centre), and the first a tap at their screen point reaches.
+	// The map's level buttons in view: on the near side of the globe (nearer the camera than their
+	// section's centre) and in view.
 	static void levelButtons(){
 		Transform cam=Camera.main.transform;
 		foreach(GameObject g in Engine.allObjects){
@@ -135,13 +139,19 @@ public static class Program {
 			if(rb==null || !g.activeInHierarchy || (g.transform.position-cam.position).sqrMagnitude>=(g.transform.parent.position-cam.position).sqrMagnitude){
 				continue;
 			}
-			Vector3 p=Camera.main.WorldToScreenPoint(g.transform.position);
-			RaycastHit hit;
-			if(p.z>0 && p.x>=0 && p.x<=Screen.width && p.y>=0 && p.y<=Screen.height && Physics.Raycast(Camera.main.ScreenPointToRay(p),out hit,100) && hit.transform==g.transform){
+			if(inView(g)){
 				string level=rb.m_type==Rankbutton.rankButtonType.Masters ? "M"+(rb.rankID+1) : ""+(rb.rankID+1);
 				Console.WriteLine("level button: "+Scene.path(g)+"  level "+level+", "+rb.m_state);
 			}
 		}
+	}
+
+	// Whether g is in view: its screen point on the screen, and g the first a finger there reaches.
+	static bool inView(GameObject g){
+		Camera cam=Scene.camera(g);
+		Vector3 p=cam.WorldToScreenPoint(g.transform.position);
+		RaycastHit hit;
+		return p.x>=0 && p.x<=Screen.width && p.y>=0 && p.y<=Screen.height && Physics.Raycast(cam.ScreenPointToRay(p),out hit,100) && hit.transform==g.transform;
 	}
 
 	// The board row by row from the top (each jelly's type and board point X,Z), the gun's jelly and the next.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -104,14 +105,16 @@ public static class Scene {
 		Engine.frame();
 	}
 
-	// The active labels under go and their text, by path below go.
+	// The active labels under go and their text, and the sprites filled below 1 (bars) and their
+	// fill, by path below go.
 	public static List<string> labels(GameObject go){
 		List<string> l=new List<string>();
 		string p=path(go);
-		foreach(UILabel label in go.GetComponentsInChildren<UILabel>()){
-			if(label.enabled){
-				string lp=path(label.gameObject);
-				l.Add((lp.Length>p.Length ? lp.Substring(p.Length+1) : label.name)+": "+label.text);
+		foreach(UIWidget w in go.GetComponentsInChildren<UIWidget>()){
+			UISprite s=w as UISprite;
+			if(w.enabled && (w is UILabel || s!=null && s.fillAmount<1)){
+				string lp=path(w.gameObject), v=s==null ? ((UILabel)w).text : s.fillAmount.ToString("0.##",CultureInfo.InvariantCulture);
+				l.Add((lp.Length>p.Length ? lp.Substring(p.Length+1) : w.name)+": "+v);
 			}
 		}
 		return l;

@@ -621,7 +621,7 @@ namespace Tests {
 			Assert.True(Vector2.Distance(new Vector2(b.x,b.z),new Vector2(grabbed.transform.position.x,grabbed.transform.position.z))<0.2f);
 			tap("GameUi/Item_Flame");
 			shoot(gaps.OrderBy(g=>Vector3.Distance(g,grabbed.transform.position)).First());
-			Assert.True(Scene.obj(A+"gameui/Sprite (boss-血条)").GetComponent<UISprite>().fillAmount<1);
+			Assert.Contains(Scene.labels(Scene.obj(A+"gameui")),l=>l.StartsWith("Sprite (boss-血条): 0."));
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -637,8 +637,7 @@ namespace Tests {
 		// finger, which fires the shot the step points at.
 		[Fact]
 		public void bossLevelTutorialStep35(){
-			level(8,()=>PlayerPrefs.SetString("teachingMark35","False"),-1,
-				()=>Scene.add<UISprite>(Panels.anchor+"/newTeaching/teach35/finger"));
+			level(8,()=>PlayerPrefs.SetString("teachingMark35","False"));
 			Assert.True(newTeaching.instance.isTeaching(35));
 			Assert.Equal("True",PlayerPrefs.GetString("teachingMark35"));
 			Assert.True(ui("teachingtext").transform.childCount>1);

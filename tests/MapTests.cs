@@ -543,5 +543,15 @@ namespace Tests {
 			Assert.Equal(100,GameManager.gold);
 			Assert.Empty(Engine.exceptions);
 		}
+
+		// The start's tap by name on a level button on the far side of the globe, behind level 5's:
+		// nothing is pressed.
+		[Fact]
+		public void startTapsNoButtonOutOfView(){
+			open(()=>cleared(4));
+			Program.step("rs4(Clone)/RankButton4");
+			Assert.Equal(5,GameManager.strength);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
