@@ -163,10 +163,9 @@ public	void addNotice(string s)
 		}
 		for (int i = 0; i < achievementCount; i++) {
 			for (int j=1;j<achievementCount-i;j++){
-				// Bubble sort by descending progress. A rewarded entry at j-1 is always swapped
-				// downward, so claimed achievements sink to the end of the list, whatever their
-				// progress.
-				if(achiInfoOrderf[j-1]<achiInfoOrderf[j]||((achiInfos[achiInfoOrder[j-1]].isRewarded))){
+				// Bubble sort: unclaimed achievements first, claimed ones at the end of the list,
+				// each group by descending progress.
+				if(achiInfos[achiInfoOrder[j-1]].isRewarded!=achiInfos[achiInfoOrder[j]].isRewarded ? achiInfos[achiInfoOrder[j-1]].isRewarded : achiInfoOrderf[j-1]<achiInfoOrderf[j]){
 					int temp = achiInfoOrder[j];
 					achiInfoOrder[j] = achiInfoOrder[j-1];
 					achiInfoOrder[j-1] = temp;
@@ -330,6 +329,7 @@ public	void addNotice(string s)
 		grid.repositionNow=true;
 		
 		bool findFlag=true;
+		changeStarID=jifenCount-1;
 		for(int i = 0; i < jifenCount; i++)
 		{
 			Transform go=(Transform)Instantiate(achistar);
@@ -355,8 +355,8 @@ public	void addNotice(string s)
 				if(findFlag){
 					findFlag=false;
 					// changeStarID is the index just before the first unreached milestone, or -1
-					// when the first milestone is unreached. Update animates the stars of that
-					// entry.
+					// when the first milestone is unreached; with every milestone reached it stays
+					// the last one. Update animates the stars of that entry.
 					changeStarID=i-1;
 				}
 			}

@@ -17,7 +17,8 @@ public class GameBegin : MonoBehaviour {
     private GameObject back;
     //go
     private GameObject go;
-    private int st;
+    // Idle (no state) until toStart begins the countdown.
+    private int st = -1;
     //比例
     private float scale;
     //对时顿

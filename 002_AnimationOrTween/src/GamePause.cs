@@ -102,6 +102,16 @@ public class GamePause : MonoBehaviour {
 				Application.LoadLevelAsync(Application.loadedLevelName);
 				GameManager.addExhaustion_num();
 				
+				string missionName=string.Empty;
+				// Mission names are padded to two digits, for example rank index 0 gives "rank01" and
+				// rank index 9 gives "rank10".
+				if(RankData.rank+1>9){
+					missionName="rank"+(RankData.rank+1);
+				}else{
+					missionName="rank0"+(RankData.rank+1);
+				}
+				TDGAMission.OnBegin(missionName);
+				TDGAMission.OnFailed(missionName,"pauseagain");
 			}
 			else{
 				if(GameManager.gold>=600){
@@ -110,16 +120,6 @@ public class GamePause : MonoBehaviour {
 					Taskinshop.instance.toShow("补满体力需要600金币，当前金币不足，是否购买19元超值包获取2400金币？","addtili_pause",600,true);
 				}
 			}
-			string missionName=string.Empty;
-			// Mission names are padded to two digits, for example rank index 0 gives "rank01" and
-			// rank index 9 gives "rank10".
-			if(RankData.rank+1>9){
-				missionName="rank"+(RankData.rank+1);
-			}else{
-				missionName="rank0"+(RankData.rank+1);
-			}
-			TDGAMission.OnBegin(missionName);
-			TDGAMission.OnFailed(missionName,"pauseagain");
 		}
 		PlayerPrefs.SetFloat("volume",GameManager.volume);
 	}

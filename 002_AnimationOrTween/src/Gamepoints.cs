@@ -14,11 +14,10 @@ public class Gamepoints : MonoBehaviour{
 	}
 	public void  setText (int score){
 		m_TextMesh = GetComponent<TextMesh>();
-		// The alpha lives on the shared material, so resetting it here and fading it in Update
-		// affects every object using that material.
-		Color color = transform.gameObject.renderer.sharedMaterial.color ;
+		// The alpha lives on this popup's own copy of the material, so each popup fades alone.
+		Color color = transform.gameObject.renderer.material.color ;
 		color.a = 1;
-		transform.gameObject.renderer.sharedMaterial.color=color;
+		transform.gameObject.renderer.material.color=color;
 		
 		// Each popup rises at its own random speed, between 0.1 and 1 units per second.
 		sp=UnityEngine.Random.Range(0.1f,1f);
@@ -35,9 +34,9 @@ public class Gamepoints : MonoBehaviour{
 		// Text stays fully opaque for one second, then loses 0.3 alpha per second, so it is
 		// destroyed about 3.3 seconds after the fade starts.
 		if(deadtime>1) {
-			Color color = transform.gameObject.renderer.sharedMaterial.color ;
+			Color color = transform.gameObject.renderer.material.color ;
 			color.a = color.a-0.3f*Time.deltaTime;
-			transform.gameObject.renderer.sharedMaterial.color=color;	
+			transform.gameObject.renderer.material.color=color;	
 			if (color.a < 0) {
 				Destroy(this.gameObject);
 			}

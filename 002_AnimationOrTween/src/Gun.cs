@@ -175,10 +175,10 @@ public class Gun : MonoBehaviour {
 		}else if(gunSt==3){
 			changeGunTime -= Time.deltaTime;
 			if(changeGunTime<0){
+				gunSt =0;
 				setShowShootLine(true);
 				gunmuzzle_pos += new Vector3(0,1,0);
 				gunmuzzle_nextpos += new Vector3(0,1,0);
-				gunSt =0;
 				changeGunFx.SetActive(false);
 				sprayfx.SetActive(false);
 			}

@@ -99,8 +99,7 @@ public class Imp : MonoBehaviour
 
 	/// <summary>
 	/// Rises straight up to hover height 2.6 and counts one more hit toward achievement 38. The
-	/// post-increment passes the count before this hit, while PlayerPrefs stores the count after
-	/// it.
+	/// achievement and PlayerPrefs both get the count after this hit.
 	/// </summary>
 	public void toReduction()
 	{
@@ -108,7 +107,7 @@ public class Imp : MonoBehaviour
 		m_audio.PlayOneShot (audio_reduction);
 		lastPos = new Vector3 (transform.position.x, 2.6f, transform.position.z);
 		iTween.moveTo (gameObject, 0.5f, 0f, lastPos);
-		Achievement.updateAchRate(38,GameManager.hitfrequency_imp++);
+		Achievement.updateAchRate(38,++GameManager.hitfrequency_imp);
 		PlayerPrefs.SetInt ("hitfrequency_imp", GameManager.hitfrequency_imp);
 		imp_obj.SetActive (true);
 	}

@@ -494,7 +494,7 @@ public class Itemup : MonoBehaviour
 				this.upgold[i].text = string.Empty + this.infos[i].gold;
 				// Labels are refreshed every frame, so gold or rate changes made elsewhere show up
 				// without a callback.
-				this.upgoldAll[i].text = string.Empty + this.infos[i].gold * (9 - GameManager.itemuprate[i]);
+				this.upgoldAll[i].text = string.Empty + this.infos[i].gold * (9 - GameManager.itemuprate[i]) * 80 / 100;
 			}
 			else
 			{

@@ -299,6 +299,7 @@ public class JellysData : MonoBehaviour
 			if (stayPos.z > loseLine + v_interval)
 			{
 				m_allPosition.Remove(stayPos);
+				i--;
 			}
 		}
 		int tempInt = index % 2 == 0 ? 9 : 8;
@@ -554,13 +555,14 @@ public class JellysData : MonoBehaviour
 			tempType = changG_JellyType(tempType);
 
 			tempType = GameManager.instance.getNewType(tempType);
-			// While tookingGold is above zero, each gold jelly becomes an air bubble and uses up
-			// one of that count.
+			// While tookingGold is above zero, each gold jelly becomes an air bubble; only a real
+			// row uses up one of that count, as the preview row shows the same row.
 			if (tempType == Jelly.TYPE_ID.Gold)
 			{
 				if (GameManager.instance.tookingGold > 0)
 				{
-					GameManager.instance.tookingGold--;
+					if (isList)
+						GameManager.instance.tookingGold--;
 					tempType = Jelly.TYPE_ID.AirBubbles_空气泡;
 				}
 			}
@@ -1398,6 +1400,8 @@ public class JellysData : MonoBehaviour
 					if (ddis < 0.1f)
 					{
 						allCanStayPoint.RemoveAt(i);
+						i--;
+						break;
 					}
 				}
 			}
@@ -1969,7 +1973,9 @@ public class JellysData : MonoBehaviour
 				{
 					j.m_state = Jelly.State.MARKED;
 					j.specialTags = "thunder";
-					allSameJelly.Add(j);
+					// The thunder jelly itself is already in the list.
+					if (j != thunderj)
+						allSameJelly.Add(j);
 				}
 			}
 		}
@@ -3756,6 +3762,7 @@ public class JellysData : MonoBehaviour
 						Instantiate(trans_MonitorsDieFX, j.transform.position, Quaternion.identity);
 						Destroy(j.gameObject);
 						allSlideJelly.Remove(j);
+						i--;
 					}
 				}
 				isUpdateAllSlideJ = false;

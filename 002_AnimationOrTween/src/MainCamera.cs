@@ -36,10 +36,10 @@ public class MainCamera : MonoBehaviour
     public void startMove(GameObject g)
     {
         m_state = State.GAMEWIN;
-        float index = 45f*Time.deltaTime;
+        float index = Mathf.Min(45f*Time.deltaTime, 0.75f);
         float p = 0;
-        // Only slows time if timeScale is exactly 1. At 60 fps, index ≈ 0.75, which gives
-        // timeScale (1 − 0.75)/2 = 0.125.
+        // Only slows time if timeScale is exactly 1. At 60 fps or slower, index is 0.75, which
+        // gives timeScale (1 − 0.75)/2 = 0.125.
         if (Time.timeScale == 1f)
         {
             Time.timeScale -= index;

@@ -133,7 +133,7 @@ public class NewBoss2 : MonoBehaviour {
 		int type=UnityEngine.Random.Range(0, 4);
 		switch(type){
 		case 0:
-			setOutInfo(180,new Vector3(UnityEngine.Random.Range(-3,3), 2.6f, 7.5f));
+			setOutInfo(180,new Vector3(UnityEngine.Random.Range(-3,3), 2.6f, 7f));
 			break;
 		case 1:
 			setOutInfo(0,new Vector3(UnityEngine.Random.Range(-5,5), 2.6f, -4f));
@@ -421,8 +421,8 @@ public class NewBoss2 : MonoBehaviour {
 			boss_jellys=new Jelly.TYPE_ID[1];
 			boss_jellys[0]=type;
 		}
-		for(int i=0; i<pushnum; i++) {
-			// Relies on the recursive search having found at least pushnum free points.
+		for(int i=0; i<pushnum&&i<allBossAroundNullP.Count; i++) {
+			// Fewer jellies are pushed when the whole grid has fewer free points than pushnum.
 			Vector3 impPos=(Vector3)allBossAroundNullP[i];
 			JellysData.instance.addBossTaFX(impPos);
 			Instantiate (trans_bosspushfx, transform.position, Quaternion.identity);
@@ -431,11 +431,14 @@ public class NewBoss2 : MonoBehaviour {
 	}
 	/// <summary>
 	/// Collects grid points in the distance band, drops ones occupied by a jelly (within 0.3), and
-	/// widens the band until enough remain; the list keeps points from earlier passes.
+	/// moves on to the next band out until enough remain or no point lies farther; the list keeps
+	/// points from earlier passes.
 	/// </summary>
 	void toCheckBossAroundNullP(ArrayList allPoint ,ArrayList jellylist ,float minDis ,float maxDis ,int pushnum){
+		bool farther=false;
 		foreach(Vector3 c in allPoint){
 			float dis=Vector2.Distance(new Vector2(c.x,c.z), new Vector2(pushPos.x,pushPos.z));
+			farther|=dis>minDis;
 			// Keeps points with maxDis < distance <= minDis, so minDis is the outer radius here.
 			if(dis<=minDis&&dis>maxDis){
 				allBossAroundNullP.Add(c);
@@ -445,17 +448,17 @@ public class NewBoss2 : MonoBehaviour {
 			for(int i=0;i<allBossAroundNullP.Count;i++){
 				Vector3 v = (Vector3)allBossAroundNullP[i];
 				float dis =Vector2.Distance(new Vector2(j.transform.position.x,j.transform.position.z), new Vector2(v.x,v.z));
-				// Removing while indexing forward skips the following entry.
 				if(dis<0.3f){
 					allBossAroundNullP.Remove(v);
+					i--;
 				}
 			}
 		}
-		if(allBossAroundNullP.Count<pushnum)
+		if(allBossAroundNullP.Count<pushnum&&farther)
 		{
-			// Each retry widens both radii by the original minDis, e.g. 1 and 0.5 become 1.9 and
-			// 1.5.
-			toCheckBossAroundNullP(allPoint,jellylist,minDis+tempMinDis-0.1f,maxDis+tempMinDis,pushnum);
+			// Each retry takes the next band out, as wide as the original minDis: after 1 and 0.5
+			// come 2 and 1.
+			toCheckBossAroundNullP(allPoint,jellylist,minDis+tempMinDis,minDis,pushnum);
 		}
 	}
 	void OnTriggerEnter (Collider other) {

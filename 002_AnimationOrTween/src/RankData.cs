@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [AddComponentMenu("MyGame/RankData")]
 public class RankData : MonoBehaviour
@@ -97,13 +98,13 @@ public class RankData : MonoBehaviour
 	
 	/// <summary>
 	/// Exact, case-sensitive match on the configured names; anything unmatched, including an empty
-	/// name, maps to TYPE_ID.NULL.
+	/// or absent name, maps to TYPE_ID.NULL.
 	/// </summary>
 	private Jelly.TYPE_ID FindJellyType( string name)
 	{
 		foreach( JellyType jolly in JellyTypes )
 		{
-			if (name.CompareTo (jolly.jellyname) == 0)
+			if (string.Compare (name, jolly.jellyname) == 0)
 				return jolly.jellyType;
 		}
 		return Jelly.TYPE_ID.NULL;
@@ -218,10 +219,13 @@ public class RankData : MonoBehaviour
 		
 		XMLNodeList 	maxstarscoreNodeList		= root.GetNodeList("ROOT>0>maxstarscore");
 		m_关卡数[curRankIndex].maxStarScore = int.Parse (root.GetValue("ROOT>0>maxstarscore>0>@score"));
-		// The star maximum is cached in GameManager and persisted on every load, keyed by level
-		// index, e.g. "rankMaxStarScore4" for rank 4.
-		GameManager.rankMaxStarScore[curRankIndex] = m_关卡数[curRankIndex].maxStarScore;
-		PlayerPrefs.SetInt("rankMaxStarScore"+curRankIndex,GameManager.rankMaxStarScore[curRankIndex]);
+		// The star maximum of a normal level is cached in GameManager and persisted on every load,
+		// keyed by level index, e.g. "rankMaxStarScore4" for rank 4; a master level shares the index
+		// and keeps it.
+		if(masterRank < 0){
+			GameManager.rankMaxStarScore[curRankIndex] = m_关卡数[curRankIndex].maxStarScore;
+			PlayerPrefs.SetInt("rankMaxStarScore"+curRankIndex,GameManager.rankMaxStarScore[curRankIndex]);
+		}
 		
 		
 		XMLNodeList 	sencetypeNodeList		= root.GetNodeList("ROOT>0>sencetype");
@@ -238,13 +242,13 @@ public class RankData : MonoBehaviour
 			m_关卡数[curRankIndex].m_场景元素[sencetype_index].locationy =  int.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@locationy"));
 						
 			// Presence of outtime is tested on the first sencetype only; if it exists there, every
-			// element must carry all four timing attributes.
+			// element must carry all four timing attributes, read with a dot as the decimal point.
 			sceneTypeName = root.GetValue("ROOT>0>sencetype>0>@outtime");
 			if(sceneTypeName != null){
-				m_关卡数[curRankIndex].m_场景元素[sencetype_index].outtime = float.Parse (sceneTypeName);
-				m_关卡数[curRankIndex].m_场景元素[sencetype_index].losemaxtime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@losemaxtime"));
-				m_关卡数[curRankIndex].m_场景元素[sencetype_index].losemintime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@losemintime"));
-				m_关卡数[curRankIndex].m_场景元素[sencetype_index].intime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@intime"));
+				m_关卡数[curRankIndex].m_场景元素[sencetype_index].outtime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@outtime"), CultureInfo.InvariantCulture);
+				m_关卡数[curRankIndex].m_场景元素[sencetype_index].losemaxtime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@losemaxtime"), CultureInfo.InvariantCulture);
+				m_关卡数[curRankIndex].m_场景元素[sencetype_index].losemintime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@losemintime"), CultureInfo.InvariantCulture);
+				m_关卡数[curRankIndex].m_场景元素[sencetype_index].intime = float.Parse (root.GetValue("ROOT>0>sencetype>"+sencetype_index+">@intime"), CultureInfo.InvariantCulture);
 			}
 		}
 		

@@ -30,10 +30,10 @@ public class TextUnity : MonoBehaviour
 		}
 		if (canMove && null != hit.transform) {
 			print ("ready for move");
-			print (transform.position + hit.point.ToString ());
-			// Stops only when x and y are within 0.01 of the clicked point; z is never compared.
-			if (transform.position.x - hit.point.x > 0.01f ||
-				transform.position.x - hit.point.x < -0.01f || transform.position.y - hit.point.y > 0.01f || transform.position.y - hit.point.y < -0.01f) {
+			print (transform.position + targetPos.position.ToString ());
+			// Stops only when x and y are within 0.01 of the target; z is never compared.
+			if (transform.position.x - targetPos.position.x > 0.01f ||
+				transform.position.x - targetPos.position.x < -0.01f || transform.position.y - targetPos.position.y > 0.01f || transform.position.y - targetPos.position.y < -0.01f) {
 				print ("moving");
 				// The direction is normalized, so speed is in units per second whatever the
 				// distance.

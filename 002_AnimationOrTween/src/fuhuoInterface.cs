@@ -253,6 +253,8 @@ public class fuhuoInterface : MonoBehaviour
 		}
 		
 		
+		// The background from an earlier showing waits again for the zoom-in to settle.
+		bg.SetActive(false);
 		gameObject.SetActive(true);
 		// The scaler is created right after activation, so the next Update animates from 0.
 		us_fuhuo = new UniversalScale(transform,1.2f,0,1,1,5);

@@ -207,9 +207,8 @@ public class teachingtext : MonoBehaviour {
 		if (Reverse)
 		   Array.Reverse(buff);
 		int value =(int)(buff[0]);
-		for (int i = 1; i < buff.Length-1; i++){
-		  if (buff[i] != 0x00)
-		   value += Convert.ToInt32(Math.Pow(16, buff[i]));
+		for (int i = 1; i < buff.Length; i++){
+		   value = value * 256 + buff[i];
 		}
 		return value;
 	}
@@ -235,10 +234,10 @@ public class teachingtext : MonoBehaviour {
 	
 	private static byte[] strToToHexByte(string hexString){ 
 		// Spaces are dropped, so "ff 0a" and "ff0a" give the same bytes; an odd length gets a
-		// padding space that Convert.ToByte must parse.
+		// padding 0, so "ff0a1" gives ff 0a 10.
 		hexString = hexString.Replace(" ", "");
 		if ((hexString.Length % 2) != 0)
-			hexString=hexString+" ";
+			hexString=hexString+"0";
 		byte[] returnBytes = new byte[hexString.Length/2]; 
 		for (int i = 0; i < returnBytes.Length; i++) {
 			returnBytes[i] =Convert.ToByte(hexString.Substring(i *2,2),16); 
