@@ -271,8 +271,38 @@ namespace Tests {
 				Assert.Equal(Jelly.State.STOP,ice.m_state);
 				Assert.Empty(Engine.exceptions);
 			} finally {
-				File.Delete(file);
+				restore(file);
 			}
+		}
+
+		// A level file's row may leave out a cell, which stays empty, and each scene element keeps
+		// its own times.
+		[Fact]
+		public void aLevelFileMayLeaveOutCellsAndTimesEachSceneElement(){
+			save();
+			string file=writeLevel(15,"RRRRRRRRR","BBBBBBBB");
+			File.WriteAllText(file,File.ReadAllText(file).Replace(" jellyname9=\"NULL\"","").Replace("<sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\"/>",
+				"<sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\" outtime=\"5\" losemaxtime=\"8\" losemintime=\"4\" intime=\"3\"/>"
+				+"<sencetype sencetypename=\"Jungle\" locationx=\"0\" locationy=\"0\" outtime=\"6.5\" losemaxtime=\"9\" losemintime=\"4\" intime=\"3\"/>"));
+			try {
+				open(15);
+				RankData.RankDataTable t=RankData.instance.m_关卡数[15];
+				Assert.Equal(Jelly.TYPE_ID.NULL,t.m_果冻行数[1].m_行果冻数[8]);
+				Assert.Equal(new[]{5f,6.5f},t.m_场景元素.Select(e=>e.outtime));
+				Assert.Empty(Engine.exceptions);
+			} finally {
+				restore(file);
+			}
+		}
+
+		// Rule: the last shot's slow motion is a slow-down at 30 frames a second too.
+		[Fact]
+		public void theLastShotsSlowMotionHoldsAtThirtyFrames(){
+			play(0);
+			Engine.frame(1f/30);
+			MainCamera.instance.startMove(loaded.gameObject);
+			Assert.Equal(0.125f,Time.timeScale);
+			Assert.Empty(Engine.exceptions);
 		}
 
 		// G3 -------------------------------------------------------------------------------------

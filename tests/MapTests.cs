@@ -394,11 +394,19 @@ namespace Tests {
 				PlayerPrefs.SetString("achiAched0","True");
 				PlayerPrefs.SetInt("achievementNum0",100);
 				PlayerPrefs.SetInt("jifenall",40);
+				PlayerPrefs.SetInt("achievementNum1",25);
+				PlayerPrefs.SetInt("achievementNum2",1);
+				PlayerPrefs.SetString("achiAched2","True");
+				PlayerPrefs.SetString("achiRewarded2","True");
 			});
 			Assert.Equal("1",text(panel2+"/achb/text"));
 			tap(panel2+"/achb");
 			Engine.frame();
-			AchiItem item=Array.Find(Achievement2.instance.GetComponentsInChildren<AchiItem>(),a=>a.id==0);
+			// Unclaimed ones first by progress, a claimed one last whatever its progress.
+			AchiItem[] items=Achievement2.instance.GetComponentsInChildren<AchiItem>();
+			Assert.Equal(new[]{0,1},new[]{items[0].id,items[1].id});
+			Assert.Equal(2,items[items.Length-1].id);
+			AchiItem item=Array.Find(items,a=>a.id==0);
 			Assert.Equal("100/100",item.rotetext.text);
 			Scene.tap(item.transform.Find("getb").gameObject);
 			Scene.tap(item.transform.Find("getb").gameObject);
