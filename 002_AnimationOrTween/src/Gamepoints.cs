@@ -38,6 +38,7 @@ public class Gamepoints : MonoBehaviour{
 			color.a = color.a-0.3f*Time.deltaTime;
 			transform.gameObject.renderer.material.color=color;	
 			if (color.a < 0) {
+				Destroy(transform.gameObject.renderer.material);
 				Destroy(this.gameObject);
 			}
 		}
