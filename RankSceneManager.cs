@@ -201,17 +201,17 @@ public class RankSceneManager : MonoBehaviour
 
 	public void addNotice(string s, float delay = 0f)
 	{
-		Transform expr_05 = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
-		expr_05.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
-		Notice component = expr_05.GetComponent<Notice>();
+		Transform noticeObj = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
+		noticeObj.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
+		Notice component = noticeObj.GetComponent<Notice>();
 		component.toShow(s, delay);
 	}
 
 	private void addNoticeWords(string s, float delay)
 	{
-		Transform expr_05 = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
-		expr_05.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
-		Notice component = expr_05.GetComponent<Notice>();
+		Transform noticeObj = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
+		noticeObj.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
+		Notice component = noticeObj.GetComponent<Notice>();
 		component.toShowWords(s, delay);
 	}
 
@@ -245,19 +245,19 @@ public class RankSceneManager : MonoBehaviour
 		}
 		this.next.SetActive(false);
 		this.nextb.SetActive(false);
-		int num = 0;
+		int clearedRun = 0;
 		// Counts the unbroken run of cleared stages from stage 0. It stops at the first uncleared
 		// stage or at the end of isRanked.
-		while (num < GameManager.isRanked.Length && GameManager.isRanked[num])
+		while (clearedRun < GameManager.isRanked.Length && GameManager.isRanked[clearedRun])
 		{
-			num++;
+			clearedRun++;
 		}
 		// nextRank is ascending, so the first threshold above the run is the next goal. Once the
 		// run reaches 86, nothing matches and both next panels stay hidden. The button itself
 		// appears only once the highest reached stage is above 2.
 		for (int j = 0; j < this.nextRank.Length; j++)
 		{
-			if (num < this.nextRank[j])
+			if (clearedRun < this.nextRank[j])
 			{
 				this.next_ele[j].SetActive(true);
 				this.nextb_ele[j].SetActive(true);
@@ -314,10 +314,10 @@ public class RankSceneManager : MonoBehaviour
 		}
 		else if (GameManager.openFunctionSt[0] == 2)
 		{
-			int num2 = Achievement2.isHaveAchReward();
-			if (num2 > 0)
+			int rewardNum = Achievement2.isHaveAchReward();
+			if (rewardNum > 0)
 			{
-				this.setNewAchb(string.Empty + num2);
+				this.setNewAchb(string.Empty + rewardNum);
 			}
 			else
 			{
@@ -345,10 +345,10 @@ public class RankSceneManager : MonoBehaviour
 		}
 		else if (GameManager.openFunctionSt[1] == 2)
 		{
-			int num3 = Task.getCompleteTaskNum();
-			if (num3 > 0)
+			int completeNum = Task.getCompleteTaskNum();
+			if (completeNum > 0)
 			{
-				this.setNewTaskb(string.Empty + num3);
+				this.setNewTaskb(string.Empty + completeNum);
 			}
 			else
 			{
@@ -391,7 +391,7 @@ public class RankSceneManager : MonoBehaviour
 		this.rankSceneList_rs = new ArrayList();
 		this.rbList = new ArrayList();
 		this.rbmList = new ArrayList();
-		int[] array = new int[]
+		int[] sceneUnlockRank = new int[]
 		{
 			-1,
 			-1,
@@ -420,96 +420,97 @@ public class RankSceneManager : MonoBehaviour
 			91,
 			94
 		};
-		int num4 = 3;
+		int maxSceneId = 3;
 		for (int m = 0; m < this.trans_rs.Length; m++)
 		{
 			// Scenes sit 45 degrees apart around the map.
-			this.addRankSceneb(m, (float)m * 45f);
+			this.addRankSceneb(m, m * 45f);
 		}
-		int num5 = 0;
+		int masterIndex = 0;
 		for (int n = 0; n < this.rankSceneList_rs.Count; n++)
 		{
 			RankScene rankScene = (RankScene)this.rankSceneList_rs[n];
-			Transform transform = rankScene.transform.Find("RankButton_m");
-			if (transform != null)
+			Transform masterButton = rankScene.transform.Find("RankButton_m");
+			if (masterButton != null)
 			{
-				Rankbutton component = transform.GetComponent<Rankbutton>();
+				Rankbutton component = masterButton.GetComponent<Rankbutton>();
 				// Master buttons get IDs from 1000 upward so they never collide with normal IDs,
 				// which start at 0. masterRankMark is indexed by the running master count, not by
 				// scene.
 				component.rbInRsId = n;
-				component.setRankID(1000 + num5);
+				component.setRankID(1000 + masterIndex);
 				component.setRb(Rankbutton.rankButtonType.Masters, Rankbutton.State.Ranking);
 				component.gameObject.SetActive(false);
-				if (GameManager.masterRankMark[num5] > 0)
+				if (GameManager.masterRankMark[masterIndex] > 0)
 				{
 					component.gameObject.SetActive(true);
 					component.toShowAniButton();
 				}
-				num5++;
+				masterIndex++;
 				this.rbmList.Add(component);
 			}
-			for (int num6 = 0; num6 < rankScene.buttonNum; num6++)
+			for (int buttonIndex = 0; buttonIndex < rankScene.buttonNum; buttonIndex++)
 			{
-				GameObject gameObject = rankScene.transform.Find("RankButton" + num6).gameObject;
-				if (gameObject != null)
+				GameObject button = rankScene.transform.Find("RankButton" + buttonIndex).gameObject;
+				if (button != null)
 				{
-					Rankbutton component2 = gameObject.GetComponent<Rankbutton>();
-					component2.rbInRsId = n;
-					this.rbList.Add(component2);
+					Rankbutton rankbutton = button.GetComponent<Rankbutton>();
+					rankbutton.rbInRsId = n;
+					this.rbList.Add(rankbutton);
 				}
 			}
 		}
-		int num7 = 0;
+		int rbInRsId = 0;
 		// Each entry is a stage index, and entry k stands for scene k + 3; -1 entries are skipped.
-		// The last cleared entry wins, so num4 ends as the highest scene reached. With nothing
+		// The last cleared entry wins, so maxSceneId ends as the highest scene reached. With nothing
 		// cleared it stays 3, which leaves scenes 0 to 3 visible.
-		for (int num8 = 0; num8 < array.Length; num8++)
+		for (int k = 0; k < sceneUnlockRank.Length; k++)
 		{
-			if (array[num8] != -1 && GameManager.isRanked[array[num8]])
+			if (sceneUnlockRank[k] != -1 && GameManager.isRanked[sceneUnlockRank[k]])
 			{
-				num4 = num8 + 3;
+				maxSceneId = k + 3;
 			}
 		}
-		// Keeps num4 a valid scene index when array has more entries than there are scenes.
-		num4 = ((num4 <= this.rankSceneList_rs.Count - 1) ? num4 : (this.rankSceneList_rs.Count - 1));
+		// Keeps maxSceneId a valid scene index when sceneUnlockRank has more entries than there are
+		// scenes.
+		maxSceneId = ((maxSceneId <= this.rankSceneList_rs.Count - 1) ? maxSceneId : (this.rankSceneList_rs.Count - 1));
 		// Normal buttons are numbered in collection order, scene by scene, and rankbuttons_st must
-		// use the same order. If several buttons are in Ranking state, the last one decides num7
+		// use the same order. If several buttons are in Ranking state, the last one decides rbInRsId
 		// and, when arriving from the menu, RankData.rank.
-		for (int num11 = 0; num11 < this.rbList.Count; num11++)
+		for (int rankId = 0; rankId < this.rbList.Count; rankId++)
 		{
-			Rankbutton rankbutton = (Rankbutton)this.rbList[num11];
-			rankbutton.setRankID(num11);
-			rankbutton.setRb(Rankbutton.rankButtonType.Normal, GameManager.rankbuttons_st[num11]);
+			Rankbutton rankbutton = (Rankbutton)this.rbList[rankId];
+			rankbutton.setRankID(rankId);
+			rankbutton.setRb(Rankbutton.rankButtonType.Normal, GameManager.rankbuttons_st[rankId]);
 			if (rankbutton.m_state == Rankbutton.State.Ranking)
 			{
 				if (RankSceneManager.isFromMenu)
 				{
-					RankData.rank = num11;
+					RankData.rank = rankId;
 				}
-				num7 = rankbutton.rbInRsId;
+				rbInRsId = rankbutton.rbInRsId;
 			}
 		}
-		Debug.Log("rbInRsId==" + num7);
-		for (int num9 = 0; num9 < num4 + 1; num9++)
+		Debug.Log("rbInRsId==" + rbInRsId);
+		for (int sceneId = 0; sceneId < maxSceneId + 1; sceneId++)
 		{
-			RankScene rankScene2 = (RankScene)this.rankSceneList_rs[num9];
-			rankScene2.setCanSee(true);
+			RankScene rankScene = (RankScene)this.rankSceneList_rs[sceneId];
+			rankScene.setCanSee(true);
 		}
-		RankScene rankScene3 = (RankScene)this.rankSceneList_rs[(num4 <= this.rankSceneList_rs.Count - 1) ? num4 : (this.rankSceneList_rs.Count - 1)];
+		RankScene maxScene = (RankScene)this.rankSceneList_rs[(maxSceneId <= this.rankSceneList_rs.Count - 1) ? maxSceneId : (this.rankSceneList_rs.Count - 1)];
 		// Rotation of the last scene, less 10. Scenes are 45 degrees apart, so 5 scenes give 4 *
 		// 45 - 10 = 170.
-		float num10 = (float)(this.trans_rs.Length - 1) * 45f - 10f;
-		if (rankScene3.tempMoveRotX >= num10)
+		float lastSceneRotX = (this.trans_rs.Length - 1) * 45f - 10f;
+		if (maxScene.tempMoveRotX >= lastSceneRotX)
 		{
-			this.stopRotx = num10;
+			this.stopRotx = lastSceneRotX;
 		}
 		else
 		{
-			rankScene3.setCanSee(false);
-			this.stopRotx = rankScene3.tempMoveRotX - 45f;
+			maxScene.setCanSee(false);
+			this.stopRotx = maxScene.tempMoveRotX - 45f;
 		}
-		this.stopRotx = num10;
+		this.stopRotx = lastSceneRotX;
 		RankSceneManager.tempMoveX = this.getRecommendedTempMoveX();
 		Debug.Log("tempMoveX===" + RankSceneManager.tempMoveX);
 		// When teaching 0 is not shown, the map opens at -135 instead of the recommended position.
@@ -559,36 +560,36 @@ public class RankSceneManager : MonoBehaviour
 		// free.
 		if (RankSceneManager.isRankingGO && RankData.rank < this.rbList.Count - 1)
 		{
-			Rankbutton rankbutton2 = null;
+			Rankbutton targetRb = null;
 			if (newTeaching.instance.isTeaching())
 			{
 				RankSceneManager.isRankingGO = false;
 				RankSceneManager.needWait = true;
-				rankbutton2 = (Rankbutton)this.rbList[RankData.rank];
-				this.moveBalloons(rankbutton2.transform.position, rankbutton2.gameObject);
+				targetRb = (Rankbutton)this.rbList[RankData.rank];
+				this.moveBalloons(targetRb.transform.position, targetRb.gameObject);
 				return;
 			}
-			if (rankbutton2 == null)
+			if (targetRb == null)
 			{
 				// The balloon heads for the next button only when that stage is already reached;
 				// otherwise it stays on the current one.
 				if (RankData.rank < RankData.instance.getCurrentMaxRank())
 				{
-					rankbutton2 = (Rankbutton)this.rbList[RankData.rank + 1];
+					targetRb = (Rankbutton)this.rbList[RankData.rank + 1];
 				}
 				else
 				{
-					rankbutton2 = (Rankbutton)this.rbList[RankData.rank];
+					targetRb = (Rankbutton)this.rbList[RankData.rank];
 				}
 			}
-			Rankbutton rankbutton3 = (Rankbutton)this.rbList[RankData.rank];
-			this.moveBalloons(rankbutton3.transform.position, rankbutton2.gameObject);
+			Rankbutton currentRb = (Rankbutton)this.rbList[RankData.rank];
+			this.moveBalloons(currentRb.transform.position, targetRb.gameObject);
 			return;
 		}
 		else
 		{
-			Rankbutton rankbutton4 = (Rankbutton)this.rbList[RankData.rank];
-			this.moveBalloons(rankbutton4.transform.position, rankbutton4.gameObject);
+			Rankbutton rankbutton = (Rankbutton)this.rbList[RankData.rank];
+			this.moveBalloons(rankbutton.transform.position, rankbutton.gameObject);
 			return;
 		}
 	}
@@ -601,8 +602,8 @@ public class RankSceneManager : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(this.balloons.gameObject);
 		}
-		Transform expr_1F = UnityEngine.Object.Instantiate(this.trans_Balloons) as Transform;
-		this.balloons = expr_1F.GetComponent<Balloons>();
+		Transform balloonsObj = UnityEngine.Object.Instantiate(this.trans_Balloons) as Transform;
+		this.balloons = balloonsObj.GetComponent<Balloons>();
 		this.balloons.toMove(pos, target, 1.5f);
 	}
 
@@ -656,7 +657,7 @@ public class RankSceneManager : MonoBehaviour
 	{
 		Debug.Log("id===" + id);
 		// This is the scroll position for scene id; for example, id 3 gives -135.
-		RankSceneManager.tempMoveX = -((float)id * 45f);
+		RankSceneManager.tempMoveX = -(id * 45f);
 		Debug.Log("tempMoveX===" + RankSceneManager.tempMoveX);
 	}
 
@@ -738,13 +739,13 @@ public class RankSceneManager : MonoBehaviour
 
 	private void addRankSceneb(int i, float rotateX)
 	{
-		Transform transform = this.trans_rs[i];
-		if (transform != null)
+		Transform prefab = this.trans_rs[i];
+		if (prefab != null)
 		{
 			// Each scene is spawned at the origin and then set to its rotation. Scenes rotated
 			// past 90 start hidden.
-			Transform expr_18 = UnityEngine.Object.Instantiate(transform, new Vector3(0f, 0f, 0f), Quaternion.identity) as Transform;
-			RankScene component = expr_18.GetComponent<RankScene>();
+			Transform rankSceneObj = UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as Transform;
+			RankScene component = rankSceneObj.GetComponent<RankScene>();
 			component.init();
 			component.init(rotateX);
 			this.rankSceneList_rs.Add(component);
@@ -791,16 +792,16 @@ public class RankSceneManager : MonoBehaviour
 			}
 		}
 		// AroundMove is hidden whenever the scene with id 1 is not shown.
-		bool flag = false;
+		bool isSceneOneShown = false;
 		for (int j = 0; j < this.rankSceneList_rs.Count; j++)
 		{
-			RankScene rankScene2 = (RankScene)this.rankSceneList_rs[j];
-			if (rankScene2.id == 1 && rankScene2.isShow())
+			RankScene rankScene = (RankScene)this.rankSceneList_rs[j];
+			if (rankScene.id == 1 && rankScene.isShow())
 			{
-				flag = true;
+				isSceneOneShown = true;
 			}
 		}
-		if (!flag)
+		if (!isSceneOneShown)
 		{
 			AroundMove.instance.toNoShow();
 		}
@@ -854,12 +855,11 @@ public class RankSceneManager : MonoBehaviour
 		}
 		if (Input.GetTouch(0).phase == TouchPhase.Moved)
 		{
-			float num = 0f;
-			num = Input.GetTouch(0).deltaPosition.y;
+			float dy = Input.GetTouch(0).deltaPosition.y;
 			// A quarter of the finger's vertical movement becomes the spin speed. Movement of more
 			// than 1 pixel marks the touch as a drag, so its release is not taken as a tap.
-			this.fastMoveSp = num / 4f;
-			if (num > 1f || num < -1f)
+			this.fastMoveSp = dy / 4f;
+			if (dy > 1f || dy < -1f)
 			{
 				this.isMoveRs = true;
 			}
@@ -887,11 +887,10 @@ public class RankSceneManager : MonoBehaviour
 		Ray ray = Camera.main.ScreenPointToRay(mousePosition);
 		// Only hits within 25 units count. The first hit tagged rankbutton decides, and the loop
 		// stops there even when that button cannot be clicked.
-		RaycastHit[] array = Physics.RaycastAll(ray, 25f);
-		RaycastHit[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		RaycastHit[] hits = Physics.RaycastAll(ray, 25f);
+		for (int i = 0; i < hits.Length; i++)
 		{
-			RaycastHit raycastHit = array2[i];
+			RaycastHit raycastHit = hits[i];
 			if (raycastHit.transform.gameObject.CompareTag("rankbutton"))
 			{
 				Rankbutton component = raycastHit.transform.GetComponent<Rankbutton>();
@@ -932,8 +931,8 @@ public class RankSceneManager : MonoBehaviour
 		this.getEnterRb.clickb();
 		// Energy is spent here, before the stage loads.
 		GameManager.downStrength();
-		Transform expr_2F = UnityEngine.Object.Instantiate(this.trans_tiliFx) as Transform;
-		this.fx = expr_2F.GetComponent<heartfx>();
+		Transform fxObj = UnityEngine.Object.Instantiate(this.trans_tiliFx) as Transform;
+		this.fx = fxObj.GetComponent<heartfx>();
 		this.fx.init(this.getEnterRb.transform.position);
 		newTeaching.instance.destroyTeaching();
 	}
@@ -943,8 +942,8 @@ public class RankSceneManager : MonoBehaviour
 		this.isClicked = true;
 		rb.clickb();
 		GameManager.downStrength();
-		Transform expr_49 = UnityEngine.Object.Instantiate(this.trans_tiliFx) as Transform;
-		this.fx = expr_49.GetComponent<heartfx>();
+		Transform fxObj = UnityEngine.Object.Instantiate(this.trans_tiliFx) as Transform;
+		this.fx = fxObj.GetComponent<heartfx>();
 		this.fx.init(rb.transform.position);
 		newTeaching.instance.destroyTeaching();
 	}
@@ -1224,10 +1223,10 @@ public class RankSceneManager : MonoBehaviour
 
 	public void toClickAchb()
 	{
-		Transform expr_09 = UnityEngine.Object.Instantiate(this.trans_ach) as Transform;
-		expr_09.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
-		expr_09.localPosition = Vector3.zero;
-		this.achui = expr_09.GetComponent<Achievement2>();
+		Transform achObj = UnityEngine.Object.Instantiate(this.trans_ach) as Transform;
+		achObj.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
+		achObj.localPosition = Vector3.zero;
+		this.achui = achObj.GetComponent<Achievement2>();
 	}
 
 	private bool isCanClick()
