@@ -408,7 +408,7 @@ public class Itemup : MonoBehaviour
 		PlayerPrefs.SetInt("gold", GameManager.gold);
 		// Keep the old rate before it is overwritten, so the achievement is credited with the
 		// number of levels actually gained, e.g. 9 - 4 = 5.
-		int num = GameManager.itemuprate[i];
+		int oldRate = GameManager.itemuprate[i];
 		// Bulk upgrade always jumps straight to the top index 9, which is shown as level 10.
 		GameManager.itemuprate[i] = 9;
 		if (GameManager.itemuprate[i] == 9)
@@ -417,7 +417,7 @@ public class Itemup : MonoBehaviour
 			this.itemupbAll[i].SetActive(false);
 			this.itemupmax[i].SetActive(true);
 		}
-		Achievement2.addcondition(29, 9 - num, false);
+		Achievement2.addcondition(29, 9 - oldRate, false);
 		PlayerPrefs.SetInt("itemuprate" + i, GameManager.itemuprate[i]);
 		this.addNoticeWords(string.Concat(new object[]
 		{
@@ -479,12 +479,12 @@ public class Itemup : MonoBehaviour
 			if (GameManager.isopeneditem[i])
 			{
 				this.ui_upinfo[i].text = this.infos[i].info[GameManager.itemuprate[i]];
-				int num = GameManager.itemuprate[i] + 1;
-				// Index 9 is the last level, so num reaches 10 only at max and must not index
+				int nextRate = GameManager.itemuprate[i] + 1;
+				// Index 9 is the last level, so nextRate reaches 10 only at max and must not index
 				// info.
-				if (num < 10)
+				if (nextRate < 10)
 				{
-					this.ui_upinfo_[i].text = "升级:" + this.infos[i].info[num];
+					this.ui_upinfo_[i].text = "升级:" + this.infos[i].info[nextRate];
 				}
 				else
 				{

@@ -1038,23 +1038,23 @@ public class Jelly : MonoBehaviour {
 				// each axis, so a straight x hit pushes it 0.35*0.3=0.105 units.
 				float movehalfofxmax=0.35f*coefficientx*(ofx/ofmax);
 				float movehalfofzmax=0.35f*coefficientz*(ofz/ofmax);
-				Vector3 pos123123123=jelly2.transform.position;
+				Vector3 struckPos=jelly2.transform.position;
 				// The struck jelly is flattened onto y=0 before its push target is worked out,
 				// because the morph step only moves in x and z and keeps y at zero.
-				jelly2.transform.position=new Vector3(pos123123123.x,0,pos123123123.z);
+				jelly2.transform.position=new Vector3(struckPos.x,0,struckPos.z);
 				// The push direction on each axis is the side of the contact point away from the
 				// shooter's centre.
 				if(x2>x1){
-					jelly2.moveto_pos=new Vector3(pos123123123.x-movehalfofxmax,0,pos123123123.z);
+					jelly2.moveto_pos=new Vector3(struckPos.x-movehalfofxmax,0,struckPos.z);
 				}else{
-					jelly2.moveto_pos=new Vector3(pos123123123.x+movehalfofxmax,0,pos123123123.z);
+					jelly2.moveto_pos=new Vector3(struckPos.x+movehalfofxmax,0,struckPos.z);
 				}
 				
-				pos123123123=jelly2.moveto_pos;
+				struckPos=jelly2.moveto_pos;
 				if(z2>z1){
-					jelly2.moveto_pos=new Vector3(pos123123123.x,0,pos123123123.z-movehalfofzmax);
+					jelly2.moveto_pos=new Vector3(struckPos.x,0,struckPos.z-movehalfofzmax);
 				}else{
-					jelly2.moveto_pos=new Vector3(pos123123123.x,0,pos123123123.z+movehalfofzmax);
+					jelly2.moveto_pos=new Vector3(struckPos.x,0,struckPos.z+movehalfofzmax);
 				}
 				#endregion
 				
