@@ -180,9 +180,7 @@ public class JellysData : MonoBehaviour
 		m_jellyList = new ArrayList();
 		Implist = new ArrayList();
 		//==============================
-		int ranklen = RankData.instance.m_关卡数.Length;
-		int rankhlen = RankData.instance.m_关卡数[RankData.rank].m_果冻行数.Length;
-		maxlen_h = rankhlen;
+		maxlen_h = RankData.instance.m_关卡数[RankData.rank].m_果冻行数.Length;
 		m_showh = RankData.instance.m_关卡数[RankData.rank].showline;
 
 		switch (RankData.instance.gamemode)
@@ -527,11 +525,10 @@ public class JellysData : MonoBehaviour
 		int t_len = v_index % 2 == 0 ? 9 : 8;
 		for (int h_index = 0; h_index < t_len; h_index++)
 		{
-			int tempv = v_index;
 			bool isGoldJelly = false;
 			// Level data lists each row right to left, so the column index is mirrored: column 0
 			// of an even row reads entry 8.
-			Jelly.TYPE_ID tempType = RankData.instance.m_关卡数[RankData.rank].m_果冻行数[tempv].m_行果冻数[( tempv % 2 == 0 ? 8 : 7 ) - h_index];
+			Jelly.TYPE_ID tempType = RankData.instance.m_关卡数[RankData.rank].m_果冻行数[v_index].m_行果冻数[( v_index % 2 == 0 ? 8 : 7 ) - h_index];
 			// Key cells take the next entry of the difficulty key list; the last entry is reused
 			// once the list runs out.
 			if (tempType == Jelly.TYPE_ID.Key && isList)
@@ -566,10 +563,10 @@ public class JellysData : MonoBehaviour
 					tempType = Jelly.TYPE_ID.AirBubbles_空气泡;
 				}
 			}
-			Transform jellyType = FindJelly(tempType);
-			if (jellyType != null)
+			Transform jellyPrefab = FindJelly(tempType);
+			if (jellyPrefab != null)
 			{
-				Transform tempj = (Transform) Instantiate(jellyType);
+				Transform tempj = (Transform) Instantiate(jellyPrefab);
 				Jelly _jelly = tempj.GetComponent<Jelly>();
 				_jelly.collider.isTrigger = true;
 				changeJellyBoxType(_jelly);
@@ -595,17 +592,17 @@ public class JellysData : MonoBehaviour
 						_jelly.collider.isTrigger = false;
 					}
 				}
-				if (tempv % 2 == 0)
+				if (v_index % 2 == 0)
 				{
 					_jelly.transform.position = new Vector3(h_index * h_interval + h_pos + move_h_instance,
 															m_height,
-															tempv * v_interval + v_pos + moveInstance + v_moves + move_v_instance);
+															v_index * v_interval + v_pos + moveInstance + v_moves + move_v_instance);
 				}
 				else
 				{
 					_jelly.transform.position = new Vector3(h_index * h_interval + h_interval / 2 + h_pos + move_h_instance,
 															m_height,
-															tempv * v_interval + v_pos + moveInstance + v_moves + move_v_instance);
+															v_index * v_interval + v_pos + moveInstance + v_moves + move_v_instance);
 				}
 				if (isList)
 				{
@@ -649,8 +646,7 @@ public class JellysData : MonoBehaviour
 		int t_len = v_index % 2 == 0 ? 9 : 8;
 		for (int h_index = 0; h_index < t_len; h_index++)
 		{
-			int tempv = v_index;
-			Jelly.TYPE_ID tempType = RankData.instance.m_关卡数[RankData.rank].m_果冻行数[tempv].m_行果冻数[( tempv % 2 == 0 ? 8 : 7 ) - h_index];
+			Jelly.TYPE_ID tempType = RankData.instance.m_关卡数[RankData.rank].m_果冻行数[v_index].m_行果冻数[( v_index % 2 == 0 ? 8 : 7 ) - h_index];
 			if (tempType == Jelly.TYPE_ID.Random || tempType == Jelly.TYPE_ID.Key)
 			{
 				Jelly.TYPE_ID[] colorArr = RankData.instance.m_关卡数[RankData.rank].m_随机总颜色;
@@ -658,8 +654,8 @@ public class JellysData : MonoBehaviour
 				tempType = colorArr[ranI];
 			}
 			tempType = changG_JellyType(tempType);
-			Transform jellyType = FindJelly(tempType);
-			if (jellyType != null)
+			Transform jellyPrefab = FindJelly(tempType);
+			if (jellyPrefab != null)
 			{
 				// Every slot that has a jelly becomes an Obstacle; the data type only decides
 				// whether a slot is filled at all.
@@ -668,17 +664,17 @@ public class JellysData : MonoBehaviour
 				changeJellyBoxType(_jelly);
 				_jelly.rigidbody.isKinematic = true;
 				_jelly.m_state = Jelly.State.STOP;
-				if (tempv % 2 == 0)
+				if (v_index % 2 == 0)
 				{
 					_jelly.transform.position = new Vector3(h_index * h_interval + h_pos + move_h_instance,
 															m_height,
-															tempv * v_interval + v_pos + moveInstance + v_moves + move_v_instance + MountJOffsetV);
+															v_index * v_interval + v_pos + moveInstance + v_moves + move_v_instance + MountJOffsetV);
 				}
 				else
 				{
 					_jelly.transform.position = new Vector3(h_index * h_interval + h_interval / 2 + h_pos + move_h_instance,
 															m_height,
-															tempv * v_interval + v_pos + moveInstance + v_moves + move_v_instance + MountJOffsetV);
+															v_index * v_interval + v_pos + moveInstance + v_moves + move_v_instance + MountJOffsetV);
 				}
 				if (isList)
 				{
@@ -781,13 +777,11 @@ public class JellysData : MonoBehaviour
 			last_allpos.Add(vtemp);
 		}
 		//存储鬼
-		int impjointHold = 0;
 		foreach (Imp tempimp in Implist)
 		{
 			if (tempimp.isImpFly())
 			{
 				lastFlyImpList.Add(tempimp.impHost_Type);
-				impjointHold++;
 			}
 		}
 
@@ -1255,14 +1249,13 @@ public class JellysData : MonoBehaviour
 			v_currentJelly = null;
 			// When no data row is left above, the anchor row wraps to the last row and is pushed
 			// back by the whole grid height.
-			int ttx = maxlen_h - m_showh - 1;
-			if (ttx < 0)
+			int mountRow = maxlen_h - m_showh - 1;
+			if (mountRow < 0)
 			{
-				int tshow = RankData.instance.m_关卡数[RankData.rank].showline;
-				ttx = maxlen_h - 1;
+				mountRow = maxlen_h - 1;
 				MountJOffsetV = -maxlen_h * v_interval;
 			}
-			addMountJellys(ttx, true);
+			addMountJellys(mountRow, true);
 		}
 	}
 
@@ -1349,14 +1342,14 @@ public class JellysData : MonoBehaviour
 		return tempPos;
 	}
 
-	public void getNearestNullPoint(ArrayList allCanStayPoint, Vector3 tempJ)
+	public void getNearestNullPoint(ArrayList allCanStayPoint, Vector3 centerPos)
 	{
 		//检查空间内距离受击果冻2d最近的可用点
 		foreach (Vector3 tempVPos in m_allPosition)
 		{
 			//检查距离是否满足于摆放要求(在受碰撞果冻的能放置的坐标点才是有用的)
 			float tempdis = Vector2.Distance(new Vector2(tempVPos.x, tempVPos.z),
-											 new Vector2(tempJ.x, tempJ.z));
+											 new Vector2(centerPos.x, centerPos.z));
 			// The 0.2 margin allows for positions that have drifted slightly while scrolling.
 			if (tempdis <= minDis + 0.2f)
 			{
@@ -1410,14 +1403,14 @@ public class JellysData : MonoBehaviour
 	//==================================================================
 	//================果冻消除逻辑
 	private ArrayList allSameJelly;
-	private Vector3 getShootJStayPos;
+	private Vector3 shootJStayPos;
 	//升级相关变量
 	private int currentScore;
 	private float eliminateDely;
 	private Vector3 toEpos;
 	private float eliminateR;
 	private int eliminateSize;
-	private float const_eliminateDely;
+	private float eliminateDelyStep;
 	private int winLater;
 	private Jelly.TYPE_ID m_MarkType;
 	private ArrayList noWildJellys;
@@ -1570,7 +1563,7 @@ public class JellysData : MonoBehaviour
 
 	public void upDateSameJelly(Jelly tempJelly, bool isCombo)
 	{
-		getShootJStayPos = tempJelly.transform.position;
+		shootJStayPos = tempJelly.transform.position;
 		if (GameManager.instance.isGameWin)
 		{
 			return;
@@ -1638,11 +1631,11 @@ public class JellysData : MonoBehaviour
 		checkIsSlide();
 		if (GameManager.instance.combo > 1 && isCombo)
 		{
-			GameUi.instance.toShowCombo(getShootJStayPos);
+			GameUi.instance.toShowCombo(shootJStayPos);
 		}
 		if (currentScore > 0)
 		{
-			GameUi.instance.toShowScore(getShootJStayPos, currentScore);
+			GameUi.instance.toShowScore(shootJStayPos, currentScore);
 		}
 		currentScore = 0;
 	}
@@ -2246,7 +2239,7 @@ public class JellysData : MonoBehaviour
 		toEpos = tempJelly.transform.position;
 		eliminateDely = 0;
 		eliminateR = minDis;
-		const_eliminateDely = 0.4f;
+		eliminateDelyStep = 0.4f;
 		allSameJelly = new ArrayList();
 		UpdateJellyList();
 		foreach (Jelly j in m_jellyList)
@@ -2269,7 +2262,7 @@ public class JellysData : MonoBehaviour
 		toEpos = tempJelly.transform.position;
 		eliminateDely = 0;
 		eliminateR = minDis;
-		const_eliminateDely = 0.045f;
+		eliminateDelyStep = 0.045f;
 		eliminateSize = allSameJelly.Count;
 		ArrayList eliminateTypes = new ArrayList();
 		// allSameJelly must not be empty here, since its first entry is read directly.
@@ -2314,9 +2307,9 @@ public class JellysData : MonoBehaviour
 		}
 		if (allSameJelly.Count >= 15)
 		{
-			if (getShootJStayPos != Vector3.zero)
+			if (shootJStayPos != Vector3.zero)
 			{
-				Instantiate(trans_fx_specialEliminate, getShootJStayPos + new Vector3(0, 0.5f, 0), Quaternion.identity);
+				Instantiate(trans_fx_specialEliminate, shootJStayPos + new Vector3(0, 0.5f, 0), Quaternion.identity);
 				MainCamera.instance.startMoveWonderful(0.05f);
 				set_techniqueShootMark("大量消除", tempJelly.transform.position);
 			}
@@ -2364,14 +2357,14 @@ public class JellysData : MonoBehaviour
 		}
 		if (inRangeList.Count > 0)
 		{
-			eliminateDely = const_eliminateDely;
+			eliminateDely = eliminateDelyStep;
 			if (GameManager.instance.isGameWin)
 			{
 				// On a win the ring delay shrinks by 0.1 per ring, down to a floor of 0.045.
-				const_eliminateDely -= 0.1f;
-				if (const_eliminateDely < 0.045f)
+				eliminateDelyStep -= 0.1f;
+				if (eliminateDelyStep < 0.045f)
 				{
-					const_eliminateDely = 0.045f;
+					eliminateDelyStep = 0.045f;
 				}
 			}
 		}
@@ -2844,17 +2837,17 @@ public class JellysData : MonoBehaviour
 	//销毁所有的非飞行状态下的鬼
 	private void destroyNoFlyImp()
 	{
-		int ddax = 0;
+		int destroyedCount = 0;
 		for (int i = 0; i < Implist.Count; i++)
 		{
 			Imp tempImp = (Imp) Implist[i];
 			if (tempImp.isCanDestory ||  tempImp == null)
 			{
-				ddax++;
+				destroyedCount++;
 				removeImp(tempImp);
 			}
 		}
-		Debug.Log("时间返回被摧毁的鬼数量===" + ddax);
+		Debug.Log("时间返回被摧毁的鬼数量===" + destroyedCount);
 	}
 
 	//移除一个独立的鬼
@@ -3131,7 +3124,6 @@ public class JellysData : MonoBehaviour
 			for (int j = 0; j < inJellys.Count; j++)
 			{
 				Jelly j1 = (Jelly) inJellys[j];
-				Vector3 j1_v = j1.transform.position;
 				float disNum = Vector2.Distance(new Vector2(j1.transform.position.x, j1.transform.position.z),
 												new Vector2(nullPoints[i].x, nullPoints[i].z));
 				if (disNum < 0.1f)
@@ -3145,8 +3137,8 @@ public class JellysData : MonoBehaviour
 			Jelly thisj = (Jelly) allAroundJellys[i];
 			int next = i + 1;
 			next %= allAroundJellys.Count;
-			Jelly lastj = (Jelly) allAroundJellys[next];
-			Vector3 gopos = lastj.transform.position;
+			Jelly nextj = (Jelly) allAroundJellys[next];
+			Vector3 gopos = nextj.transform.position;
 
 			thisj.toMoveTarget(gopos, 0.1f);
 		}
@@ -3375,12 +3367,12 @@ public class JellysData : MonoBehaviour
 					{
 						return;
 					}
-					Transform ttJet = (Transform) Instantiate(trans_blackhole);
-					Magnetic _jet = ttJet.GetComponent<Magnetic>();
-					_jet.c_inTime = sc[i].intime;
-					_jet.loseMinTime = sc[i].losemintime;
-					_jet.loseMaxTime = sc[i].losemaxtime;
-					_jet.toOut();
+					Transform holeTrans = (Transform) Instantiate(trans_blackhole);
+					Magnetic _hole = holeTrans.GetComponent<Magnetic>();
+					_hole.c_inTime = sc[i].intime;
+					_hole.loseMinTime = sc[i].losemintime;
+					_hole.loseMaxTime = sc[i].losemaxtime;
+					_hole.toOut();
 				}
 			}
 		}
@@ -3465,11 +3457,11 @@ public class JellysData : MonoBehaviour
 	{
 		ArrayList stayList = new ArrayList();
 		//执行消除4排果冻================
-		float Line = 3f - line * v_interval;
+		float lineZ = 3f - line * v_interval;
 		for (int i = 0; i < m_jellyList.Count; i++)
 		{
 			Jelly j = (Jelly) m_jellyList[i];
-			if (j.transform.position.z >= Line && j.m_type != Jelly.TYPE_ID.Obstacle)
+			if (j.transform.position.z >= lineZ && j.m_type != Jelly.TYPE_ID.Obstacle)
 			{
 				if (!isBossRank())
 				{
@@ -3623,7 +3615,7 @@ public class JellysData : MonoBehaviour
 				if (GameManager.instance.m_getShootJelly.m_type != Jelly.TYPE_ID.Iron)
 				{
 					MainCamera.instance.startMoveWonderful(0.05f);
-					set_techniqueShootMark("擦身而过", getShootJStayPos);
+					set_techniqueShootMark("擦身而过", shootJStayPos);
 					Debug.Log("擦边球慢动作了==");
 				}
 			}
@@ -3710,11 +3702,11 @@ public class JellysData : MonoBehaviour
 				Achievement2.addcondition(2, allSlideJelly.Count, false);
 				if (allSlideJelly.Count >= 20)
 				{
-					if (getShootJStayPos != Vector3.zero)
+					if (shootJStayPos != Vector3.zero)
 					{
-						Instantiate(trans_fx_specialEliminate, getShootJStayPos + new Vector3(0, 0.5f, 0), Quaternion.identity);
+						Instantiate(trans_fx_specialEliminate, shootJStayPos + new Vector3(0, 0.5f, 0), Quaternion.identity);
 						MainCamera.instance.startMoveWonderful(0.05f);
-						set_techniqueShootMark("大量掉落", getShootJStayPos);
+						set_techniqueShootMark("大量掉落", shootJStayPos);
 					}
 					Achievement2.addcondition(5, 1, false);
 				}
@@ -3899,11 +3891,11 @@ public class JellysData : MonoBehaviour
 		//先初始化染色贴图
 		allDeyingJellyTextures = new Hashtable();
 		string[] colors = new string[] {"red", "blue", "brown", "green", "purple", "white"};
-		TextAsset textAsset = (TextAsset) Resources.Load("PngChange/png/sourcejelly.txt", typeof(TextAsset));
+		TextAsset sourceAsset = (TextAsset) Resources.Load("PngChange/png/sourcejelly.txt", typeof(TextAsset));
 		for (int i = 0; i < colors.Length; i++)
 		{
-			TextAsset textAsset2 = (TextAsset) Resources.Load("PngChange/Pngplt/" + colors[i] + ".txt", typeof(TextAsset));
-			allDeyingJellyTextures.Add(colors[i], Assistant.CreateColourfulTexture2D(textAsset.text, textAsset2.text));
+			TextAsset paletteAsset = (TextAsset) Resources.Load("PngChange/Pngplt/" + colors[i] + ".txt", typeof(TextAsset));
+			allDeyingJellyTextures.Add(colors[i], Assistant.CreateColourfulTexture2D(sourceAsset.text, paletteAsset.text));
 		}
 	}
 
