@@ -111,11 +111,11 @@ public class Achievement : MonoBehaviour
 		for(int i=0;i<4;i++)
 		{
 			oneAchievementbs(i);
-			GameObject prefabhui=(GameObject)Instantiate(this.prefabhui);
-			prefabhui.transform.parent=transform;
-			prefabhui.transform.localPosition=new Vector3(-50+i*30,-550,0);
-			prefabhui.transform.localScale=new Vector3(30,30,1);
-			prefabhui.GetComponent<UISprite>().depth=450;
+			GameObject hui=(GameObject)Instantiate(this.prefabhui);
+			hui.transform.parent=transform;
+			hui.transform.localPosition=new Vector3(-50+i*30,-550,0);
+			hui.transform.localScale=new Vector3(30,30,1);
+			hui.GetComponent<UISprite>().depth=450;
 		}
 		Globe.list_count=3;
 		Globe.list_offset=720;
@@ -293,13 +293,13 @@ public class Achievement : MonoBehaviour
 				Ray ray = ca.ScreenPointToRay(temp);
 				// RaycastAll returns every collider along the ray within 100 units, so overlapping
 				// tiles are each handled.
-				RaycastHit[] hit = Physics.RaycastAll(ray,100);
-				foreach (RaycastHit hh in hit)
+				RaycastHit[] hits = Physics.RaycastAll(ray,100);
+				foreach (RaycastHit hit in hits)
 				{
 					
-					if(hh.transform.gameObject.CompareTag("achb"))
+					if(hit.transform.gameObject.CompareTag("achb"))
 					{
-						Achievementb temp2=hh.transform.gameObject.GetComponent<Achievementb>();
+						Achievementb temp2=hit.transform.gameObject.GetComponent<Achievementb>();
 						UILabel achname=transform.Find("achname").GetComponent<UILabel>();
 						achname.text=temp2.achname;
 						// A bg tile sets only the name. The completion text is written only for
@@ -311,9 +311,9 @@ public class Achievement : MonoBehaviour
 						}
 						
 					}
-					else if(hh.transform.gameObject.CompareTag("AchReward"))
+					else if(hit.transform.gameObject.CompareTag("AchReward"))
 					{
-						AchReward achReward=hh.transform.gameObject.GetComponent<AchReward>();
+						AchReward achReward=hit.transform.gameObject.GetComponent<AchReward>();
 						achReward.achReward();
 					}
 				}

@@ -197,23 +197,23 @@ public	void addNotice(string s)
 	
 	public static void addcondition(int type,int addvalue,bool isFinish){
 		
-		bool flag=false;
+		bool reachedMax=false;
 		int i;
 		for  (i = 0; i < achievementCount; i++) {
-			flag=false;
+			reachedMax=false;
 			// Completed achievements and those of other types are skipped, so progress never grows
 			// past completion.
 			if(achiInfos[i].isached==true||achiInfos[i].type!=type){
 				continue;
 			}
-			if(!flag){
+			if(!reachedMax){
 				
 				// Progress is saved on every increment, not only when the achievement completes.
 				achiInfos[i].curNum+=addvalue;
 				PlayerPrefs.SetInt("achievementNum"+i,achiInfos[i].curNum);
 				
 				if(achiInfos[i].curNum>=achiInfos[i].maxNum){
-					flag=true;
+					reachedMax=true;
 				}else{
 					achiInfos[i].loadinglen=achiInfos[i].curNum*1.0f/(achiInfos[i].maxNum*1.0f);
 				}
@@ -224,7 +224,7 @@ public	void addNotice(string s)
 			
 			// isFinish completes every unfinished achievement of this type at once, whatever its
 			// count.
-			if(flag||isFinish){
+			if(reachedMax||isFinish){
 				//达成
 				achiInfos[i].curNum=achiInfos[i].maxNum;
 				achiInfos[i].isached=true;

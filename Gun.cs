@@ -41,7 +41,7 @@ public class Gun : MonoBehaviour {
 	private int gunSt;
 	private float changeGunTime;
 	
-	private long time;
+	private long fixedStepCount;
 	
 	
 	private float laterTime  = 0.2f;
@@ -141,8 +141,8 @@ public class Gun : MonoBehaviour {
 		if(gunSt!=2){
 			return;
 		}
-		time++;
-		if(time%10==0){
+		fixedStepCount++;
+		if(fixedStepCount%10==0){
 			Transform js = (Transform)Instantiate(trans_Spray);
 			js.position = gunmuzzle_pos+new Vector3(0,1.6f,0);
 			js.eulerAngles = transform.eulerAngles+new Vector3(0,180,0);
@@ -268,20 +268,20 @@ public class Gun : MonoBehaviour {
 		
 		// The first ball with faceTo -1 marks a cut-off. At most one listed ball with z not above
 		// it, possibly that ball itself, is destroyed per frame.
-		MagicTrackball maxTrackball = null;
+		MagicTrackball cutoffTrackball = null;
 		for(int i=0;i < trackballList.Count;i++){
 			MagicTrackball tt =  (MagicTrackball)trackballList[i];
 			if(tt!=null&&tt.faceTo == -1){
-				maxTrackball = tt;
+				cutoffTrackball = tt;
 				break;
 			}
 			
 		}
-		if(maxTrackball!=null){
+		if(cutoffTrackball!=null){
 			for(int i =0 ;i < trackballList.Count;i++){
 				MagicTrackball tt = (MagicTrackball)trackballList[i];
 				if(tt!=null){
-					if(tt.transform.position.z <= maxTrackball.transform.position.z){
+					if(tt.transform.position.z <= cutoffTrackball.transform.position.z){
 						trackballList.Remove(tt);
 						Destroy (tt.gameObject);
 						break;
@@ -344,7 +344,7 @@ public class Gun : MonoBehaviour {
 			Vector3 vec = transform.eulerAngles;   
 			gunAngle = Mathf.MoveTowards(gunAngle,targetTurnAngle,turnGunSpeed*Time.deltaTime);
 			vec.y = gunAngle;
-			transform.eulerAngles = new Vector3(vec.x,vec.y,vec.z);
+			transform.eulerAngles = vec;
 			if(vec.y!=targetTurnAngle){
 				GameManager.instance.roundJellytoGun(this,turnGunSpeed*Time.deltaTime);
 			}else{
@@ -400,7 +400,7 @@ public class Gun : MonoBehaviour {
 			return ;
 		}
 		int hitSt = 0;
-		Vector3 gunDir = trans_lineAdd.position;
+		Vector3 lineAddPos = trans_lineAdd.position;
 		Vector3 stayPos = GameManager.instance.getShootPos();
 		
 		RaycastHit hit;
@@ -409,7 +409,7 @@ public class Gun : MonoBehaviour {
 		// Ray length is 4 × lineLen[level]. With no hit, nextShootPos keeps its last position and
 		// hitSt stays 0.
 		if (Physics.Raycast (ray, out hit,4*lineLen[GameManager.itemuprate[4]], layer)) {
-			nextShootPos.transform.position = new Vector3(hit.point.x,hit.point.y,hit.point.z);
+			nextShootPos.transform.position = hit.point;
 			if(hit.transform.gameObject.name == "lbound"){
 				hitSt = 1;
 			}else if(hit.transform.gameObject.name == "rbound"){
@@ -418,7 +418,7 @@ public class Gun : MonoBehaviour {
 		}
 		
 		//下一个子弹
-		float efar = Mathf.Abs(stayPos.x - gunDir.x)*2;
+		float efar = Mathf.Abs(stayPos.x - lineAddPos.x)*2;
 		Vector3 eorinPos = new Vector3(stayPos.x+(hitSt==1?-efar:efar),stayPos.y,stayPos.z);
 		
 		float xf = Mathf.Abs(transform.position.x - nextShootPos.transform.position.x);

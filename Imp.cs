@@ -43,14 +43,14 @@ public class Imp : MonoBehaviour
 	}
 
 	//随机选择精灵起点
-	public void init (moveType m_m_type,float min_delay,float max_delay)
+	public void init (moveType type,float min_delay,float max_delay)
 	{
 		// Flight speed is random per sprite, between 0.2 and 0.8.
 		sp=Random.Range(0.2f,0.8f);
-		// Random.Range with ints excludes the top value, so m is 0 to 3 and picks one of the four
+		// Random.Range with ints excludes the top value, so edge is 0 to 3 and picks one of the four
 		// board edges to start from.
-		int m=Random.Range(0,4);
-		switch(m)
+		int edge=Random.Range(0,4);
+		switch(edge)
 		{
 		case 0:
 			setOutInfo(0,new Vector3(Random.Range(-3,3),2.6f,7.5f));
@@ -238,20 +238,20 @@ public class Imp : MonoBehaviour
 	/// Shifts the landing point along z together with the board. A zero targetpos means no target
 	/// and is left as it is.
 	/// </summary>
-	public void updateTargetpos(float sp)
+	public void updateTargetpos(float offsetZ)
 	{
 		if (targetpos != Vector3.zero)
-			targetpos.z+=sp;
+			targetpos.z+=offsetZ;
 	}
 	//开始寻找下一次着陆点
 	private void toMoveTarget()
 	{
 		st = 4;
 		targetpos = JellysData.instance.getImpStayPos(impHost_Type);
-		Vector3 lastPos = transform.position;
+		Vector3 startPos = transform.position;
 		// Small hop up and back down, each 0.25 s, the second one delayed until the first ends.
-		iTween.moveTo (gameObject, 0.25f, 0f, new Vector3 (lastPos.x, lastPos.y + 0.5f, lastPos.z));
-		iTween.moveTo (gameObject, 0.25f, 0.25f, new Vector3 (lastPos.x, lastPos.y, lastPos.z));
+		iTween.moveTo (gameObject, 0.25f, 0f, new Vector3 (startPos.x, startPos.y + 0.5f, startPos.z));
+		iTween.moveTo (gameObject, 0.25f, 0.25f, startPos);
 	}
 
 	//朝着目标飞去
@@ -275,12 +275,12 @@ public class Imp : MonoBehaviour
 			if (distance < 0.1f) {
 				// If a bean now sits on the target, land on a random free neighbouring point, or
 				// pick a whole new target when none is free.
-				Jelly m_j = JellysData.instance.isTargetJelly (targetpos);
-				if (m_j != null) {
-					System.Collections.ArrayList v = new System.Collections.ArrayList ();
-					JellysData.instance.getNearestNullPoint (v, m_j.transform.position);
-					if (v.Count > 0) {	
-						targetpos = (Vector3)v [Random.Range (0, v.Count)];
+				Jelly targetJelly = JellysData.instance.isTargetJelly (targetpos);
+				if (targetJelly != null) {
+					System.Collections.ArrayList nullPoints = new System.Collections.ArrayList ();
+					JellysData.instance.getNearestNullPoint (nullPoints, targetJelly.transform.position);
+					if (nullPoints.Count > 0) {	
+						targetpos = (Vector3)nullPoints [Random.Range (0, nullPoints.Count)];
 					} else {
 
 						toMoveTarget ();

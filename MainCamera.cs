@@ -20,7 +20,7 @@ public class MainCamera : MonoBehaviour
     float delayTime = 0f;
     public State m_state;
 
-    float snaketime;
+    float shakeTime;
     float speed = 40;
     float spIndex = 2f;
 
@@ -36,15 +36,15 @@ public class MainCamera : MonoBehaviour
     public void startMove(GameObject g)
     {
         m_state = State.GAMEWIN;
-        float index = Mathf.Min(45f*Time.deltaTime, 0.75f);
+        float slowStep = Mathf.Min(45f*Time.deltaTime, 0.75f);
         float p = 0;
-        // Only slows time if timeScale is exactly 1. At 60 fps or slower, index is 0.75, which
+        // Only slows time if timeScale is exactly 1. At 60 fps or slower, slowStep is 0.75, which
         // gives timeScale (1 − 0.75)/2 = 0.125.
         if (Time.timeScale == 1f)
         {
-            Time.timeScale -= index;
+            Time.timeScale -= slowStep;
             Time.timeScale /= 2f;
-            p = (Time.timeScale / 1f);
+            p = Time.timeScale;
         }
         // fixedDeltaTime is scaled by the same factor so physics keeps the same steps per real
         // second, e.g. 0.02 × 0.125 = 0.0025.
@@ -76,7 +76,7 @@ public class MainCamera : MonoBehaviour
         if (Time.timeScale == 1f)
         {
             Time.timeScale = timeScale;
-            p = (Time.timeScale / 1f);
+            p = Time.timeScale;
         }
         if (Time.fixedDeltaTime == 0.02f)
         {
@@ -152,11 +152,11 @@ public class MainCamera : MonoBehaviour
                 }
                 break;
         }
-        if (snaketime > 0f)
+        if (shakeTime > 0f)
         {
             // Counts down in scaled time, so a shake blocks new ones for longer while time is
             // slowed.
-            snaketime -= Time.deltaTime;
+            shakeTime -= Time.deltaTime;
         }
     }
 
@@ -193,8 +193,6 @@ public class MainCamera : MonoBehaviour
                 }
                 break;
             case 2:
-                Vector3 tempp=transform.position;
-                Vector3 angleVector = lastPos;
                 float dist=Vector3.Distance(transform.position, lastPos);
                 // iTween may stop slightly short, so the camera snaps exactly to home once within
                 // 0.05.
@@ -322,11 +320,11 @@ public class MainCamera : MonoBehaviour
     public void toShake(float time,float delay,float margin)
     {
         // A new shake is ignored while one is still running.
-        if (snaketime > 0f)
+        if (shakeTime > 0f)
         {
             return;
         }
-        snaketime = time;
+        shakeTime = time;
         iTween.shake(gameObject, time, delay, new Vector3(margin, margin, margin));
     }
 
@@ -335,9 +333,7 @@ public class MainCamera : MonoBehaviour
         if (this.LookAtTarget != null)
         {
             Vector3 targetPos = this.LookAtTarget.transform.position;
-            Vector3 worldpoint = transform.eulerAngles;
             transform.LookAt(targetPos);
-            Vector3 newpoint = transform.eulerAngles;
             // The camera tracks the target and eases toward the point opposite a quarter of its
             // velocity, at height 3. For example, a velocity of (8, 0, −4) gives (−2, 3, 1). The
             // target needs a Rigidbody.

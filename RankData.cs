@@ -115,10 +115,10 @@ public class RankData : MonoBehaviour
 	/// </summary>
 	private Sence.SenceType FindSceneType( string name)
 	{
-		foreach( getSceneType jolly in getSceneTypes )
+		foreach( getSceneType sceneEntry in getSceneTypes )
 		{
-			if (name.CompareTo (jolly.name) == 0)
-				return jolly.type;
+			if (name.CompareTo (sceneEntry.name) == 0)
+				return sceneEntry.type;
 		}
 		return Sence.SenceType.Jungle;
 	}

@@ -90,14 +90,14 @@ public class Task : MonoBehaviour {
 			label_percentage[i]=transform.Find ("task"+(i+1)+"/percentage"+(i+1)).GetComponent<UILabel>();
 			// Integer percentage of the current branch's target: tastRate 3 of maxRate 4 gives
 			// 300/4 = 75. A maxRate of 0 here throws a divide-by-zero.
-			int a=(GameManager.tastRate[i]*100/infos[i].maxRate[GameManager.tastbranch_id[i]]);
-			label_percentage[i].text=string.Empty+a+"%";
+			int percent=(GameManager.tastRate[i]*100/infos[i].maxRate[GameManager.tastbranch_id[i]]);
+			label_percentage[i].text=string.Empty+percent+"%";
 
 			//进度条
 			task_rate[i]=transform.Find ("task"+(i+1)+"/rate"+(i+1)).GetComponent<UISprite>();
 			// The bar follows the truncated integer percent, so it reaches exactly 1.0 only when
 			// tastRate equals maxRate; receiveReward relies on that exact value.
-			task_rate[i].fillAmount=a*1.0f/100.0f;
+			task_rate[i].fillAmount=percent*1.0f/100.0f;
 			//进度条满时
 			if(task_rate[i].fillAmount==1.0f){
 				label_percentage[i].enabled=false;
@@ -207,8 +207,8 @@ public class Task : MonoBehaviour {
 
 				// Slot 2's follow-up comes from the upper half of its branches; startNewTask draws
 				// from the lower half. With 10 branches: first 0..4, follow-up 5..9.
-				int a=UnityEngine.Random.Range(infos[2].rewardinfo.Length/2, infos[2].rewardinfo.Length);
-				GameManager.tastbranch_id[2]=a;
+				int followUpBranch=UnityEngine.Random.Range(infos[2].rewardinfo.Length/2, infos[2].rewardinfo.Length);
+				GameManager.tastbranch_id[2]=followUpBranch;
 				PlayerPrefs.SetInt("tastbranch_id"+2,GameManager.tastbranch_id[2]);
 				GameManager.tastRate[2]=0;
 				PlayerPrefs.SetInt("tastRate"+2,GameManager.tastRate[2]);
@@ -409,12 +409,12 @@ public class Task : MonoBehaviour {
 		GameManager.taskisReceive=new bool[5];
 		GameManager.tastbranch_id=new int[5];
 
-		int isRanked=0;
+		int maxRankedIndex=0;
 
 		// Ends up as the highest index whose isRanked flag is set, or 0 if none is.
 		for(int i=0;i<GameManager.isRanked.Length;i++){
 			if(GameManager.isRanked[i]){
-				isRanked=i;
+				maxRankedIndex=i;
 			}
 		}
 
@@ -423,7 +423,7 @@ public class Task : MonoBehaviour {
 			// A slot-4 branch is eligible once that index reaches its unlock value in
 			// openedrandtaskid, which must hold at least infos[4].info.Length entries. Entry 0 is
 			// 0, so branch 0 is always eligible and the list is never empty.
-			if(isRanked>=openedrandtaskid[i]){
+			if(maxRankedIndex>=openedrandtaskid[i]){
 				al.Add(i);
 			}
 		}
@@ -432,8 +432,8 @@ public class Task : MonoBehaviour {
 		GameManager.tastbranch_id[4]=getid;
 		GameManager.tastMaxRate[4]=infos[4].maxRate[getid];
 
-		int i3=UnityEngine.Random.Range(0, infos[2].rewardinfo.Length/2);
-		GameManager.tastbranch_id[2]=i3;
+		int firstBranch=UnityEngine.Random.Range(0, infos[2].rewardinfo.Length/2);
+		GameManager.tastbranch_id[2]=firstBranch;
 
 		for(int i=0; i<GameManager.tastMaxRate.Length; i++){
 			GameManager.tastMaxRate[i]=infos[i].maxRate[GameManager.tastbranch_id[i]];
