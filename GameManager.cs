@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour {
 	public static int[] itemuprate=new int[5];
 	public static bool[] isopeneditem=new bool[5];
 	public static bool[] isUpGun=new bool[3];
-	// GameUi.cs:844 prices the magic crystal (isUpGun[2]) at 1200; the other two take the same.
+	// GameUi.updateItem prices the magic crystal (isUpGun[2]) at 1200; the other two take the same.
 	public static int[] upGunGold=new int[]{1200,1200,1200};
 	public static string[] itemName=new string[]{"破坏弹","火焰果","魔法葡萄","魔法炮"};
 

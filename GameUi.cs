@@ -232,7 +232,7 @@ public class GameUi : MonoBehaviour
             stepsnum.gameObject.SetActive(false);
         }
 
-        bosstimejg = GameObject.Find("UI Root (2D)/Camera/Anchor/gameui/Panel/bosstimejg").gameObject;
+        bosstimejg = GameObject.Find("UI Root (2D)/Camera/Anchor/gameui/Panel/bosstimejg");
         bosstimejg.SetActive(false);
 
         warning = new GameObject[4];
@@ -305,9 +305,9 @@ public class GameUi : MonoBehaviour
         {
             // The target shown is gold[1] of the current rank, and the displayed progress is
             // capped at it.
-            int num = RankData.instance.m_关卡数[RankData.getRankID()].gold[1];
-            if (index > num) index = num;
-            crank_num.text = index + "/" + (num);
+            int targetnum = RankData.instance.m_关卡数[RankData.getRankID()].gold[1];
+            if (index > targetnum) index = targetnum;
+            crank_num.text = index + "/" + (targetnum);
         }
     }
 
@@ -721,15 +721,15 @@ public class GameUi : MonoBehaviour
         }
     }
 
-    public void setItemUiShow(bool isb)
+    public void setItemUiShow(bool isShow)
     {
-        itemui.alpha = isb ? 1 : 0;
-        itemb_light.SetActive(isb);
-        itemb_fire.SetActive(isb);
-        itemb_magic.SetActive(isb);
-        itemb_time.SetActive(isb);
-        item_djc.SetActive(isb);
-        GameManager.instance.setNextJellyShow(isb);
+        itemui.alpha = isShow ? 1 : 0;
+        itemb_light.SetActive(isShow);
+        itemb_fire.SetActive(isShow);
+        itemb_magic.SetActive(isShow);
+        itemb_time.SetActive(isShow);
+        item_djc.SetActive(isShow);
+        GameManager.instance.setNextJellyShow(isShow);
     }
 
     /// <summary>
@@ -891,8 +891,8 @@ public class GameUi : MonoBehaviour
         // Integer division makes the gold step a whole number per frame, not per second. A gap of
         // 1000 moves 20 per frame, and any gap under 50 moves 1 per frame, so small changes tick
         // up one at a time.
-        int f = Mathf.Abs(GameManager.gold - tempGold) / 50;
-        tempGold = (int)Mathf.MoveTowards(tempGold, GameManager.gold, f == 0 ? 1 : f);
+        int step = Mathf.Abs(GameManager.gold - tempGold) / 50;
+        tempGold = (int)Mathf.MoveTowards(tempGold, GameManager.gold, step == 0 ? 1 : step);
         goldnum.text = "" + tempGold;
     }
     int guide_id;

@@ -157,7 +157,7 @@ public class Jelly : MonoBehaviour {
 	/// <summary>
 	/// The second Range call overrides the level-based one, so the delay is always 0 to 9 steps.
 	/// </summary>
-	private void intStarTurnDelay(){
+	private void initStarTurnDelay(){
 		int min=(int)RankData.instance.m_关卡数[RankData.rank].intervalvalues_min;
 		int max=(int)RankData.instance.m_关卡数[RankData.rank].intervalvalues_max;
 		starTurnDelay=UnityEngine.Random.Range(min,max);
@@ -175,7 +175,7 @@ public class Jelly : MonoBehaviour {
 		}
 		GameObject star=transform.Find("star").gameObject;
 		iTween.rotateTo(star,0.1f,0f,star.transform.localEulerAngles+new Vector3(0,60f,0));
-		intStarTurnDelay();
+		initStarTurnDelay();
 		return true;
 	}
 	
@@ -359,7 +359,7 @@ public class Jelly : MonoBehaviour {
 	public void setImpJelly(){
 		Transform impIcon=transform.Find("jellypao/impicon");
 		if(impIcon!=null){
-			impIcon.gameObject.SetActive(isHaveImp==true?true:false);
+			impIcon.gameObject.SetActive(isHaveImp);
 		}
 	}
 	
@@ -544,30 +544,30 @@ public class Jelly : MonoBehaviour {
 		
 		// The material to copy depends on the prefab's clone name; an unlisted name gets no copy
 		// and so no fade.
-		string v=gameObject.name;
-		if(v.CompareTo("BlueJelly(Clone)")==0){
+		string cloneName=gameObject.name;
+		if(cloneName.CompareTo("BlueJelly(Clone)")==0){
 			getJellyMat("blue");
-		}else if(v.CompareTo("BrownJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("BrownJelly(Clone)")==0){
 			getJellyMat("brown");
-		}else if(v.CompareTo("GreenJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("GreenJelly(Clone)")==0){
 			getJellyMat("green");
-		}else if(v.CompareTo("PurpleJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("PurpleJelly(Clone)")==0){
 			getJellyMat("purple");
-		}else if(v.CompareTo("RedJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("RedJelly(Clone)")==0){
 			getJellyMat("red");
-		}else if(v.CompareTo("WhiteJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("WhiteJelly(Clone)")==0){
 			getJellyMat("white");
-		}else if(v.CompareTo("YellowJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("YellowJelly(Clone)")==0){
 			getJellyMat("yellow");
-		}else if(v.CompareTo("Stakes(Clone)")==0){
+		}else if(cloneName.CompareTo("Stakes(Clone)")==0){
 			getJellyMat("stakes");
-		}else if(v.CompareTo("RotJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("RotJelly(Clone)")==0){
 			getJellyMat("rotjelly");
-		}else if(v.CompareTo("StarJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("StarJelly(Clone)")==0){
 			getJellyMat("star");
-		}else if(v.CompareTo("IceJelly(Clone)")==0){
+		}else if(cloneName.CompareTo("IceJelly(Clone)")==0){
 			getJellyMat("ice/2");
-		}else if(v.CompareTo("Clearance_桃子(Clone)")==0){
+		}else if(cloneName.CompareTo("Clearance_桃子(Clone)")==0){
 			getJellyMat("钻石/1");
 		}
 	}
@@ -627,8 +627,8 @@ public class Jelly : MonoBehaviour {
 	public void setMat(Texture2D changeTexture,TYPE_ID type){
 		
 		string jellypath="jelly/jelly";
-		Transform jellypao=transform.Find(jellypath);
-		if(jellypao==null||changeTexture==null){return;}
+		Transform jellyBody=transform.Find(jellypath);
+		if(jellyBody==null||changeTexture==null){return;}
 		
 		// Being dyed more than once counts toward an achievement.
 		beDyeingNum++;
@@ -637,9 +637,9 @@ public class Jelly : MonoBehaviour {
 		}
 		
 		
-		MeshRenderer jellypaopicActor =jellypao.GetComponent<MeshRenderer> ();
-		if(jellypaopicActor!=null){
-			jellypaopicActor.material.mainTexture = changeTexture;
+		MeshRenderer jellyMr =jellyBody.GetComponent<MeshRenderer> ();
+		if(jellyMr!=null){
+			jellyMr.material.mainTexture = changeTexture;
 			m_type=type;
 		}
 		
@@ -677,8 +677,6 @@ public class Jelly : MonoBehaviour {
 		if(m_state==State.MARKED){
 			rigidbody.isKinematic =false;
 			rigidbody.useGravity =true;
-			Vector3 extendpos=new Vector3(transform.position.x,transform.position.y, transform.position.z+1);
-			Vector3 dir=extendpos-transform.position;
 			
 			collider.material=m_material;
 			m_state=State.SLIDE;
@@ -745,11 +743,11 @@ public class Jelly : MonoBehaviour {
 	
 	private void OnTriggerEnter(Collider other) {
 		if(other.gameObject.CompareTag("jelly")){
-			Jelly jelly2=other.gameObject.GetComponent<Jelly>();
+			Jelly otherJ=other.gameObject.GetComponent<Jelly>();
 			// The Simulation aim preview hitting a peach may start the final-shot camera, then is
 			// removed without other effects.
 			if(m_type==Jelly.TYPE_ID.Simulation){
-				if(m_state==State.SHOOTMOVE&&jelly2.m_type==TYPE_ID.Clearance_桃子){
+				if(m_state==State.SHOOTMOVE&&otherJ.m_type==TYPE_ID.Clearance_桃子){
 					if(!JellysData.instance.isBossRank()&&JellysData.instance.isLastStepModeClear() && GameManager.instance.m_getShootJelly.m_type!=Jelly.TYPE_ID.MagicGrapes_葡萄)
 					{
 						MainCamera.instance.startMove(GameManager.instance.getShootJelly().gameObject);
@@ -762,9 +760,9 @@ public class Jelly : MonoBehaviour {
 				// Iron loses life by shooter type: dye and air bubbles do nothing, heavy types
 				// take 2, thunder takes 1 and sets off its hit, and others take 1, or 2 with the
 				// imp.
-				if(jelly2.m_type==TYPE_ID.Iron){
+				if(otherJ.m_type==TYPE_ID.Iron){
 					if(m_type==TYPE_ID.Obstacle){
-						Destroy(jelly2.gameObject);
+						Destroy(otherJ.gameObject);
 						MainCamera.instance.resCameraNow();
 					}else{
 						switch(m_type){
@@ -773,23 +771,23 @@ public class Jelly : MonoBehaviour {
 						case TYPE_ID.STAKES:case TYPE_ID.Packaging_red:case TYPE_ID.Packaging_blue:case TYPE_ID.Packaging_yellow:
 						case TYPE_ID.Packaging_white:case TYPE_ID.Packaging_green:case TYPE_ID.Packaging_purple:case TYPE_ID.Packaging_brown:
 						case TYPE_ID.Rot_腐坏:case TYPE_ID.U_Red:case TYPE_ID.Monitors:
-							jelly2.ironLife-=2;
+							otherJ.ironLife-=2;
 							break;
 						case TYPE_ID.Thunder:
-							jelly2.ironLife--;
+							otherJ.ironLife--;
 							JellysData.instance.checkThunderHit(this);
 							break;
 						default:
 							if(isHaveImp){
-								jelly2.ironLife-=2;
+								otherJ.ironLife-=2;
 							}else{
-								jelly2.ironLife--;
+								otherJ.ironLife--;
 							}
 							break;
 						}
-						if(jelly2.ironLife<=0){
+						if(otherJ.ironLife<=0){
 							ironLife=0;
-							Destroy(jelly2.gameObject);
+							Destroy(otherJ.gameObject);
 							MainCamera.instance.resCameraNow();
 						}
 						if(isHaveImp){
@@ -808,25 +806,25 @@ public class Jelly : MonoBehaviour {
 				
 				
 				if(isS_jelly()){
-					if(jelly2.m_type!=TYPE_ID.Simulation&&jelly2.m_state==State.SHOOTMOVE){
+					if(otherJ.m_type!=TYPE_ID.Simulation&&otherJ.m_state==State.SHOOTMOVE){
 						JellysData.instance.s_jellyToStep(this);
 						JellysData.instance.removeListJelly(this);
-						Destroy(jelly2.gameObject);
+						Destroy(otherJ.gameObject);
 						JellysData.instance.checkIsSlide();
 					}
 				}
 				
 				// The hit effects below only apply to a jelly still in flight.
 				if(m_state!=State.SHOOTMOVE){return ;}
-				switch(jelly2.m_type){
+				switch(otherJ.m_type){
 				case TYPE_ID.Clearance_樱桃:
-					JellysData.instance.removeListJelly(jelly2);
+					JellysData.instance.removeListJelly(otherJ);
 					JellysData.instance.checkIsSlide();
 					break;
 				}
 				// Bubbles, gold and dye pieces burst on contact and give their effect instead of
 				// sticking.
-				TYPE_ID[] isDyeingPI=new TYPE_ID[]{
+				TYPE_ID[] burstTypes=new TYPE_ID[]{
 					TYPE_ID.AirBubbles_空气泡,
 					TYPE_ID.Gold,
 					TYPE_ID.Dyeing_染色红,
@@ -837,24 +835,24 @@ public class Jelly : MonoBehaviour {
 					TYPE_ID.Dyeing_染色紫,
 					TYPE_ID.Dyeing_染色灰,
 				};
-				for(int a=0;a<isDyeingPI.Length;a++){
-					if(jelly2.m_type==isDyeingPI[a]){
-						Instantiate(JellysData.instance.FindDyeingBoomPrefab(jelly2.m_type),jelly2.transform.position+new Vector3(0,0.5f,0),Quaternion.identity);
-						if(jelly2.m_type==TYPE_ID.AirBubbles_空气泡){
+				for(int a=0;a<burstTypes.Length;a++){
+					if(otherJ.m_type==burstTypes[a]){
+						Instantiate(JellysData.instance.FindDyeingBoomPrefab(otherJ.m_type),otherJ.transform.position+new Vector3(0,0.5f,0),Quaternion.identity);
+						if(otherJ.m_type==TYPE_ID.AirBubbles_空气泡){
 							Task.updateTaskRate(4,1);
-							JellysData.instance.removeListJelly(jelly2);
+							JellysData.instance.removeListJelly(otherJ);
 							JellysData.instance.checkIsSlide();
-						}else if(jelly2.m_type==TYPE_ID.Gold){
+						}else if(otherJ.m_type==TYPE_ID.Gold){
 							GameManager.tookGoldNum[RankData.rank]++;
 							GameManager.instance.tookingGold2++;
 							PlayerPrefs.SetInt("tookGoldNum"+RankData.rank,GameManager.tookGoldNum[RankData.rank]);
 							JellysData.instance.addGoldFX();
-							JellysData.instance.removeListJelly(jelly2);
+							JellysData.instance.removeListJelly(otherJ);
 							JellysData.instance.checkIsSlide();
 						}else{
 							Task.updateTaskRate(4,3);
-							JellysData.instance.toChangeMat(jelly2,this);
-							JellysData.instance.removeListJelly(jelly2);
+							JellysData.instance.toChangeMat(otherJ,this);
+							JellysData.instance.removeListJelly(otherJ);
 							JellysData.instance.checkIsSlide();
 						}
 					}
@@ -865,17 +863,17 @@ public class Jelly : MonoBehaviour {
 				// Grapes clear most types they touch, but not other grapes, obstacles, ice, stars
 				// or peaches.
 				if(m_type==TYPE_ID.MagicGrapes_葡萄){
-					if(jelly2.m_type!=TYPE_ID.MagicGrapes_葡萄&&jelly2.m_type!=TYPE_ID.Obstacle&&
-					   jelly2.m_type!=TYPE_ID.Ice_冰块&&jelly2.m_type!=TYPE_ID.Star_星星
-					   &&jelly2.m_type!=TYPE_ID.Clearance_桃子){
-						if(!JellysData.instance.isJellyBox(jelly2)){
-							JellysData.instance.addFX_Eliminate(jelly2.transform.position);
+					if(otherJ.m_type!=TYPE_ID.MagicGrapes_葡萄&&otherJ.m_type!=TYPE_ID.Obstacle&&
+					   otherJ.m_type!=TYPE_ID.Ice_冰块&&otherJ.m_type!=TYPE_ID.Star_星星
+					   &&otherJ.m_type!=TYPE_ID.Clearance_桃子){
+						if(!JellysData.instance.isJellyBox(otherJ)){
+							JellysData.instance.addFX_Eliminate(otherJ.transform.position);
 						}
-						if(jelly2.m_type==TYPE_ID.Thunder){
-							JellysData.instance.checkThunderHit(jelly2);
+						if(otherJ.m_type==TYPE_ID.Thunder){
+							JellysData.instance.checkThunderHit(otherJ);
 						}
-						if(jelly2.m_state!=State.BESHOOT){
-							JellysData.instance.removeListJelly(jelly2);
+						if(otherJ.m_state!=State.BESHOOT){
+							JellysData.instance.removeListJelly(otherJ);
 						}
 					}
 					if(m_state!=State.BESHOOT){
@@ -887,24 +885,24 @@ public class Jelly : MonoBehaviour {
 				
 				// A flying non-grape shot hitting a peach clears it; on a boss level both are just
 				// destroyed.
-				if(jelly2.m_type==TYPE_ID.Clearance_桃子){
+				if(otherJ.m_type==TYPE_ID.Clearance_桃子){
 					if(m_state==State.SHOOTMOVE){
 						if(m_type!=TYPE_ID.MagicGrapes_葡萄){
 							
 							if(JellysData.instance.isBossRank()){
-								JellysData.instance.addShandianFX(jelly2.transform.position);
-								Destroy(jelly2.gameObject);
+								JellysData.instance.addShandianFX(otherJ.transform.position);
+								Destroy(otherJ.gameObject);
 								Destroy(gameObject);
 								JellysData.instance.checkIsSlide();
 							}else{
-								JellysData.instance.updateClearance(jelly2.transform.position);
+								JellysData.instance.updateClearance(otherJ.transform.position);
 								JellysData.instance.addFX_Eliminate(transform.position);
 								if(JellysData.instance.isClearStepMode()){
 									GameManager.instance.isGameWin=true;
-									JellysData.instance.toWinDetonated(jelly2);
+									JellysData.instance.toWinDetonated(otherJ);
 									MainCamera.instance.resCamera();
 								}else{
-									JellysData.instance.removeListJelly(jelly2);
+									JellysData.instance.removeListJelly(otherJ);
 									MainCamera.instance.resCameraNow();
 								}
 								GameManager.instance.DestroyShootFX();
@@ -966,13 +964,13 @@ public class Jelly : MonoBehaviour {
 		
 		if(collision.gameObject.CompareTag("jelly")){
 			
-			Jelly jelly2=collision.gameObject.GetComponent<Jelly>();
+			Jelly struckJ=collision.gameObject.GetComponent<Jelly>();
 			
-			Vector3 closerpos=new Vector3();
+			Vector3 contactPos=new Vector3();
 			// Only the last contact point is kept; it serves as the impact point for the squash
 			// maths below.
 			foreach(ContactPoint contact in collision.contacts){
-				closerpos=contact.point;
+				contactPos=contact.point;
 			}
 			
 			// Sticking and squash only happen while this jelly is still in flight.
@@ -983,15 +981,15 @@ public class Jelly : MonoBehaviour {
 					return ;
 				}
 				// Pinball pieces are left to physics: no sticking or morph.
-				if(jelly2.m_type==Jelly.TYPE_ID.Pinball){
+				if(struckJ.m_type==Jelly.TYPE_ID.Pinball){
 					return ;
 				}
 				
 				// Ice stops every shot except a flame fruit: the shot is destroyed and the ice
 				// takes one hit.
-				if(jelly2.m_type==TYPE_ID.Ice_冰块&&m_type!=TYPE_ID.Flame_火焰果){
+				if(struckJ.m_type==TYPE_ID.Ice_冰块&&m_type!=TYPE_ID.Flame_火焰果){
 					Destroy(gameObject);
-					jelly2.iceBeHit();
+					struckJ.iceBeHit();
 					MainCamera.instance.resCameraNow();
 					return ;
 				}
@@ -999,12 +997,12 @@ public class Jelly : MonoBehaviour {
 				
 				// A closer neighbour around the hit can take the place of the jelly that was
 				// physically touched, so squash, push and morph go to that neighbour.
-				Jelly closerJ=JellysData.instance.checkShootJellyAroundM_Jelly(this,jelly2);
+				Jelly closerJ=JellysData.instance.checkShootJellyAroundM_Jelly(this,struckJ);
 				if(closerJ!=null){
-					jelly2=closerJ;
+					struckJ=closerJ;
 				}
 				
-				isStruck_j=jelly2;
+				isStruck_j=struckJ;
 				// The shooter is frozen and its rotation cleared so the scripted morph, not
 				// physics, drives it from here on.
 				rigidbody.isKinematic=true;
@@ -1012,8 +1010,8 @@ public class Jelly : MonoBehaviour {
 				transform.eulerAngles=new Vector3(0,0,0);
 				
 				#region get final scale
-				float x1=closerpos.x;
-				float z1=closerpos.z;
+				float x1=contactPos.x;
+				float z1=contactPos.z;
 				
 				float x2=transform.position.x;
 				float z2=transform.position.z;
@@ -1028,33 +1026,33 @@ public class Jelly : MonoBehaviour {
 				// squash. If the contact point sits exactly at this jelly's centre in x and z,
 				// ofmax is zero and the ratios are undefined.
 				final_scale=new Vector3(1-(coefficientx*(ofx/ofmax)),1,1-(coefficientz*(ofz/ofmax)));
-				jelly2.final_scale=new Vector3(1-(coefficientx*(ofx/ofmax)),1,1-(coefficientz*(ofz/ofmax)));
+				struckJ.final_scale=new Vector3(1-(coefficientx*(ofx/ofmax)),1,1-(coefficientz*(ofz/ofmax)));
 				#endregion
 				
-				jelly2.finalstop_pos=jelly2.transform.position;
+				struckJ.finalstop_pos=struckJ.transform.position;
 				
 				#region get last move position
 				// The struck jelly is nudged away from the shooter by 0.35 of the squash amount on
 				// each axis, so a straight x hit pushes it 0.35*0.3=0.105 units.
 				float movehalfofxmax=0.35f*coefficientx*(ofx/ofmax);
 				float movehalfofzmax=0.35f*coefficientz*(ofz/ofmax);
-				Vector3 struckPos=jelly2.transform.position;
+				Vector3 struckPos=struckJ.transform.position;
 				// The struck jelly is flattened onto y=0 before its push target is worked out,
 				// because the morph step only moves in x and z and keeps y at zero.
-				jelly2.transform.position=new Vector3(struckPos.x,0,struckPos.z);
+				struckJ.transform.position=new Vector3(struckPos.x,0,struckPos.z);
 				// The push direction on each axis is the side of the contact point away from the
 				// shooter's centre.
 				if(x2>x1){
-					jelly2.moveto_pos=new Vector3(struckPos.x-movehalfofxmax,0,struckPos.z);
+					struckJ.moveto_pos=new Vector3(struckPos.x-movehalfofxmax,0,struckPos.z);
 				}else{
-					jelly2.moveto_pos=new Vector3(struckPos.x+movehalfofxmax,0,struckPos.z);
+					struckJ.moveto_pos=new Vector3(struckPos.x+movehalfofxmax,0,struckPos.z);
 				}
 				
-				struckPos=jelly2.moveto_pos;
+				struckPos=struckJ.moveto_pos;
 				if(z2>z1){
-					jelly2.moveto_pos=new Vector3(struckPos.x,0,struckPos.z-movehalfofzmax);
+					struckJ.moveto_pos=new Vector3(struckPos.x,0,struckPos.z-movehalfofzmax);
 				}else{
-					jelly2.moveto_pos=new Vector3(struckPos.x,0,struckPos.z+movehalfofzmax);
+					struckJ.moveto_pos=new Vector3(struckPos.x,0,struckPos.z+movehalfofzmax);
 				}
 				#endregion
 				
@@ -1065,13 +1063,13 @@ public class Jelly : MonoBehaviour {
 				mpos.y=0;
 				moveto_pos=mpos;
 				transform.position=moveto_pos;
-				finalstop_pos=JellysData.instance.getNearestPoint(transform.position,jelly2.transform.position);
+				finalstop_pos=JellysData.instance.getNearestPoint(transform.position,struckJ.transform.position);
 				#endregion
 				
 				// Both jellies enter the two-stage morph; ice and Simulation types skip it inside
 				// toMorph.
 				toMorph();
-				jelly2.toMorph();
+				struckJ.toMorph();
 			}
 		}
 	}

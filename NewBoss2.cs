@@ -48,7 +48,7 @@ public class NewBoss2 : MonoBehaviour {
 	int maxDiamondNums;
 	int diamondNums;
 	float changeDelay;
-	float faceto;
+	float turnRate;
 	bool isRefreshJellys;
 	
 	Jelly diamondj;
@@ -158,9 +158,9 @@ public class NewBoss2 : MonoBehaviour {
 		// the turn rate is -10 to 9 (doubled to degrees per second).
 		if(changeDelay<0){
 			changeDelay=UnityEngine.Random.Range(0,2);
-			faceto=UnityEngine.Random.Range(-10,10);
+			turnRate=UnityEngine.Random.Range(-10,10);
 		}
-		transform.eulerAngles+=new Vector3(0, faceto*2*Time.deltaTime, 0);
+		transform.eulerAngles+=new Vector3(0, turnRate*2*Time.deltaTime, 0);
 		transform.Translate (new Vector3(0,0,sp*Time.deltaTime));
 		Vector3 v3=transform.position;
 		// Leaving the play area respawns the boss at a new edge point.
@@ -185,13 +185,13 @@ public class NewBoss2 : MonoBehaviour {
 		
 		Vector3 v3 = transform.eulerAngles;
 		transform.LookAt(targetpos);
-		Vector3 v32 = transform.eulerAngles;
+		Vector3 lookAngles = transform.eulerAngles;
 		// Turns at most 400 degrees per second and only moves forward once fully facing the
 		// target.
-		float yangle= Mathf.MoveTowards(v3.y, v32.y, 400*Time.deltaTime);
+		float yangle= Mathf.MoveTowards(v3.y, lookAngles.y, 400*Time.deltaTime);
 		transform.eulerAngles = new Vector3(v3.x, yangle, v3.z); 
 		
-		if(yangle==v32.y){
+		if(yangle==lookAngles.y){
 			transform.Translate (new Vector3(0,0,3f*Time.deltaTime));
 			
 			float tempDis = Vector3.Distance(targetpos,transform.position);
@@ -298,12 +298,12 @@ public class NewBoss2 : MonoBehaviour {
 		} else {
 			// Jumps to a random area point every 1 to 3 seconds.
 			delay=UnityEngine.Random.Range(1,4);
-			ArrayList yX=JellysData.instance.getDesignatedAreaPoint();
-			Vector3 v3=(Vector3)yX[UnityEngine.Random.Range(0, yX.Count)];
+			ArrayList areaPoints=JellysData.instance.getDesignatedAreaPoint();
+			Vector3 v3=(Vector3)areaPoints[UnityEngine.Random.Range(0, areaPoints.Count)];
 			// Re-rolls until the point is at least 2 units away; if every point is closer this
 			// never ends.
 			while(Vector3.Distance(v3,transform.position)<2) {
-				v3=(Vector3)yX[UnityEngine.Random.Range(0, yX.Count)];
+				v3=(Vector3)areaPoints[UnityEngine.Random.Range(0, areaPoints.Count)];
 			}
 			// The jump target is offset by half a row interval along z.
 			toJump(new Vector3(v3.x,0,v3.z+JellysData.instance.h_interval/2),10);
@@ -338,9 +338,9 @@ public class NewBoss2 : MonoBehaviour {
 			targetpos = new Vector3(v3.x,transform.position.y,v3.z);
 			diamondj = JellysData.instance.getPosJelly(new Vector3(targetpos.x,0,targetpos.z));
 		}
-		Vector3 v32=transform.position;
-		iTween.moveTo(gameObject, 0.25f, 0, new Vector3(v32.x,v32.y+1,v32.z));
-		iTween.moveTo(gameObject, 0.25f, 0.25f, new Vector3(v32.x,v32.y,v32.z));
+		Vector3 startPos=transform.position;
+		iTween.moveTo(gameObject, 0.25f, 0, new Vector3(startPos.x,startPos.y+1,startPos.z));
+		iTween.moveTo(gameObject, 0.25f, 0.25f, startPos);
 	}
 	void toAbsorbEnergy(){
 		m_state=State.AbsorbEnergy;
@@ -390,7 +390,7 @@ public class NewBoss2 : MonoBehaviour {
 		boss_smr.material.mainTexture = texture_normal;
 	}
 	
-	float tempMinDis;
+	float outerStep;
 	ArrayList allBossAroundNullP;
 	ArrayList allPushJellys;
 	ArrayList allPushJellysRealPos;
@@ -399,21 +399,21 @@ public class NewBoss2 : MonoBehaviour {
 	/// Pushes pushnum jellies onto free grid points in a ring around a diamond, or around a random
 	/// jelly if there is none.
 	/// </summary>
-	public void fillBossAroundNullPoint(Jelly.TYPE_ID type,float minDis ,float maxDis ,int pushnum)
+	public void fillBossAroundNullPoint(Jelly.TYPE_ID type,float outerDis ,float innerDis ,int pushnum)
 	{
 		allBossAroundNullP = new ArrayList();
 		allPushJellys = new ArrayList();
 		allPushJellysRealPos = new ArrayList();
 		
-		tempMinDis =minDis;
-		ArrayList combos= JellysData.instance.getDiamondPos();
-		if(combos.Count>0){
-			pushPos=(Vector3)combos[UnityEngine.Random.Range(0,combos.Count)];
+		outerStep =outerDis;
+		ArrayList diamondPoints= JellysData.instance.getDiamondPos();
+		if(diamondPoints.Count>0){
+			pushPos=(Vector3)diamondPoints[UnityEngine.Random.Range(0,diamondPoints.Count)];
 		}else{
 			ArrayList jellys=JellysData.instance.m_jellyList;
 			pushPos=((Jelly)jellys[UnityEngine.Random.Range(0,jellys.Count)]).transform.position;
 		}
-		toCheckBossAroundNullP (JellysData.instance.m_allPosition,JellysData.instance.m_jellyList,minDis,maxDis,pushnum);
+		toCheckBossAroundNullP (JellysData.instance.m_allPosition,JellysData.instance.m_jellyList,outerDis,innerDis,pushnum);
 		Jelly.TYPE_ID[] boss_jellys;
 		if(type==Jelly.TYPE_ID.NULL){
 			boss_jellys= RankData.instance.m_关卡数[RankData.getRankID()].boss_jellys;
@@ -434,13 +434,13 @@ public class NewBoss2 : MonoBehaviour {
 	/// moves on to the next band out until enough remain or no point lies farther; the list keeps
 	/// points from earlier passes.
 	/// </summary>
-	void toCheckBossAroundNullP(ArrayList allPoint ,ArrayList jellylist ,float minDis ,float maxDis ,int pushnum){
+	void toCheckBossAroundNullP(ArrayList allPoint ,ArrayList jellylist ,float outerDis ,float innerDis ,int pushnum){
 		bool farther=false;
 		foreach(Vector3 c in allPoint){
 			float dis=Vector2.Distance(new Vector2(c.x,c.z), new Vector2(pushPos.x,pushPos.z));
-			farther|=dis>minDis;
-			// Keeps points with maxDis < distance <= minDis, so minDis is the outer radius here.
-			if(dis<=minDis&&dis>maxDis){
+			farther|=dis>outerDis;
+			// Keeps points with innerDis < distance <= outerDis.
+			if(dis<=outerDis&&dis>innerDis){
 				allBossAroundNullP.Add(c);
 			}
 		}
@@ -456,9 +456,9 @@ public class NewBoss2 : MonoBehaviour {
 		}
 		if(allBossAroundNullP.Count<pushnum&&farther)
 		{
-			// Each retry takes the next band out, as wide as the original minDis: after 1 and 0.5
+			// Each retry takes the next band out, outerStep wider: after 1 and 0.5
 			// come 2 and 1.
-			toCheckBossAroundNullP(allPoint,jellylist,minDis+tempMinDis,minDis,pushnum);
+			toCheckBossAroundNullP(allPoint,jellylist,outerDis+outerStep,outerDis,pushnum);
 		}
 	}
 	void OnTriggerEnter (Collider other) {

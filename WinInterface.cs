@@ -39,7 +39,7 @@ public class WinInterface : MonoBehaviour
     {
    
 		instance=this;
-        tips = GameObject.Find("UI Root (2D)/Camera/Anchor/winInterface/tips").gameObject;
+        tips = GameObject.Find("UI Root (2D)/Camera/Anchor/winInterface/tips");
         tips.SetActive(false);
         p_win = GameObject.Find("UI Root (2D)/Camera/Anchor/winInterface").GetComponent<UIPanel>();
         winScore = GameObject.Find("UI Root (2D)/Camera/Anchor/winInterface/winscore").GetComponent<UILabel>();
