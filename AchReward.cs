@@ -71,18 +71,18 @@ public class AchReward : MonoBehaviour {
 		label_num = transform.Find("num").GetComponent<UILabel>();
     }
 
-	void setSpColor(UISprite sprite, float rate) {
+	void setSpColor(UISprite sprite, float brightness) {
 		Color color = sprite.color;
-		color.r = rate;
-		color.g = rate;
-		color.b = rate;
+		color.r = brightness;
+		color.g = brightness;
+		color.b = brightness;
 		sprite.color = color;
 	}
-	void setLabelColor(UILabel label, float rate) {
+	void setLabelColor(UILabel label, float brightness) {
 		Color color = label.color;
-		color.r = rate;
-		color.g = rate;
-		color.b = rate;
+		color.r = brightness;
+		color.g = brightness;
+		color.b = brightness;
 		label.color = color;
 	}
 
@@ -115,7 +115,7 @@ public class AchReward : MonoBehaviour {
 			setLabelColor (label_num, 1f);
 		}
 		// Fill ratio, e.g. 3 of 12 gives 0.25.
-		ui_rate.fillAmount = this.rate * 1f / (float)maxRate * 1f;
+		ui_rate.fillAmount = this.rate * 1f / maxRate;
 		label_num.text = "x"+num;
 		// Checked last so a claimed reward overrides the "x"+num text.
 		if (Achievement.isRewarded [index]) {

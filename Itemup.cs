@@ -392,12 +392,12 @@ public class Itemup : MonoBehaviour
 	{
 		// Each notice is a new instance parented beside this screen rather than under it, so it
 		// stays visible after this screen is deactivated.
-		Transform obj = (Transform)UnityEngine.Object.Instantiate(this.trans_notice);
-		obj.parent = base.transform.parent;
-		obj.localPosition = new Vector3(0f, 0f, 0f);
-		obj.localScale = new Vector3(1f, 1f, 1f);
-		Notice component = obj.GetComponent<Notice>();
-		component.toShowWords(s, delay);
+		Transform noticeObj = (Transform)UnityEngine.Object.Instantiate(this.trans_notice);
+		noticeObj.parent = base.transform.parent;
+		noticeObj.localPosition = new Vector3(0f, 0f, 0f);
+		noticeObj.localScale = new Vector3(1f, 1f, 1f);
+		Notice notice = noticeObj.GetComponent<Notice>();
+		notice.toShowWords(s, delay);
 	}
 
 	public void toUpItemSucAll(int i)

@@ -48,21 +48,21 @@ public class Jetpipe : MonoBehaviour
 			Ray ray = new Ray (transform.position + new Vector3 (0, 1, 0), transform.right);
 			RaycastHit[] hits = Physics.RaycastAll (ray, 100);
 			getBeJetJellys = new System.Collections.ArrayList ();
-			float c = 0;
+			float rowZ = 0;
 			foreach (RaycastHit hit in hits) {
 				if (hit.transform.gameObject.CompareTag ("jelly")) {
 					Jelly j = hit.transform.gameObject.GetComponent<Jelly> ();
 					if (j.m_state != Jelly.State.SHOOTMOVE) {
-						c = j.transform.position.z;
+						rowZ = j.transform.position.z;
 						getBeJetJellys.Add (j);
 					}
 				}
 			}
 			// Row z comes from the last bean hit. Zero doubles as no bean found, so a row exactly
 			// at z 0 is never shot.
-			if (c != 0) {
+			if (rowZ != 0) {
 				System.Collections.ArrayList stayPos = new System.Collections.ArrayList ();
-				JellysData.instance.getDesignationStayPos (stayPos, c);
+				JellysData.instance.getDesignationStayPos (stayPos, rowZ);
 				if (stayPos.Count == 0) {
 					return;
 				}

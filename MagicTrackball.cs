@@ -35,11 +35,11 @@ public class MagicTrackball : MonoBehaviour
     /// </summary>
     Texture getColor(Jelly.TYPE_ID type)
     {
-        foreach (Color m_a in colors)
+        foreach (Color entry in colors)
         {
-            if (m_a.type == type)
+            if (entry.type == type)
             {
-                return m_a.m_texture;
+                return entry.m_texture;
             }
         }
         return null;

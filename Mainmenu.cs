@@ -57,8 +57,8 @@ public class Mainmenu : MonoBehaviour {
 		 * 
 		 * 这个是必须要接入的内容
 		 */
-		string r=TalkingDataGA.GetDeviceId();
-		if(r!=null){
+		string deviceId=TalkingDataGA.GetDeviceId();
+		if(deviceId!=null){
 
 			TDGAA=TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
 

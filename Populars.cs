@@ -20,10 +20,10 @@ public class Populars : MonoBehaviour
             // whole seconds.
             outTime = UnityEngine.Random.Range(2, 8);
             Transform newp = (Transform)Instantiate(trans_Popular);
-            Meteor m_m = newp.GetComponent<Meteor>();
+            Meteor meteor = newp.GetComponent<Meteor>();
             // toOut must run right after spawning, before the meteor's first Update.
-            m_m.toOut();
-            m_m.transform.position = transform.position;
+            meteor.toOut();
+            meteor.transform.position = transform.position;
         }
     }
 }

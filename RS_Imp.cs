@@ -21,7 +21,7 @@ public class RS_Imp : MonoBehaviour
         transform.localPosition = pos;
     }
     
-    public void init(moveType m_m_type)
+    public void init(moveType type)
     {
         sp = UnityEngine.Random.Range(0.5f, 2f);
         // Picks one of four edges of the x −7..7, z −16..2 area at height 10 and faces into it.

@@ -203,16 +203,16 @@ public class RankSceneManager : MonoBehaviour
 	{
 		Transform noticeObj = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
 		noticeObj.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
-		Notice component = noticeObj.GetComponent<Notice>();
-		component.toShow(s, delay);
+		Notice notice = noticeObj.GetComponent<Notice>();
+		notice.toShow(s, delay);
 	}
 
 	private void addNoticeWords(string s, float delay)
 	{
 		Transform noticeObj = UnityEngine.Object.Instantiate(this.trans_notice) as Transform;
 		noticeObj.parent = GameObject.Find("UI Root (2D)/Camera/Anchor").transform;
-		Notice component = noticeObj.GetComponent<Notice>();
-		component.toShowWords(s, delay);
+		Notice notice = noticeObj.GetComponent<Notice>();
+		notice.toShowWords(s, delay);
 	}
 
 	private void Awake()
@@ -433,21 +433,21 @@ public class RankSceneManager : MonoBehaviour
 			Transform masterButton = rankScene.transform.Find("RankButton_m");
 			if (masterButton != null)
 			{
-				Rankbutton component = masterButton.GetComponent<Rankbutton>();
+				Rankbutton masterRb = masterButton.GetComponent<Rankbutton>();
 				// Master buttons get IDs from 1000 upward so they never collide with normal IDs,
 				// which start at 0. masterRankMark is indexed by the running master count, not by
 				// scene.
-				component.rbInRsId = n;
-				component.setRankID(1000 + masterIndex);
-				component.setRb(Rankbutton.rankButtonType.Masters, Rankbutton.State.Ranking);
-				component.gameObject.SetActive(false);
+				masterRb.rbInRsId = n;
+				masterRb.setRankID(1000 + masterIndex);
+				masterRb.setRb(Rankbutton.rankButtonType.Masters, Rankbutton.State.Ranking);
+				masterRb.gameObject.SetActive(false);
 				if (GameManager.masterRankMark[masterIndex] > 0)
 				{
-					component.gameObject.SetActive(true);
-					component.toShowAniButton();
+					masterRb.gameObject.SetActive(true);
+					masterRb.toShowAniButton();
 				}
 				masterIndex++;
-				this.rbmList.Add(component);
+				this.rbmList.Add(masterRb);
 			}
 			for (int buttonIndex = 0; buttonIndex < rankScene.buttonNum; buttonIndex++)
 			{
@@ -745,13 +745,13 @@ public class RankSceneManager : MonoBehaviour
 			// Each scene is spawned at the origin and then set to its rotation. Scenes rotated
 			// past 90 start hidden.
 			Transform rankSceneObj = UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as Transform;
-			RankScene component = rankSceneObj.GetComponent<RankScene>();
-			component.init();
-			component.init(rotateX);
-			this.rankSceneList_rs.Add(component);
-			if (component.tempMoveRotX > 90f)
+			RankScene rankScene = rankSceneObj.GetComponent<RankScene>();
+			rankScene.init();
+			rankScene.init(rotateX);
+			this.rankSceneList_rs.Add(rankScene);
+			if (rankScene.tempMoveRotX > 90f)
 			{
-				component.setShow(false);
+				rankScene.setShow(false);
 			}
 		}
 	}

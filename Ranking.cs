@@ -32,8 +32,8 @@ public class Ranking : MonoBehaviour {
 
 		// A rival score lies between maxStarScore times two separately picked percentages;
 		// maxStarScore 1000 with 85 and 95 gives Random.Range(850, 950), upper bound excluded.
-		int[] max = new int[]{100, 92, 85, 77};
-		int[] min = new int[]{100, 95, 88, 80};
+		int[] lowPercents = new int[]{100, 92, 85, 77};
+		int[] highPercents = new int[]{100, 95, 88, 80};
 		for(int i = 0; i < 2; ++i){
 			rankhead[i] = transform.Find("rank"+(i+1)+"/head").GetComponent<UISprite>();
 			rankhead[i].spriteName = headnames[i];
@@ -41,7 +41,7 @@ public class Ranking : MonoBehaviour {
 			rankname[i].text = playernames[i];
 			rankscore[i] = transform.Find("rank"+(i+1)+"/score").GetComponent<UILabel>();
 
-			int s = Random.Range(RankData.instance.m_关卡数[RankData.rank].maxStarScore * max[Random.Range(0,max.Length)] / 100, RankData.instance.m_关卡数[RankData.rank].maxStarScore * min[Random.Range(0,min.Length)]/100);
+			int s = Random.Range(RankData.instance.m_关卡数[RankData.rank].maxStarScore * lowPercents[Random.Range(0,lowPercents.Length)] / 100, RankData.instance.m_关卡数[RankData.rank].maxStarScore * highPercents[Random.Range(0,highPercents.Length)]/100);
 			score[i] = s;
 		}
 

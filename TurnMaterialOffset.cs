@@ -7,7 +7,7 @@ public class TurnMaterialOffset : MonoBehaviour {
 	public bool isX;
 	public bool isY;
 	public float speed = 1;
-	private float aa;
+	private float offset;
 	// Use this for initialization
 	void Awake()
 	{
@@ -27,39 +27,39 @@ public class TurnMaterialOffset : MonoBehaviour {
 	public void move(float sp)
 	{
 		// Offset wraps to 0 at 1, so speed 1 scrolls the texture once per second.
-		aa += sp * Time.deltaTime;
-		if(aa >= 1)
+		offset += sp * Time.deltaTime;
+		if(offset >= 1)
 		{
-			aa = 0;
+			offset = 0;
 		}
 		Vector2 vec = new Vector2(0,0);
 		if(isX)
 		{
-			vec = new Vector2(aa,0);
+			vec = new Vector2(offset,0);
 		}
 		// If both isX and isY are set, only Y scrolls because this assignment wins.
 		if(isY)
 		{
-			vec = new Vector2(0,aa);
+			vec = new Vector2(0,offset);
 		}
 		gameObject.renderer.material.mainTextureOffset = vec;
 	}
 	public void move(float sp,bool isX,bool isY)
 	{
 		// This overload adds sp per call without deltaTime, so sp is per call.
-		aa += sp;
-		if(aa >= 1)
+		offset += sp;
+		if(offset >= 1)
 		{
-			aa = 0;
+			offset = 0;
 		}
 		Vector2 vec = new Vector2(0,0);
 		if(isX)
 		{
-			vec = new Vector2(aa,0);
+			vec = new Vector2(offset,0);
 		}
 		if(isY)
 		{
-			vec = new Vector2(0,aa);
+			vec = new Vector2(0,offset);
 		}
 		gameObject.renderer.material.mainTextureOffset = vec;
 	}

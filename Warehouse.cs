@@ -133,8 +133,7 @@ public class Warehouse : MonoBehaviour {
 			// Dragging rotates the gun only while the pointer is over an object on the given
 			// layer; the turn scales with mouse X travel and frame time.
 			if(Physics.Raycast(ray,out hit,100f,layer)){
-				float px1=0.0f;
-				px1=Input.GetAxis("Mouse X")*1000*Time.deltaTime;
+				float px1=Input.GetAxis("Mouse X")*1000*Time.deltaTime;
 				gun.transform.Rotate(new Vector3(0.0f,-px1,0.0f));
 			}
 		}

@@ -111,16 +111,16 @@ public class loseInterface : MonoBehaviour {
 	public void toLoseAgain(){
 		GameManager.downStrength();
 		GameManager.addExhaustion_num();
-		string nowight=string.Empty;
+		string missionName=string.Empty;
 		// Level names are padded to two digits: rank 0 gives "rank01", and rank 9 gives "rank10".
 		if (RankData.rank+1>9){
-			nowight="rank"+(RankData.rank+1);
+			missionName="rank"+(RankData.rank+1);
 		}else{
-			nowight="rank0"+(RankData.rank+1);
+			missionName="rank0"+(RankData.rank+1);
 		}
 		UnityEngine.Application.LoadLevelAsync(Application.loadedLevelName);
 		
-		TDGAMission.OnBegin(nowight);
+		TDGAMission.OnBegin(missionName);
 	}
 	/// <summary>
 	/// Clicks are ignored while any shop, item dialog or tutorial is open, so they cannot reach the
@@ -189,28 +189,28 @@ public class loseInterface : MonoBehaviour {
 		PlayerPrefs.SetInt("loseGamefrequency",GameManager.loseGamefrequency);
 		
 		//+---------统计战斗失误
-		string nowight=string.Empty;
+		string missionName=string.Empty;
 		if (RankData.rank+1>9){
-			nowight="rank"+(RankData.rank+1);
+			missionName="rank"+(RankData.rank+1);
 		}else{
-			nowight="rank0"+(RankData.rank+1);
+			missionName="rank0"+(RankData.rank+1);
 		}
 		// A losetype other than 0, 1 or 2 sends no failure event and adds no condition.
 		switch(losetype){
 			case 0:
 				//例如：失败的原因是步数用完
 				Achievement2.addcondition(22,1,false);
-				TDGAMission.OnFailed(nowight, "nosteps");
+				TDGAMission.OnFailed(missionName, "nosteps");
 				break;
 			case 1:
 				//例如：失败的原因是时间用完
 				Achievement2.addcondition(24,1,false);
-				TDGAMission.OnFailed(nowight, "failedtimeout");
+				TDGAMission.OnFailed(missionName, "failedtimeout");
 				break;
 			case 2:
 				//例如：输入是游戏失败到达失败线
 				Achievement2.addcondition(23,1,false);
-				TDGAMission.OnFailed(nowight, "failedloseline");
+				TDGAMission.OnFailed(missionName, "failedloseline");
 				break;
 		}
 		//+----统计战斗失误结束

@@ -41,9 +41,8 @@ public class teachingtext : MonoBehaviour {
 	{
 		XMLParser xp=new XMLParser();
 		XMLNode node;
-		TextAsset text=null;
 		//读取TextAsset对象
-		text=Resources.Load("Teaching/"+textid ,typeof(TextAsset)) as TextAsset;
+		TextAsset text=Resources.Load("Teaching/"+textid ,typeof(TextAsset)) as TextAsset;
 		// A step without an XML file shows no captions, and textPanelObj keeps the previous array.
 		if (text==null){return;}
 		//进行解析
@@ -85,7 +84,7 @@ public class teachingtext : MonoBehaviour {
 			
 			float boxwidth=0;//textx x变化
 			// Never changed, so all items sit on one line.
-			float boxhigth=0;
+			float boxOffsetY=0;
 			float boxheight=0;
 			
 			for (int j=0;j<textinfolist.Count;j++)
@@ -114,7 +113,7 @@ public class teachingtext : MonoBehaviour {
 					//对info中内容进行分割单个字内容分开生成！！-------------------------
 					Transform texttextObj=(Transform)Instantiate(textRootPre);
 					texttextObj.parent=textObj;
-					texttextObj.localPosition=new Vector3(textbgx+boxwidth+textpadding,textbgy+textpadding+boxhigth,0);
+					texttextObj.localPosition=new Vector3(textbgx+boxwidth+textpadding,textbgy+textpadding+boxOffsetY,0);
 					texttextObj.localScale=new Vector3(1,1,0);
 					texttextObj.localEulerAngles=new Vector3(0,0,textinfoangle);
 					for (int k=0;k<textinfoinfo.Length;k++)
@@ -134,7 +133,7 @@ public class teachingtext : MonoBehaviour {
 							v.effectStyle=UILabel.Effect.Outline;
 							// s_color is read as hex pairs; its first three bytes become the
 							// outline RGB, so it needs at least three pairs.
-							byte[] tempBytes = strToToHexByte(textinfoeffect);
+							byte[] tempBytes = strToHexByte(textinfoeffect);
 							v.effectDistance=new Vector2(textinfo_distance,textinfo_distance);
 							v.effectColor=new Color((float)(tempBytes[0])/255,(float)(tempBytes[1])/255,(float)(tempBytes[2])/255);
 						}
@@ -145,7 +144,7 @@ public class teachingtext : MonoBehaviour {
 				}	else {
 					Transform iconObject=(Transform)Instantiate(texticonPre);
 					iconObject.parent=textObj;
-					iconObject.localPosition=new Vector3(textbgx+boxwidth+textpadding,textbgy+textpadding+boxhigth,0);
+					iconObject.localPosition=new Vector3(textbgx+boxwidth+textpadding,textbgy+textpadding+boxOffsetY,0);
 					float textheight=0;
 					if (textinfoinfo.CompareTo(string.Empty)!=0){
 						// For icons the info holds the height as an integer; empty leaves height
@@ -154,11 +153,11 @@ public class teachingtext : MonoBehaviour {
 					}
 					iconObject.localScale=new Vector3(textinfosize,textheight,0);
 					iconObject.localEulerAngles=new Vector3(0,0,textinfoangle);
-					UISprite ss1=iconObject.GetComponent<UISprite>();
-					ss1.depth=deep+108;
-					ss1.spriteName=textinfotype;
+					UISprite iconSprite=iconObject.GetComponent<UISprite>();
+					iconSprite.depth=deep+108;
+					iconSprite.spriteName=textinfotype;
 					//引用总长度计算
-					boxwidth+=ss1.transform.localScale.x*1.3f;
+					boxwidth+=iconSprite.transform.localScale.x*1.3f;
 				}
 				deep+=1000;
 			}
@@ -206,7 +205,7 @@ public class teachingtext : MonoBehaviour {
 		byte[] buff = HexStringToBinary(hexstring);
 		if (Reverse)
 		   Array.Reverse(buff);
-		int value =(int)(buff[0]);
+		int value =buff[0];
 		for (int i = 1; i < buff.Length; i++){
 		   value = value * 256 + buff[i];
 		}
@@ -232,7 +231,7 @@ public class teachingtext : MonoBehaviour {
 	return buff;
 	}
 	
-	private static byte[] strToToHexByte(string hexString){ 
+	private static byte[] strToHexByte(string hexString){ 
 		// Spaces are dropped, so "ff 0a" and "ff0a" give the same bytes; an odd length gets a
 		// padding 0, so "ff0a1" gives ff 0a 10.
 		hexString = hexString.Replace(" ", "");
