@@ -419,12 +419,7 @@ public class Itemup : MonoBehaviour
 		}
 		Achievement2.addcondition(29, 9 - oldRate, false);
 		PlayerPrefs.SetInt("itemuprate" + i, GameManager.itemuprate[i]);
-		this.addNoticeWords(string.Concat(new object[]
-		{
-			"以8折优惠将",
-			GameManager.itemName[i],
-			"强化至10级！"
-		}), 0f);
+		this.addNoticeWords("以8折优惠将" + GameManager.itemName[i] + "强化至10级！", 0f);
 		if (GameManager.PLATFORM_ANDROID)
 		{
 			// Analytics logs the single-level price even for a bulk upgrade.
@@ -445,13 +440,7 @@ public class Itemup : MonoBehaviour
 		}
 		Achievement2.addcondition(29, 1, false);
 		PlayerPrefs.SetInt("itemuprate" + i, GameManager.itemuprate[i]);
-		this.addNoticeWords(string.Concat(new object[]
-		{
-			GameManager.itemName[i],
-			"已强化至",
-			GameManager.itemuprate[i] + 1,
-			"级！"
-		}), 0f);
+		this.addNoticeWords(GameManager.itemName[i] + "已强化至" + (GameManager.itemuprate[i] + 1) + "级！", 0f);
 		if (GameManager.PLATFORM_ANDROID)
 		{
 			TDGAItem.OnPurchase("itemup" + i, 1, this.infos[i].gold);

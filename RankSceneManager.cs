@@ -1239,13 +1239,7 @@ public class RankSceneManager : MonoBehaviour
 
 	private void updateUiLabel()
 	{
-		this.tilinum.text = string.Concat(new object[]
-		{
-			string.Empty,
-			GameManager.strength,
-			"/",
-			GameManager.strengthMax
-		});
+		this.tilinum.text = string.Empty + GameManager.strength + "/" + GameManager.strengthMax;
 		this.goldnum.text = string.Empty + GameManager.gold;
 		this.tilitime.text = GameManager.tiliMin + ":" + GameManager.tiliSec;
 		this.setTiliNoShow();
