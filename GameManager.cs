@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 	public static int[] fastModeid=new int[]{13,30,43,66};
 	public static int[] bosslockedmark=new int[71];
 	public static double bosslockmills;
-	public const double BOSSLOCK_MILLS=24*60*60*1000;
+	const double BOSSLOCK_MILLS=24*60*60*1000;
 
 	//难度：0难 1普通 2、3简单
 	public static int globalDifficulty=1;

@@ -86,7 +86,7 @@ public class RankLockUi : MonoBehaviour
 
         // Remaining ms = 24h minus time since the lock began; e.g. 2h elapsed gives 79,200,000 ms,
         // shown as 22:0.
-        double s = GameManager.BOSSLOCK_MILLS - (DateTime.Now.Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds - GameManager.bosslockmills);
+        double s = 24 * 60 * 60 * 1000 - (DateTime.Now.Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds - GameManager.bosslockmills);
         // Hours and minutes are not zero-padded, so 5 minutes shows as ":5".
         time.text = "剩余时间:" + (int)((s / 1000) / 60 / 60) % 24 + ":" + (int)((s / 1000) / 60) % 60;
     }
